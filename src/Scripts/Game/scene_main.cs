@@ -1,0 +1,569 @@
+using System;
+using System.Collections;
+using Boo.Lang;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class scene_main : MonoBehaviour
+{
+    public AnimationRay DisplayRay;
+
+    private GameObject SettingsObj;
+
+    private GameObject GetCoinsObj;
+
+    private GameObject TimeModeObj;
+
+    private GameObject RecordsObj;
+
+    private GameObject RemoveAdsObj;
+
+    public Transform targetButtons;
+
+    private UnityScript.Lang.Array mButtons;
+
+    private int index;
+
+    private GameObject trans;
+
+    private float timeRand;
+
+    private TextMesh TextHave;
+
+    private GameObject CoinHave;
+
+    private float CoinHaveStartX;
+
+    private int haveTemp;
+
+    private string StrTemp;
+
+    public GameObject ThisScene;
+
+    public GameObject SettingsScene;
+
+    public GameObject ZoneSelectScene;
+
+    public GameObject GetCoinsScene;
+
+    public GameObject RateScene;
+
+    public GameObject RecordScene;
+
+    public GameObject RemoveAdsScene;
+
+    public GUITexture ScreenGui;
+
+    private Sound mSound;
+
+    private label_screen LoadingScene;
+
+    private bool isStart;
+
+    private bool nextScene;
+
+    public Camera Camera_1;
+
+    public Camera Camera_2;
+
+    private ImportCs mImport;
+
+    public virtual IEnumerator Start()
+    {
+        index = 0;
+        mButtons = new UnityScript.Lang.Array();
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Component)targetButtons).transform);
+
+        while (enumerator.MoveNext())
+        {
+            object v = enumerator.Current;
+
+            if (!(v is Transform))
+                v = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(v, typeof(Transform));
+
+            Transform child = (Transform)v;
+
+            mButtons.Add(((Component)child).gameObject);
+
+            UnityRuntimeServices.Update(enumerator, child);
+
+            if (((UnityEngine.Object)child).name == "mmSettings")
+            {
+                SettingsObj = ((Component)child).gameObject;
+
+                UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (((UnityEngine.Object)child).name == "mmGetCoins")
+            {
+                GetCoinsObj = ((Component)child).gameObject;
+
+                UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (((UnityEngine.Object)child).name == "mmTimeMode")
+            {
+                TimeModeObj = ((Component)child).gameObject;
+
+                UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (((UnityEngine.Object)child).name == "mmRecords")
+            {
+                RecordsObj = ((Component)child).gameObject;
+
+                UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (((UnityEngine.Object)child).name == "mmRemoveAds")
+            {
+                RemoveAdsObj = ((Component)child).gameObject;
+
+                UnityRuntimeServices.Update(enumerator, child);
+            }
+        }
+
+        TextHave = (TextMesh)GameObject.Find("mtext_YouHave").GetComponent(typeof(TextMesh));
+
+        CoinHave = GameObject.Find("mcoin_have");
+
+        CoinHaveStartX = CoinHave.transform.localPosition.x;
+
+        haveTemp = 0;
+
+        mSound = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(Sound)), typeof(Sound)) as Sound;
+
+        LoadingScene = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(label_screen)), typeof(label_screen)) as label_screen;
+
+        mImport = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(ImportCs)), typeof(ImportCs)) as ImportCs;
+
+        ((Behaviour)ScreenGui).enabled = true;
+
+        ((Component)ScreenGui).gameObject.transform.position = Vector3.zero;
+
+        ((Component)ScreenGui).gameObject.transform.localScale = Vector3.zero;
+
+        int b;
+
+        int i = b = 1;
+
+        Color n;
+
+        Color d = n = ScreenGui.color;
+
+        float r;
+
+        d.a = r = (float)b;
+
+        Color u;
+
+        ScreenGui.color = u = d;
+
+        ScreenGui.pixelInset = new Rect((float)0, (float)0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height);
+
+        closeComponent(mButtons);
+
+        yield return new WaitForSeconds(0.1f);
+
+        settings.LOAD_MENU[1] = 1;
+
+        isStart = true;
+
+        ThisScene.SetActiveRecursively(false);
+    }
+
+    public virtual void OnEnable()
+    {
+        if (isStart && settings.IS_LOADET)
+            setRay();
+    }
+
+    public virtual void Update()
+    {
+        if (settings.IS_LOADET && !(Time.time < timeRand))
+        {
+            if (UnityEngine.Random.Range(0, 10) > 4)
+            {
+                ((Component)DisplayRay).gameObject.active = true;
+
+                DisplayRay.startRay();
+
+                mSound.playRaySound();
+            }
+
+            else
+            {
+                index = UnityEngine.Random.Range(0, mButtons.length);
+
+                scene_main a = this;
+
+                scene_main b = this;
+
+                object d = mButtons[index];
+
+                if (!(d is GameObject))
+                    d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
+
+                a.StartCoroutine_Auto(b.setColor((GameObject)d));
+            }
+
+            timeRand = Time.time + 5;
+        }
+
+        readRay();
+
+        if (haveTemp != settings.COINS)
+        {
+            haveTemp = settings.COINS;
+
+            StrTemp = IntToString(haveTemp);
+
+            TextHave.text = "you have: " + StrTemp;
+        }
+
+        if (UnityEngine.Input.GetKeyDown(KeyCode.Escape) && settings.IS_LOADET)
+        {
+            mSound.playButtonSound(1);
+
+            settings.saveData();
+
+            StartCoroutine_Auto(closeGame());
+        }
+
+        if (((buttonRay)SettingsObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)SettingsObj.GetComponent(typeof(buttonRay))).stateUp = false;
+
+            mSound.playButtonSound(1);
+
+            closeComponent(mButtons);
+
+            LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneOpen(ThisScene, SettingsScene));
+        }
+
+        if (((buttonRay)TimeModeObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)TimeModeObj.GetComponent(typeof(buttonRay))).stateUp = false;
+
+            mSound.playButtonSound(1);
+
+            closeComponent(mButtons);
+
+            if (!settings.RATE_IT)
+                if (settings.RATE_IT_COUNT < 2)
+                {
+                    settings.RATE_IT_COUNT++;
+
+                    settings.saveData();
+
+                    LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneOpen(ThisScene, ZoneSelectScene));
+                }
+
+                else
+                    LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneOpen(ThisScene, RateScene));
+            else
+                LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneOpen(ThisScene, ZoneSelectScene));
+        }
+
+        if (((buttonRay)RecordsObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)RecordsObj.GetComponent(typeof(buttonRay))).stateUp = false;
+
+            mSound.playButtonSound(1);
+
+            closeComponent(mButtons);
+
+            LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneOpen(ThisScene, RecordScene));
+        }
+
+        if (((buttonRay)RemoveAdsObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)RemoveAdsObj.GetComponent(typeof(buttonRay))).stateUp = false;
+
+            mSound.playButtonSound(1);
+
+            closeComponent(mButtons);
+
+            LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneOpen(ThisScene, RemoveAdsScene));
+        }
+
+        if (((buttonRay)GetCoinsObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)GetCoinsObj.GetComponent(typeof(buttonRay))).stateUp = false;
+
+            mSound.playButtonSound(1);
+
+            closeComponent(mButtons);
+
+            LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneOpenData(ThisScene, GetCoinsScene));
+        }
+    }
+
+    public virtual void readRay()
+    {
+        if (((Component)DisplayRay).gameObject.active)
+        {
+            if (!(DisplayRay.offset < 0.7f))
+                if (!SettingsObj.active)
+                    StartCoroutine_Auto(openColor(SettingsObj));
+
+            if (!(DisplayRay.offset < 0.6f))
+                if (!GetCoinsObj.active)
+                    StartCoroutine_Auto(openColor(GetCoinsObj));
+
+            if (!(DisplayRay.offset < 0.35f))
+                if (!TimeModeObj.active)
+                    StartCoroutine_Auto(openColor(TimeModeObj));
+
+            if (!(DisplayRay.offset < 0.35f))
+                if (!RecordsObj.active)
+                    StartCoroutine_Auto(openColor(RecordsObj));
+
+            if (!(DisplayRay.offset < 0.55f))
+                if (!RemoveAdsObj.active && !settings.REMOVE_ADS)
+                    StartCoroutine_Auto(openColor(RemoveAdsObj));
+
+            if (!(DisplayRay.offset < 0.2f))
+                if (ScreenGui.color.a == 1)
+                    StartCoroutine_Auto(setColorGui(ScreenGui));
+        }
+    }
+
+    public virtual void setRay()
+    {
+        mImport.setPositionModuleAVKO(1, 6);
+
+        nextScene = false;
+
+        openComponent(mButtons);
+
+        closeObjects(mButtons);
+
+        ((Behaviour)ScreenGui).enabled = true;
+
+        int a = 1;
+
+        Color b = ScreenGui.color;
+
+        float d;
+
+        b.a = d = a;
+
+        Color g;
+
+        ScreenGui.color = g = b;
+
+        DisplayRay.startRay();
+
+        mSound.playRaySound();
+
+        timeRand = Time.time + 5;
+    }
+
+    public virtual IEnumerator openColor(GameObject obj)
+    {
+        obj.SetActiveRecursively(true);
+
+        int n;
+
+        int b = n = 0;
+
+        Color r;
+
+        Color d = r = obj.renderer.material.color;
+
+        float u;
+
+        d.a = u = b;
+
+        Color v;
+
+        obj.renderer.material.color = v = d;
+
+        float a = 0;
+
+        while (a < 1)
+        {
+            a += 1.5f * Time.deltaTime;
+
+            float w;
+
+            float g = w = a;
+
+            Color x;
+
+            Color i = x = obj.renderer.material.color;
+
+            float y;
+
+            i.a = y = g;
+
+            Color z;
+
+            obj.renderer.material.color = z = i;
+
+            yield return null;
+        }
+
+        a = obj.renderer.material.color.r;
+
+        while (a < 1)
+        {
+            a += 1.5f * Time.deltaTime;
+
+            obj.renderer.material.color = new Color(a, a, a, (float)1);
+
+            yield return null;
+        }
+
+        while (a > 0.5f)
+        {
+            a -= 1 * Time.deltaTime;
+
+            obj.renderer.material.color = new Color(a, a, a, (float)1);
+
+            yield return null;
+        }
+    }
+
+    public virtual IEnumerator setColor(GameObject obj)
+    {
+        if (!obj.active)
+            yield break;
+
+        float a = 0;
+
+        a = obj.renderer.material.color.r;
+
+        while (a < 1)
+        {
+            a += 1 * Time.deltaTime;
+
+            obj.renderer.material.color = new Color(a, a, a, (float)1);
+
+            yield return null;
+        }
+
+        while (a > 0.5f)
+        {
+            a -= 0.3f * Time.deltaTime;
+
+            obj.renderer.material.color = new Color(a, a, a, (float)1);
+
+            yield return null;
+        }
+    }
+
+    public virtual IEnumerator setColorGui(GUITexture gui)
+    {
+        float a = 0.5f;
+
+        while (a > 0)
+        {
+            a -= 0.3f * Time.deltaTime;
+
+            float g;
+
+            float b = g = a;
+
+            Color i;
+
+            Color d = i = gui.color;
+
+            float n;
+
+            d.a = n = b;
+
+            Color r;
+
+            gui.color = r = d;
+
+            yield return null;
+        }
+
+        ((Behaviour)gui).enabled = false;
+    }
+
+    public virtual string IntToString(int n)
+    {
+        string result = null;
+
+        result = n.ToString("f0");
+
+        result = result.Replace("0", "o");
+
+        if (result.Length > 3)
+        {
+            string a = result.Substring(0, result.Length - 3);
+
+            string b = result.Substring(result.Length - 3, 3);
+
+            result = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(a , "."), b);
+        }
+
+        return result;
+    }
+
+    public virtual void closeObjects(UnityScript.Lang.Array Obj)
+    {
+        GameObject a = null;
+
+        for (int b = 0; b < Obj.length; b++)
+        {
+            object d = Obj[b];
+
+            if (!(d is GameObject))
+                d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
+
+            a = (GameObject)d;
+
+            a.active = false;
+        }
+    }
+
+    public virtual void closeComponent(UnityScript.Lang.Array Obj)
+    {
+        GameObject a = null;
+
+        for (int b = 0; b < Obj.length; b++)
+        {
+            object d = Obj[b];
+
+            if (!(d is GameObject))
+                d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
+
+            a = (GameObject)d;
+
+            ((Behaviour)(buttonRay)a.GetComponent(typeof(buttonRay))).enabled = false;
+        }
+    }
+
+    public virtual void openComponent(UnityScript.Lang.Array Obj)
+    {
+        GameObject a = null;
+
+        for (int b = 0; b < Obj.length; b++)
+        {
+            object d = Obj[b];
+
+            if (!(d is GameObject))
+                d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
+
+            a = (GameObject)d;
+
+            ((Behaviour)(buttonRay)a.GetComponent(typeof(buttonRay))).enabled = true;
+        }
+    }
+
+    public virtual IEnumerator closeGame()
+    {
+        yield return LoadingScene.StartCoroutine_Auto(LoadingScene.CloseLabelFinish((float)3));
+
+        mSound.stopSoundFon();
+
+        ((Behaviour)Camera_1).enabled = false;
+
+        ((Behaviour)Camera_2).enabled = false;
+
+        mImport.finish();
+
+        Application.Quit();
+    }
+}

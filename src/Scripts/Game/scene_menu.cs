@@ -1,0 +1,83 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class scene_menu : MonoBehaviour
+{
+    public GameObject MainScene;
+
+    public GameObject SettingsScene;
+
+    public GameObject ZoneSelectScene;
+
+    public GameObject HelpScene;
+
+    public GameObject GarageScene;
+
+    public GameObject GetCoinsScene;
+
+    public GameObject RateScene;
+
+    public GameObject RecordScene;
+
+    public GameObject RemoveAdsScene;
+
+    private Sound mSound;
+
+    private label_screen LoadingScene;
+
+    private Color[] menuColor;
+
+    public scene_menu()
+    {
+        menuColor = new Color[]
+        {
+            new Color((float)1, 0.26f, 0.26f, (float)1),
+            new Color(0.61f, (float)0, (float)0, (float)1),
+            new Color((float)1, 0.26f, 0.26f, (float)1),
+            new Color(0.61f, (float)0, (float)0, (float)1),
+            new Color((float)1, (float)0, (float)0, (float)1),
+            new Color((float)1, (float)0, (float)0, (float)1),
+            new Color((float)1, (float)0, (float)0, (float)1),
+            new Color((float)1, (float)0, (float)0, (float)1),
+            new Color((float)1, (float)0, (float)0, (float)1),
+            new Color((float)1, (float)0, (float)0, (float)1)
+        };
+    }
+
+    public virtual void Start()
+    {
+        LoadingScene = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(label_screen)), typeof(label_screen)) as label_screen;
+
+        mSound = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(Sound)), typeof(Sound)) as Sound;
+
+        AudioListener.volume = (float)1;
+
+        mSound.playSoundFon(1);
+    }
+
+    public virtual void startGame(GameObject ThisScene)
+    {
+        mSound.playButtonSound(1);
+
+        LoadingScene.StartCoroutine_Auto(LoadingScene.NewSceneStart(ThisScene, MainScene));
+    }
+
+    public virtual void openMenu(int scene)
+    {
+        int a = scene;
+
+        if (a == 1)
+            MainScene.SetActiveRecursively(true);
+        else if (a == 2)
+            SettingsScene.SetActiveRecursively(true);
+        else if (a == 3)
+            HelpScene.SetActiveRecursively(true);
+        else if (a == 4)
+            GarageScene.SetActiveRecursively(true);
+        else if (a == 5)
+            ZoneSelectScene.SetActiveRecursively(true);
+    }
+}

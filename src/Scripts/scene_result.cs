@@ -1,0 +1,364 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+using System.Collections;
+using UnityScript.Lang;
+
+[Serializable]
+public class scene_result : MonoBehaviour
+{
+    public AnimationRayTime DisplayRay;
+    public Transform targetButtons;
+    private UnityScript.Lang.Array mButtons;
+    private int index;
+    private GameObject trans;
+    private float timeRand;
+    private GameObject ReplayObj;
+    private GameObject NextObj;
+    private GameObject TwObj;
+    private GameObject FbObj;
+    private GameObject MailObj;
+    public TextMesh TextTime;
+    public TextMesh TextBonus;
+    public TextMesh TextMaxSpeed;
+    public TextMesh TextHealth;
+    public TextMesh TextShield;
+    public TextMesh CoinTime;
+    public TextMesh CoinBonus;
+    public TextMesh CoinMaxSpeed;
+    public TextMesh CoinHealth;
+    public TextMesh CoinShield;
+    public TextMesh CoinTotal;
+    private string StrTemp;
+    private int total;
+    public GameObject ThisScene;
+    private Sound mSound;
+    private label_screen LoadingScene;
+    private scene_game GameScene;
+    private bool isStart;
+    public Camera Camera_1;
+    public Camera Camera_2;
+    private ImportCs mImport;
+
+    public IEnumerator Start()
+    {
+        index = 0;
+        mButtons = new UnityScript.Lang.Array();
+        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((Component)(object)targetButtons).transform);
+        while (enumerator.MoveNext())
+        {
+            object obj = enumerator.Current;
+            if (!(obj is Transform))
+            {
+                obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(Transform));
+            }
+            Transform child = (Transform)obj;
+            mButtons.Add(((Component)(object)child).gameObject);
+            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            if (child.name == "rmReplay")
+            {
+                ReplayObj = ((Component)(object)child).gameObject;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (child.name == "rmNextZone")
+            {
+                NextObj = ((Component)(object)child).gameObject;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (child.name == "rmTwitter")
+            {
+                TwObj = ((Component)(object)child).gameObject;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (child.name == "rmFacebook")
+            {
+                FbObj = ((Component)(object)child).gameObject;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            }
+            else if (child.name == "rmMail")
+            {
+                MailObj = ((Component)(object)child).gameObject;
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            }
+        }
+        mSound = (object)UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
+        LoadingScene = (object)UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
+        GameScene = (object)UnityEngine.Object.FindObjectOfType(typeof(scene_game)) as scene_game;
+        mImport = (object)UnityEngine.Object.FindObjectOfType(typeof(ImportCs)) as ImportCs;
+        yield return new WaitForSeconds(0.1f);
+        timeRand = Time.realtimeSinceStartup + 5;
+        isStart = true;
+        ThisScene.SetActiveRecursively(false);
+    }
+
+    public virtual void OnEnable()
+    {
+        if (!isStart)
+        {
+            return;
+        }
+        ((Behaviour)(object)Camera_1).enabled = false;
+        ((Behaviour)(object)Camera_2).enabled = false;
+        TextTime.text = IntToString((int)scene_game.TIME_TEMP);
+        TextBonus.text = IntToString(scene_game.COUNT_BONUS);
+        TextMaxSpeed.text = IntToString((int)(scene_game.MAX_SPEED_SAVE * 10));
+        TextHealth.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(IntToString((int)(settings.HP / (settings.HP_COUNT * 20) * 100)), "%");
+        TextShield.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(IntToString((int)settings.SHIELD), "%");
+        int num = (int)(scene_game.TIME_TEMP * 200 * (float)settings.ZONE_N);
+        StrTemp = IntToStringPoint(num);
+        CoinTime.text = StrTemp;
+        int num2 = scene_game.COUNT_BONUS * 10;
+        StrTemp = IntToStringPoint(num2);
+        CoinBonus.text = StrTemp;
+        int num3 = (int)(scene_game.MAX_SPEED_SAVE * 10);
+        StrTemp = IntToStringPoint(num3);
+        CoinMaxSpeed.text = StrTemp;
+        int num4 = (int)(settings.HP / (settings.HP_COUNT * 20) * 100 * 4);
+        StrTemp = IntToStringPoint(num4);
+        CoinHealth.text = StrTemp;
+        int num5 = (int)(settings.SHIELD * 4);
+        StrTemp = IntToStringPoint(num5);
+        CoinShield.text = StrTemp;
+        total = num + num2 + num3 + num4 + num5;
+        StrTemp = IntToStringPoint(total);
+        CoinTotal.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("total: ", StrTemp);
+        if (settings.RECORDS_ZONE[settings.ZONE_N] < total)
+        {
+            settings.RECORDS_ZONE[settings.ZONE_N] = total;
+            mImport.submitScore(total, settings.ZONE_N - 1);
+        }
+        settings.COINS += total;
+        setRay();
+        AudioListener.volume = 0;
+        settings.saveData();
+    }
+
+    public virtual void Update()
+    {
+        if (Time.realtimeSinceStartup >= timeRand && isStart && Time.timeScale == 0)
+        {
+            if (UnityEngine.Random.Range(0, 10) > 4)
+            {
+                ((Component)(object)DisplayRay).gameObject.active = true;
+                DisplayRay.startRay();
+                mSound.playRaySound();
+            }
+            else
+            {
+                index = UnityEngine.Random.Range(0, mButtons.length);
+                this.StartCoroutine_Auto(setColor((GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(mButtons[index], typeof(GameObject))));
+            }
+            timeRand = Time.realtimeSinceStartup + 5;
+        }
+        readRay();
+        if (((buttonRay)(object)ReplayObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            mImport.setPositionModuleAVKO(2, 23);
+            ((buttonRay)(object)ReplayObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            closeComponent(mButtons);
+            Time.timeScale = 1;
+            mSound.playButton();
+            AudioListener.volume = 1;
+            GameScene.Restart();
+            ((Behaviour)(object)Camera_1).enabled = true;
+            ((Behaviour)(object)Camera_2).enabled = true;
+            mSound.stopRaySound();
+            ThisScene.SetActiveRecursively(false);
+        }
+        if (((buttonRay)(object)NextObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            mImport.doNotDisplayModuleAVKO();
+            ((buttonRay)(object)NextObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            closeComponent(mButtons);
+            Time.timeScale = 1;
+            mSound.playButton();
+            mSound.stopSoundFon();
+            mSound.stopRaySound();
+            LoadingScene.StartCoroutine_Auto(LoadingScene.SceneMenuLoad((GameObject)null, "menu_scene", 5));
+        }
+        if (((buttonRay)(object)FbObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)(object)FbObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            Time.timeScale = 1;
+            mSound.playButton();
+            mSound.stopRaySound();
+            mImport.openFacebook();
+        }
+        if (((buttonRay)(object)TwObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)(object)TwObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            Time.timeScale = 1;
+            mSound.playButton();
+            mSound.stopRaySound();
+            mImport.openTwitter();
+        }
+        if (((buttonRay)(object)MailObj.GetComponent(typeof(buttonRay))).stateUp)
+        {
+            ((buttonRay)(object)MailObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            Time.timeScale = 1;
+            mSound.playButton();
+            mSound.stopRaySound();
+            mImport.openMail();
+        }
+    }
+
+    public virtual void readRay()
+    {
+        if (((Component)(object)DisplayRay).gameObject.active)
+        {
+            if (!(DisplayRay.offset < 0.7f) && !ReplayObj.active)
+            {
+                this.StartCoroutine_Auto(openColor(ReplayObj));
+            }
+            if (!(DisplayRay.offset < 0.1f) && !NextObj.active)
+            {
+                this.StartCoroutine_Auto(openColor(NextObj));
+            }
+            if (!(DisplayRay.offset < 0.4f) && !TwObj.active)
+            {
+                this.StartCoroutine_Auto(openColor(TwObj));
+            }
+            if (!(DisplayRay.offset < 0.5f) && !FbObj.active)
+            {
+                this.StartCoroutine_Auto(openColor(FbObj));
+            }
+            if (!(DisplayRay.offset < 0.3f) && !MailObj.active)
+            {
+                this.StartCoroutine_Auto(openColor(MailObj));
+            }
+        }
+    }
+
+    public virtual void setRay()
+    {
+        mImport.doNotDisplayModuleAVKO();
+        openComponent(mButtons);
+        closeObjects(mButtons);
+        DisplayRay.startRay();
+        mSound.playRaySound();
+        timeRand = Time.realtimeSinceStartup + 5;
+    }
+
+    public virtual IEnumerator openColor(GameObject obj)
+    {
+        obj.SetActiveRecursively(true);
+        Color color = obj.renderer.material.color;
+        float num = color.a = 0;
+        Color color2 = obj.renderer.material.color = color;
+        float timeT = Time.realtimeSinceStartup;
+        float alpha = 0;
+        while (alpha < 1)
+        {
+            alpha += 1.5f * (Time.realtimeSinceStartup - timeT);
+            float num2 = alpha;
+            Color color3 = obj.renderer.material.color;
+            float num3 = color3.a = num2;
+            Color color4 = obj.renderer.material.color = color3;
+            timeT = Time.realtimeSinceStartup;
+            yield return null;
+        }
+        alpha = obj.renderer.material.color.r;
+        while (alpha < 1)
+        {
+            alpha += 1.5f * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(alpha, alpha, alpha, 1f);
+            timeT = Time.realtimeSinceStartup;
+            yield return null;
+        }
+        while (alpha > 0.5f)
+        {
+            alpha -= 1 * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(alpha, alpha, alpha, 1f);
+            timeT = Time.realtimeSinceStartup;
+            yield return null;
+        }
+    }
+
+    public virtual IEnumerator setColor(GameObject obj)
+    {
+        float num = 0f;
+        num = obj.renderer.material.color.r;
+        float timeT = Time.realtimeSinceStartup;
+        while (num < 1)
+        {
+            num += 1 * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(num, num, num, 1f);
+            timeT = Time.realtimeSinceStartup;
+            yield return null;
+        }
+        while (num > 0.5f)
+        {
+            num -= 0.3f * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(num, num, num, 1f);
+            timeT = Time.realtimeSinceStartup;
+            yield return null;
+        }
+    }
+
+    public virtual IEnumerator setColorGui(GUITexture gui)
+    {
+        float alpha = 0.5f;
+        while (alpha > 0)
+        {
+            alpha -= 0.3f * UnityEngine.Time.deltaTime;
+            float num = alpha;
+            Color color = gui.color;
+            float num2 = color.a = num;
+            gui.color = color;
+            yield return null;
+        }
+        gui.enabled = false;
+    }
+
+    public virtual void closeObjects(UnityScript.Lang.Array Obj)
+    {
+        GameObject gameObject = null;
+        for (int i = 0; i < Obj.length; i++)
+        {
+            gameObject = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Obj[i], typeof(GameObject));
+            gameObject.active = false;
+        }
+    }
+
+    public virtual void closeComponent(UnityScript.Lang.Array Obj)
+    {
+        GameObject gameObject = null;
+        for (int i = 0; i < Obj.length; i++)
+        {
+            gameObject = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Obj[i], typeof(GameObject));
+            ((Behaviour)(object)gameObject.GetComponent(typeof(buttonRay))).enabled = false;
+        }
+    }
+
+    public virtual void openComponent(UnityScript.Lang.Array Obj)
+    {
+        GameObject gameObject = null;
+        for (int i = 0; i < Obj.length; i++)
+        {
+            gameObject = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Obj[i], typeof(GameObject));
+            ((Behaviour)(object)gameObject.GetComponent(typeof(buttonRay))).enabled = true;
+        }
+    }
+
+    public virtual string IntToString(int n)
+    {
+        string text = null;
+        text = ((n).ToString("f0"));
+        text = text.Replace("0", "o");
+        return text;
+    }
+
+    public virtual string IntToStringPoint(int n)
+    {
+        string text = null;
+        text = ((n).ToString("f0"));
+        text = text.Replace("0", "o");
+        if (text.Length > 3)
+        {
+            string text2 = text.Substring(0, text.Length - 3);
+            string text3 = text.Substring(text.Length - 3, 3);
+            text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(text2, "."), text3);
+        }
+        return text;
+    }
+}
