@@ -96,8 +96,8 @@ namespace UnityEngine
 
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
+			active = state;
 		}
 
 		public Component AddComponent(Type type)

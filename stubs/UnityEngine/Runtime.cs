@@ -181,6 +181,8 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void Reload() { data = null; }
+
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Data[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Data[key] = value.ToString("R", CultureInfo.InvariantCulture); }
