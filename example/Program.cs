@@ -122,16 +122,22 @@ public static class Program
 	{
 		StringWriter o = new StringWriter();
 		var live = UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
-			.Where(c => c.enabled && Camera.allCameras.Any(cam => (cam.cullingMask & (1 << c.gameObject.layer)) != 0))
+			.Where(c => c.enabled && c.GetComponent(typeof(button_pro)) != null && Camera.allCameras.Any(cam => (cam.cullingMask & (1 << c.gameObject.layer)) != 0))
 			.Select(c => c.name).Distinct();
 		o.WriteLine("buttons: " + string.Join(" ", live));
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>())
 			if (t.text.Length > 0) o.WriteLine(t.name + ": " + t.text.Replace("\n", " | "));
+		string[] bars = UnityEngine.Object.FindObjectsOfType(typeof(atlas_set)).Cast<atlas_set>()
+			.Select(b => b.name + " " + Mathf.RoundToInt((0.5f - b.renderer.material.mainTextureOffset.x) * 200) + "%").ToArray();
+		if (bars.Length > 0) o.WriteLine("bars: " + string.Join("  ", bars));
 		if (GUI.Shown.Count > 0) o.WriteLine("gui: " + string.Join(" ", GUI.Shown));
 		o.WriteLine("coins: " + settings.COINS + "  zones open: " + string.Join("", settings.OPEN_ZONE.Take(5).Select(z => z ? "1" : "0"))
 			+ "  progress: " + string.Join(",", settings.PROGRESS_ZONE.Take(5)) + "  records: " + string.Join(",", settings.RECORDS_ZONE.Take(5)));
 		o.Write("upgrades: bought " + string.Join(" ", settings.buyObj.Select(a => Enumerable.Range(0, a.length).Select(i => a[i].ToString()).Aggregate((x, y) => x + y)))
 			+ "  open " + string.Join(" ", settings.openObj.Select(a => Enumerable.Range(0, a.length).Select(i => a[i].ToString()).Aggregate((x, y) => x + y))));
+		o.Write("\nbike: speed " + settings.MAX_SPEED + "  accel " + settings.DELTA_SPEED + "  nitro " + settings.NITRO + " (+" + settings.NITRO_ACCEL_PLUS
+			+ ")  armor " + settings.ARMOR + "  hp " + settings.HP_COUNT + "  handling " + settings.HANDLING + "/" + settings.HANDLING_MAX
+			+ "  slow motion x" + settings.TSCALE_COUNT + "  ghost x" + settings.GHOST_COUNT + "  rewind x" + settings.TIMEREWIND_COUNT);
 		return o.ToString();
 	}
 }

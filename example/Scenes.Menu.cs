@@ -337,12 +337,13 @@ static partial class Scenes
 	static void HelpScreen(GameObject s, GameObject zones)
 	{
 		GameObject[] b = MenuButtons<buttonRayMouse>(s, "hmLeft", "hmRight", "hmBack");
-		// The 10 help pages on layer HelpMenu, seen by the help camera that scene_help moves from page to page.
+		// The 10 help pages on layer HelpMenu, seen by the help camera that scene_help moves from page to page;
+		// each page is a text (its words stand in for the page's art), so `show` tells which page is up.
 		Camera helpCam = Build.Cam(s, "HelpCamera", new Vector3(-44f, 0f, -1f), Build.Mask("HelpMenu"), -1f, false);
 		helpCam.gameObject.AddComponent<AudioListener>().enabled = false;
 		GameObject pages = Build.Child(s, "pages");
 		for (int i = 0; i < 10; i++)
-			Build.Quad(pages, "page_" + (i + 1), new Vector3(-44f - 16f * i, 0f, 1f)).layer = LayerMask.NameToLayer("HelpMenu");
+			Build.Text(pages, "page_" + (i + 1), new Vector3(-44f - 16f * i, 0f, 1f), "help page " + (i + 1) + " of 10").gameObject.layer = LayerMask.NameToLayer("HelpMenu");
 		AnimationRay ray = MenuRay(s);
 		GUITexture gui = Build.Gui(s, "ScreenGui");
 		scene_help c = s.AddComponent<scene_help>();

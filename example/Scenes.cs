@@ -20,6 +20,11 @@ static partial class Scenes
 		{
 			case "preloader": Preloader(); break;
 			case "menu_scene": Menu(); break;
+			case "zone_1": Zone(1); break;
+			case "zone_2": Zone(2); break;
+			case "zone_3": Zone(3); break;
+			case "zone_4": Zone(4); break;
+			case "tutorial_scene": Tutorial(); break;
 			default: throw new ArgumentException("no scene " + scene);
 		}
 	}

@@ -64,7 +64,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); coroutines.Clear(); doomed.Clear(); Errors.Clear();
 			loading = null; building = false; fixedTime = 0; QuitRequested = false;
-			Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Reload(); Application.loadedLevelName = null;
+			Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Reload(); Random.seed = 1; Application.loadedLevelName = null;
 		}
 
 		/// <summary>Loads the first scene, as the player does on start.</summary>

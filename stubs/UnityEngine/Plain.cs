@@ -46,7 +46,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] points = new Vector3[0];
+		public Vector3[] points = new Vector3[2];   // a new line renderer has two points, as in Unity
 		public void SetVertexCount(int count) { Array.Resize(ref points, count); }
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
 	}
@@ -193,13 +193,16 @@ namespace UnityEngine
 	{
 		public static GUISkin skin = new GUISkin();
 		public static Color color = Color.white;
-		public static readonly List<string> Shown = new List<string>();
+		private static readonly List<string> shown = new List<string>();
 		private static int frame = -1;
+
+		/// <summary>What OnGUI showed in the last frame (nothing when no OnGUI drew in it).</summary>
+		public static List<string> Shown { get { if (frame != Time.frameCount) shown.Clear(); return shown; } }
 
 		private static void Show(string what)
 		{
-			if (frame != Time.frameCount) { Shown.Clear(); frame = Time.frameCount; }
-			Shown.Add(what);
+			if (frame != Time.frameCount) { shown.Clear(); frame = Time.frameCount; }
+			shown.Add(what);
 		}
 
 		private static bool ReleasedIn(Rect r)

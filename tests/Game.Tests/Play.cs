@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -9,7 +13,7 @@ using Xunit;
 /// <summary>Starts the example as a player would and types its commands.</summary>
 static class Play
 {
-	public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt");
+	public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs-" + Environment.ProcessId + ".txt");   // one per run: test runs side by side do not share it
 
 	/// <summary>A first start: no saved data.</summary>
 	public static void Fresh(string savedPrefs = null)
@@ -22,9 +26,32 @@ static class Play
 	/// <summary>A start that keeps what was saved before.</summary>
 	public static void Again()
 	{
+		NewProcess();
 		PlayerPrefs.FilePath = Prefs;
 		Debug.Quiet = true;
 		Program.Start();
+	}
+
+	/// <summary>The game's and the services' static fields as a new process has them (settings.RATE_IT, REMOVE_ADS, ...).</summary>
+	static readonly List<(FieldInfo field, object value)> FirstStatics = Statics();
+
+	static List<(FieldInfo, object)> Statics()
+	{
+		var all = new List<(FieldInfo, object)>();
+		foreach (Type t in typeof(settings).Assembly.GetTypes().Concat(typeof(PhoneServices.Billing).Assembly.GetTypes()))
+		{
+			if (t.ContainsGenericParameters) continue;
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) all.Add((f, f.GetValue(null)));
+		}
+		return all;
+	}
+
+	/// <summary>A start is a new process: the static fields begin as they did.</summary>
+	static void NewProcess()
+	{
+		foreach (var (field, value) in FirstStatics) field.SetValue(null, value is Array a ? a.Clone() : value);
 	}
 
 	/// <summary>Types the commands, one a line, and returns what they printed.</summary>

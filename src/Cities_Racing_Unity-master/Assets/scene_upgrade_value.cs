@@ -58,7 +58,7 @@
 		((atlas_set)ScaleHp.GetComponent(typeof(atlas_set))).SetTexture(50 - (0.5f * settings.HP));
 		((atlas_set)ScaleShield.GetComponent(typeof(atlas_set))).SetTexture(50 - (0.5f * settings.SHIELD));
 		((atlas_set)ScaleSpeed.GetComponent(typeof(atlas_set))).SetTexture(50 - ((50 / settings.ENGINE_MAX_SPEED[3]) * settings.MAX_SPEED));
-		((atlas_set)ScaleAccel.GetComponent(typeof(atlas_set))).SetTexture(50 - ((50 / settings.TURBINE_ACCELERATION[3]) * settings.DELTA_SPEED));
+		((atlas_set)ScaleAccel.GetComponent(typeof(atlas_set))).SetTexture(50 - ((50f / settings.TURBINE_ACCELERATION[3]) * settings.DELTA_SPEED));
 		((atlas_set)ScaleNitro.GetComponent(typeof(atlas_set))).SetTexture(50 - (0.5f * settings.NITRO));
 		((atlas_set)ScaleHpPlus.GetComponent(typeof(atlas_set))).SetTexture(50 - (0.5f * HpPlus));
 		((atlas_set)ScaleShieldPlus.GetComponent(typeof(atlas_set))).SetTexture(50 - (0.5f * ShieldPlus));
