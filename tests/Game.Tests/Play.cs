@@ -51,7 +51,16 @@ static class Play
 	/// <summary>A start is a new process: the static fields begin as they did.</summary>
 	static void NewProcess()
 	{
-		foreach (var (field, value) in FirstStatics) field.SetValue(null, value is Array a ? a.Clone() : value);
+		foreach (var (field, value) in FirstStatics) field.SetValue(null, value is Array a ? Copy(a) : value);
+	}
+
+	/// <summary>A copy of an array and of the arrays in it (scene_game.TIME_LEVEL holds arrays, which the tuning overlay writes).</summary>
+	static Array Copy(Array a)
+	{
+		Array c = (Array)a.Clone();
+		for (int i = 0; i < c.Length; i++)
+			if (c.GetValue(i) is Array inner) c.SetValue(Copy(inner), i);
+		return c;
 	}
 
 	/// <summary>Types the commands, one a line, and returns what they printed.</summary>
