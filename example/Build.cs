@@ -101,6 +101,32 @@ static class Build
 		return new Material { name = name };
 	}
 
+	/// <summary>A box collider of the given size at a world position, on a layer, a trigger or not.</summary>
+	public static GameObject Box(GameObject parent, string name, Vector3 position, Vector3 size, int layer, bool trigger)
+	{
+		GameObject go = Child(parent, name);
+		go.transform.position = position;
+		go.layer = layer;
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = size;
+		box.isTrigger = trigger;
+		return go;
+	}
+
+	/// <summary>Blank clips in every AudioClip field of a script.</summary>
+	public static void Clips(object script)
+	{
+		foreach (var field in script.GetType().GetFields())
+			if (field.FieldType == typeof(AudioClip)) field.SetValue(script, Clip(field.Name));
+	}
+
+	/// <summary>An object and everything below it on one layer.</summary>
+	public static void Layer(Transform t, int layer)
+	{
+		t.gameObject.layer = layer;
+		foreach (Transform child in t) Layer(child, layer);
+	}
+
 	/// <summary>Sets a script's public field by name (for long lists of like links).</summary>
 	public static void Link(object script, string field, object value)
 	{

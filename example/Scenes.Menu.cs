@@ -23,8 +23,7 @@ static partial class Scenes
 			"audio_source_one", "audio_dictor", "audio_fon", "audio_fon_menu" })
 			Build.Child(soundObj, source).AddComponent<AudioSource>();
 		Sound sound = soundObj.AddComponent<Sound>();
-		foreach (var field in typeof(Sound).GetFields())
-			if (field.FieldType == typeof(AudioClip)) field.SetValue(sound, Build.Clip(field.Name));
+		Build.Clips(sound);
 		sound.SoundsFon = new[] { Build.Clip("SoundsFon_1"), Build.Clip("SoundsFon_2") };
 
 		Build.Child(keep, "ImportCs").AddComponent(typeof(ImportCs));

@@ -26,11 +26,11 @@ static partial class Scenes
 
 		// The track: ground (the follow_ground rays), the hints' triggers (layer Ignore Raycast) and the wall (layer 22).
 		GameObject track = new GameObject("track");
-		TutorialBox(track, "ground", new Vector3(0f, -0.5f, 160f), new Vector3(400f, 1f, 340f), 9, false).tag = "road";
+		Build.Box(track, "ground", new Vector3(0f, -0.5f, 160f), new Vector3(400f, 1f, 340f), 9, false).tag = "road";
 		for (int n = 1; n <= 13; n++)
-			TutorialBox(track, "hint_" + n, new Vector3(0f, 1f, TutorialStops[n - 1]), new Vector3(400f, 4f, 1f), 2, true)
+			Build.Box(track, "hint_" + n, new Vector3(0f, 1f, TutorialStops[n - 1]), new Vector3(400f, 4f, 1f), 2, true)
 				.AddComponent<trigger_tutorial>().state = n;
-		TutorialBox(track, "wall", new Vector3(0f, 1f, 150f), new Vector3(400f, 4f, 1f), 22, false).tag = "eWallGlow";
+		Build.Box(track, "wall", new Vector3(0f, 1f, 150f), new Vector3(400f, 4f, 1f), 22, false).tag = "eWallGlow";
 
 		// The bike: controller_transform moves it, "motorcycle" leans, "motomesh" combines the fitted parts.
 		GameObject bike = new GameObject("controller_transform");
@@ -40,8 +40,8 @@ static partial class Scenes
 		bike.AddComponent<follow_ground_tutorial>();
 		bike.AddComponent<TimeRewind_tutorial>();
 		enemy_manager_tutorial enemies = bike.AddComponent<enemy_manager_tutorial>();
-		TutorialClips(controller);
-		TutorialClips(enemies);
+		Build.Clips(controller);
+		Build.Clips(enemies);
 		GameObject moto = Build.Child(bike, "motorcycle");
 		moto.AddComponent<animation_moto_tutorial>();
 		GameObject mesh = Build.Quad(moto, "motomesh");
@@ -52,7 +52,7 @@ static partial class Scenes
 		for (int i = 0; i < 9; i++) Build.Quad(elements, "element_" + i);
 		foreach (string name in new[] { "trigger_moto", "trigger_camera" })
 		{
-			GameObject trigger = TutorialBox(bike, name, new Vector3(0f, 0.5f, 0f), new Vector3(0.5f, 1f, 1.5f), 11, true);
+			GameObject trigger = Build.Box(bike, name, new Vector3(0f, 0.5f, 0f), new Vector3(0.5f, 1f, 1.5f), 11, true);
 			trigger.AddComponent<controller_trigger_tutorial>();
 		}
 		Build.Quad(bike, "sparks");
@@ -99,7 +99,7 @@ static partial class Scenes
 		foreach (string hint in TutorialHints) Build.Text(hints, "text_hint_" + (hints.transform.childCount + 1), Vector3.zero, hint);
 		foreach (string effect in new[] { "NitroCamera", "NitroFirst", "RewindScreen" })   // the screens of nitro (third, first person) and rewind
 			Build.Text(hud, effect, new Vector3(0f, 1.2f, 0f), effect == "RewindScreen" ? "<< rewind" : "nitro");
-		TutorialLayer(hud.transform, LayerMask.NameToLayer("GameMenu"));
+		Build.Layer(hud.transform, LayerMask.NameToLayer("GameMenu"));
 
 		value.ScaleHp = bars[0];
 		value.ScaleShield = bars[1];
@@ -134,28 +134,5 @@ static partial class Scenes
 		t.targetObjElement = elements.transform;
 		t.MaterialBase = Build.Mat("MaterialBase");
 		t.MaterialGhost = Build.Mat("MaterialGhost");
-	}
-
-	/// <summary>A box collider of the given world size on a layer, a trigger or not.</summary>
-	static GameObject TutorialBox(GameObject parent, string name, Vector3 position, Vector3 size, int layer, bool trigger)
-	{
-		GameObject go = Build.Child(parent, name, position);
-		go.transform.localScale = size;
-		go.layer = layer;
-		go.AddComponent<BoxCollider>().isTrigger = trigger;
-		return go;
-	}
-
-	/// <summary>Blank clips in every AudioClip field of a script.</summary>
-	static void TutorialClips(object script)
-	{
-		foreach (var field in script.GetType().GetFields())
-			if (field.FieldType == typeof(AudioClip)) field.SetValue(script, Build.Clip(field.Name));
-	}
-
-	static void TutorialLayer(Transform t, int layer)
-	{
-		t.gameObject.layer = layer;
-		foreach (Transform child in t) TutorialLayer(child, layer);
 	}
 }

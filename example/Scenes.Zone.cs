@@ -52,7 +52,7 @@ static partial class Scenes
 		collision_manager damage = bike.AddComponent<collision_manager>();
 		bike.AddComponent<TimeRewind>();
 		controller_value value = bike.AddComponent<controller_value>();
-		ZoneClips(damage);
+		Build.Clips(damage);
 		GameObject moto = Build.Child(bike, "motorcycle", new Vector3(0f, 0.35f, 0f));
 		moto.transform.localEulerAngles = new Vector3(270f, 90f, 0f);
 		moto.AddComponent<controller_animation>();
@@ -72,7 +72,7 @@ static partial class Scenes
 		Build.Child(moto, "moto_center");
 		foreach (string name in new[] { "trigger_moto", "trigger_camera" })
 		{
-			GameObject trigger = ZoneBox(bike, name, new Vector3(0f, 0.5f, 0f), new Vector3(0.6f, 1f, 1.8f), 11, true);
+			GameObject trigger = Build.Box(bike, name, new Vector3(0f, 0.5f, 0f), new Vector3(0.6f, 1f, 1.8f), 11, true);
 			trigger.tag = "player";
 			trigger.AddComponent<controller_trigger>();
 		}
@@ -129,7 +129,7 @@ static partial class Scenes
 		Vector2 at = new Vector2(rect.x + rect.width / 2, rect.y + rect.height / 2);
 		tuning.transform.localPosition = new Vector3((at.x / Screen.width * 2 - 1) * Build.ViewHalfHeight * Screen.width / Screen.height,
 			(1 - at.y / Screen.height * 2) * Build.ViewHalfHeight, 0f);
-		ZoneLayer(hud.transform, LayerMask.NameToLayer("GameMenu"));
+		Build.Layer(hud.transform, LayerMask.NameToLayer("GameMenu"));
 		g.TextLevelC.layer = LayerMask.NameToLayer("NewMenu");
 
 		// The screens over the race, shown with the game's cameras off: each with its own camera (NewMenu).
@@ -166,7 +166,7 @@ static partial class Scenes
 		s.Camera_2 = camMenu;
 		foreach (string text in new[] { "TextTime", "TextBonus", "TextMaxSpeed", "TextHealth", "TextShield", "CoinTime", "CoinBonus", "CoinMaxSpeed", "CoinHealth", "CoinShield", "CoinTotal" })
 			Build.Link(s, text, Build.Text(result, "result_" + text));
-		foreach (GameObject screen in new[] { pause, noAds, crash, result }) ZoneLayer(screen.transform, LayerMask.NameToLayer("NewMenu"));
+		foreach (GameObject screen in new[] { pause, noAds, crash, result }) Build.Layer(screen.transform, LayerMask.NameToLayer("NewMenu"));
 
 		// The track: the levels' stages and doors, and the lanes, cut into zones.
 		float[] times = ZoneTimes[n - 1], stageAt = new float[5], doorAt = new float[5];
@@ -185,16 +185,16 @@ static partial class Scenes
 		for (int k = 1; k <= count; k++)
 		{
 			float from = ZoneStart + ZoneLength * (k - 1);
-			ZoneBox(Build.Child(zones, "zone_" + k), "ground", new Vector3(0f, -0.5f, from + ZoneLength / 2), new Vector3(ZoneWidth, 1f, ZoneLength), 9, false).tag = "road";
-			GameObject over = ZoneBox(triggers, "triggers_" + k, new Vector3(0f, 1f, from + ZoneLength / 2), new Vector3(ZoneWidth, 6f, ZoneLength), 24, true);
-			ZoneBox(over, "enter", new Vector3(0f, 1f, from + 0.5f), new Vector3(ZoneWidth, 4f, 1f), 24, true).AddComponent<trigger_zone>();
+			Build.Box(Build.Child(zones, "zone_" + k), "ground", new Vector3(0f, -0.5f, from + ZoneLength / 2), new Vector3(ZoneWidth, 1f, ZoneLength), 9, false).tag = "road";
+			GameObject over = Build.Box(triggers, "triggers_" + k, new Vector3(0f, 1f, from + ZoneLength / 2), new Vector3(ZoneWidth, 6f, ZoneLength), 24, true);
+			Build.Box(over, "enter", new Vector3(0f, 1f, from + 0.5f), new Vector3(ZoneWidth, 4f, 1f), 24, true).AddComponent<trigger_zone>();
 		}
 		GameObject stages = new GameObject("stages"), doors = new GameObject("doors");
 		g.targetStage = stages.transform;
 		g.targetDoor = doors.transform;
 		for (int i = 0; i < 5; i++)
 		{
-			ZoneBox(stages, "stage_" + (i + 1), new Vector3(0f, 1.5f, stageAt[i]), new Vector3(ZoneWidth, 3f, 1f), 2, true).AddComponent<stage_complete>().level = i + 1;
+			Build.Box(stages, "stage_" + (i + 1), new Vector3(0f, 1.5f, stageAt[i]), new Vector3(ZoneWidth, 3f, 1f), 2, true).AddComponent<stage_complete>().level = i + 1;
 			ZoneDoor(doors, i + 1, doorAt[i]);
 			ZoneLaneItems(triggers, ZoneBonuses, -ZoneLane, stageAt[i], doorAt[i]);
 			ZoneLaneItems(triggers, ZoneHazards[i], ZoneLane, stageAt[i], doorAt[i]);
@@ -215,13 +215,13 @@ static partial class Scenes
 		g.RemoveAdsScene = noAds;
 		g.MaterialBase = Build.Mat("MaterialBase");
 		g.MaterialGhost = Build.Mat("MaterialGhost");
-		ZoneClips(g);
+		Build.Clips(g);
 	}
 
 	/// <summary>Door N (targetDoor's child): its box the bike passes (door_level), the closed door's box before it (eDoor, on when it shuts), its leaves and camera.</summary>
 	static void ZoneDoor(GameObject doors, int level, float at)
 	{
-		GameObject door = ZoneBox(doors, "door_" + level, new Vector3(0f, 1.5f, at), new Vector3(ZoneWidth, 3f, 1f), 2, true);
+		GameObject door = Build.Box(doors, "door_" + level, new Vector3(0f, 1.5f, at), new Vector3(ZoneWidth, 3f, 1f), 2, true);
 		door_level d = door.AddComponent<door_level>();
 		d.level = level;
 		d.DoorLeft = Build.Quad(door, "DoorLeft", new Vector3(-3f, 0f, 0f), 6f, 3f);
@@ -230,7 +230,7 @@ static partial class Scenes
 		d.DoorRight.AddComponent<Animation>();
 		d.AnimLeft = new AnimationClip { name = "AnimLeft", length = 2f };
 		d.AnimRight = new AnimationClip { name = "AnimRight", length = 2f };
-		GameObject closed = ZoneBox(door, "door_closed", new Vector3(0f, 1.5f, at - 1.5f), new Vector3(ZoneWidth, 3f, 1f), 2, true);
+		GameObject closed = Build.Box(door, "door_closed", new Vector3(0f, 1.5f, at - 1.5f), new Vector3(ZoneWidth, 3f, 1f), 2, true);
 		closed.tag = "eDoor";
 		d.ColliderTrigger = closed.collider;
 		d.ColliderTrigger.enabled = false;
@@ -252,7 +252,7 @@ static partial class Scenes
 			Transform zone = triggers.transform.Find("triggers_" + (1 + (int)((z - ZoneStart) / ZoneLength)));
 			string[] w = items[i].Split(' ');
 			string tag = w[0];
-			GameObject item = ZoneBox(zone.gameObject, w[w.Length - 1], new Vector3(x, 1f, z), new Vector3(ZoneWidth / 2 - 2.5f, 2f, tag == "hole" ? 4f : 1f), tag.StartsWith("e") ? 22 : 2, true);
+			GameObject item = Build.Box(zone.gameObject, w[w.Length - 1], new Vector3(x, 1f, z), new Vector3(ZoneWidth / 2 - 2.5f, 2f, tag == "hole" ? 4f : 1f), tag.StartsWith("e") ? 22 : 2, true);
 			if (tag == "hole")
 			{
 				item.AddComponent<hole>().trigger = item.collider;
@@ -277,34 +277,9 @@ static partial class Scenes
 		return screen;
 	}
 
-	/// <summary>A box collider of the given size on a layer, a trigger or not.</summary>
-	static GameObject ZoneBox(GameObject parent, string name, Vector3 position, Vector3 size, int layer, bool trigger)
-	{
-		GameObject go = Build.Child(parent, name);
-		go.transform.position = position;
-		go.layer = layer;
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = size;
-		box.isTrigger = trigger;
-		return go;
-	}
-
 	static GameObject ZoneOff(GameObject go)
 	{
 		go.active = false;
 		return go;
-	}
-
-	/// <summary>Blank clips in every AudioClip field of a script.</summary>
-	static void ZoneClips(object script)
-	{
-		foreach (var field in script.GetType().GetFields())
-			if (field.FieldType == typeof(AudioClip)) field.SetValue(script, Build.Clip(field.Name));
-	}
-
-	static void ZoneLayer(Transform t, int layer)
-	{
-		t.gameObject.layer = layer;
-		foreach (Transform child in t) ZoneLayer(child, layer);
 	}
 }

@@ -72,6 +72,23 @@ static class Play
 		return o.ToString();
 	}
 
+	/// <summary>A saved game with zone N open and these figures changed, to zone N's race as the bike starts off.</summary>
+	public static void Race(int zone, params string[] saved)
+	{
+		Fresh(Saved.Game(saved.Concat(new[] { "RATE_IT=1", "OPEN_ZONE_" + zone + "=1" }).ToArray()));
+		ToMainMenu();
+		string[] go = { "tap mmTimeMode", "wait 3", "tap zmRight", "wait 2", "tap zmRight", "wait 2" };
+		Type(go.Take(2 + 2 * zone).Append("tap zmPlay").Append("wait 6").ToArray());
+		Assert.Equal("zone_" + zone, Application.loadedLevelName);
+	}
+
+	/// <summary>Rides on till the bike is at z, then types the commands.</summary>
+	public static string At(float z, params string[] then)
+	{
+		for (int i = 0; i < 900 && GameObject.Find("controller_transform").transform.position.z < z; i++) Type("wait 0.1");
+		return Type(then);
+	}
+
 	/// <summary>From a fresh start to the main menu.</summary>
 	public static string ToMainMenu() { return Type("wait 5", "tap", "wait 3", "show"); }
 }

@@ -8,23 +8,8 @@ using Xunit;
 // Jobs 14, 15, 16: the pause, crash and result screens over the race, in zone 2 of the example's track.
 static class Zone2
 {
-	// A saved game with zone 2 open, to its race.
-	public static void Ride()
-	{
-		Play.Fresh(Saved.Game("RATE_IT=1", "OPEN_ZONE_2=1"));
-		Play.ToMainMenu();
-		Play.Type("tap mmTimeMode", "wait 3", "tap zmRight", "wait 2", "tap zmRight", "wait 2", "tap zmPlay", "wait 3");
-	}
-
-	// Rides on till the bike is at z, then types the commands.
-	public static string At(float z, params string[] then)
-	{
-		for (int i = 0; i < 900 && GameObject.Find("controller_transform").transform.position.z < z; i++) Play.Type("wait 0.1");
-		return Play.Type(then);
-	}
-
 	// Level 1: the electric ball and a stone of the right lane, the left lane's bonuses, then the centre.
-	public static void HitsThenBonuses() { At(20, "hold D 0.5"); At(100, "hold A 0.8"); At(255, "hold D 0.45"); }
+	public static void HitsThenBonuses() { Play.At(20, "hold D 0.5"); Play.At(100, "hold A 0.8"); Play.At(255, "hold D 0.45"); }
 
 	// Rides on till the screen shows; its buttons appear on real time.
 	public static string Until(string screen)
@@ -48,8 +33,8 @@ public class PauseAndCrashTests
 	[Fact]
 	public void Job14_PauseStopsTheRaceAndItsButtonsResumeRestartOpenRemoveAdsOrLeave()
 	{
-		Zone2.Ride();
-		Zone2.At(40);
+		Play.Race(2);
+		Play.At(40);
 		foreach (var (pause, resume) in new[] { ("key P", "tap pmResume"), ("key Escape", "key Escape"), ("tap gmPause", "tap pmResume") })
 		{
 			string paused = Play.Type(pause, "wait 2", "show");
@@ -68,7 +53,7 @@ public class PauseAndCrashTests
 		foreach (string restart in new[] { "tap pmRestart", "key N" })
 		{
 			Assert.Contains("m_text_Time: 0.00", Play.Type(restart, "wait 0.5", "show"));
-			Assert.True(Clock(Zone2.At(40, "show")) > 2000);   // level 1 starts again
+			Assert.True(Clock(Play.At(40, "show")) > 2000);   // level 1 starts again
 			Play.Type("key P", "wait 2");
 		}
 
@@ -85,14 +70,14 @@ public class PauseAndCrashTests
 		Assert.Contains(Regex.Match(shown, "crash_TextHelp: (.*)").Groups[1].Value.Trim(), new[] { cause, 3 }.Select(i => scene_crash.TEXT_HELP[i].Replace("\n", " | ")));
 
 	// The electric ball and stones of level 1's right lane take the shield, then the HP.
-	static string HpCrash() { Zone2.At(20, "hold D 0.5"); return Zone2.Until("CrashScene"); }
+	static string HpCrash() { Play.At(20, "hold D 0.5"); return Zone2.Until("CrashScene"); }
 
 	[Fact]
 	public void Job15_AShutDoorOrNoHpEndsInTheCrashScreenSavedWhoseButtonsRestartOrLeave()
 	{
-		Zone2.Ride();
-		Zone2.At(40, "key P", "wait 6", "key Escape");   // the pause screen's draws: the crash's 1-in-9 random hint is not drawn
-		Zone2.At(365, "hold D 0.5");   // the right lane past level 2's hole: level 3's pads slow the bike till its door shuts
+		Play.Race(2);
+		Play.At(40, "key P", "wait 6", "key Escape");   // the pause screen's draws: the crash's 1-in-9 random hint is not drawn
+		Play.At(365, "hold D 0.5");   // the right lane past level 2's hole: level 3's pads slow the bike till its door shuts
 		string door = Zone2.Until("CrashScene");
 		Assert.Contains("buttons: cmRestart cmMainMenu cmGarage", door);
 		Assert.Equal(0f, Time.timeScale);
@@ -115,9 +100,9 @@ public class PauseAndCrashTests
 	[Fact]
 	public void CrashCoinsAreLevelsPassedBonusesAndTopSpeed()
 	{
-		Zone2.Ride();
+		Play.Race(2);
 		Zone2.HitsThenBonuses();
-		int before = Zone2.N(Zone2.At(320, "hold D 0.6", "show"), "coins");   // then the hole of level 2
+		int before = Zone2.N(Play.At(320, "hold D 0.6", "show"), "coins");   // then the hole of level 2
 		string c = Zone2.Until("CrashScene");
 		Hint(c, 1);
 		int F(string label) => Zone2.N(c, "crash_" + label);
@@ -141,9 +126,9 @@ public class ResultTests : IClassFixture<ResultTests.Finish>
 		public readonly float TimeLeft;
 		public Finish()
 		{
-			Zone2.Ride();
+			Play.Race(2);
 			Zone2.HitsThenBonuses();
-			(Before, Result, TimeLeft) = (Zone2.At(600, "show"), Zone2.Until("ResultScene"), scene_game.TIME_TEMP);
+			(Before, Result, TimeLeft) = (Play.At(600, "show"), Zone2.Until("ResultScene"), scene_game.TIME_TEMP);
 		}
 	}
 

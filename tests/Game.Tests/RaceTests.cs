@@ -9,24 +9,7 @@ using Xunit;
 // Jobs 11, 12, 13 and 18: the race (left lane bonuses, right lane hazards), and its rules.
 public class RaceTests
 {
-	/// <summary>A saved game with these figures changed, to zone N's race as the bike starts off.</summary>
-	static void Race(int zone, params string[] saved)
-	{
-		Play.Fresh(Saved.Game(saved.Concat(new[] { "RATE_IT=1", "OPEN_ZONE_" + zone + "=1" }).ToArray()));
-		Play.ToMainMenu();
-		string[] go = { "tap mmTimeMode", "wait 3", "tap zmRight", "wait 2", "tap zmRight", "wait 2" };
-		Play.Type(go.Take(2 + 2 * zone).Append("tap zmPlay").Append("wait 6").ToArray());
-		Assert.Equal("zone_" + zone, Application.loadedLevelName);
-	}
-
 	static Vector3 Bike => GameObject.Find("controller_transform").transform.position;
-
-	/// <summary>Rides on to z, then types the commands.</summary>
-	static string At(float z, params string[] then)
-	{
-		for (int i = 0; i < 600 && Bike.z < z; i++) Play.Type("wait 0.1");
-		return Play.Type(then);
-	}
 
 	/// <summary>The last figure shown after a label (0 written as o).</summary>
 	static float N(string shown, string label) =>
@@ -35,7 +18,7 @@ public class RaceTests
 	[Fact]
 	public void Job11_TheBikeSteersEachLevelCountsDownToItsAlarmItsDoorAddsWhatIsLeftTheFifthFinishes()
 	{
-		Race(1);
+		Play.Race(1);
 		Play.Type("hold A 0.4", "wait 0.5");
 		Assert.True(Bike.x < -3);
 		Play.Type("hold gmRight 0.4", "wait 0.5");
@@ -59,21 +42,21 @@ public class RaceTests
 	[Fact]
 	public void Job12_RewindWallsAndBonusesChangeTimeBarsSpeedAndCoins()
 	{
-		Race(1, "USE_NITRO=1");
+		Play.Race(1, "USE_NITRO=1");
 		float before = N(Play.Type("hold A 0.4", "wait 3.5", "show"), "m_text_Time: ");
 		string s = Play.Type("wait 2", "show");   // bonusTRewind: back to the stage, its time again
 		Assert.Contains("RewindScreen: << rewind", s);
 		Assert.True(N(s, "m_text_Time: ") > before);
-		s = At(65, "hold D 0.7", "wait 2", "show");   // right lane: the stone wall takes shield, not HP, and speed
+		s = Play.At(65, "hold D 0.7", "wait 2", "show");   // right lane: the stone wall takes shield, not HP, and speed
 		Assert.True(N(s, "ScaleShield ") < 95 && s.Contains("ScaleHp 40%") && N(s, "m_text_Speed: ") < 100);
-		At(131, "key LeftAlt", "hold A 0.7");   // nitro spent; back to the bonuses
-		Assert.True(N(At(225, "show"), "m_text_Speed: ") > 200);   // speedPlus
-		Assert.Contains("TextScore: +", At(265, "show"));   // bonusCoins' ring
+		Play.At(131, "key LeftAlt", "hold A 0.7");   // nitro spent; back to the bonuses
+		Assert.True(N(Play.At(225, "show"), "m_text_Speed: ") > 200);   // speedPlus
+		Assert.Contains("TextScore: +", Play.At(265, "show"));   // bonusCoins' ring
 		Assert.True(settings.IS_GHOST);
-		At(302);
+		Play.At(302);
 		Assert.Equal(0.2f, Time.timeScale, 2);   // bonusTScale
-		s = At(335, "show");
-		string after = At(395, "wait 2", "show");   // bonusShield, bonusNitro, the ring's coins
+		s = Play.At(335, "show");
+		string after = Play.At(395, "wait 2", "show");   // bonusShield, bonusNitro, the ring's coins
 		Assert.Equal(N(s, "ScaleShield ") + 5, N(after, "ScaleShield "));
 		Assert.True(N(after, "ScaleNitro ") - N(s, "ScaleNitro ") >= 6 && N(after, "coins: ") > 150);
 	}
@@ -81,7 +64,7 @@ public class RaceTests
 	[Fact]
 	public void Job13_EachAbilityByKeyThenByButtonSpendsItsCountAndEnds()
 	{
-		Race(1, "USE_NITRO=1", "TSCALE_COUNT=2", "GHOST_COUNT=2", "TIMEREWIND_COUNT=2");
+		Play.Race(1, "USE_NITRO=1", "TSCALE_COUNT=2", "GHOST_COUNT=2", "TIMEREWIND_COUNT=2");
 		string s = Play.Type("wait 3", "key LeftAlt", "wait 2", "show");
 		Assert.True(settings.IS_NITRO && N(s, "m_text_Speed: ") > 160);
 		Play.Type("wait 4", "tap buttonNitro");   // it ended; all the nitro was spent
@@ -106,7 +89,7 @@ public class RaceTests
 	[Fact]
 	public void Job18_TheOverlayPausesItsTimeFieldsSetTheLevelTimeBackResumes()
 	{
-		Race(1);
+		Play.Race(1);
 		string s = Play.Type("tap options", "wait 1", "show");
 		Assert.Contains("slider 18 Max Speed", s);
 		Assert.Contains("Time Level 1:  field 150", s);
@@ -122,18 +105,18 @@ public class RaceTests
 	[Fact]
 	public void HazardsTakeTheShieldFirstAndWithoutItTheHpEachThroughArmor()
 	{
-		Race(2, "ARMOR=3");
+		Play.Race(2, "ARMOR=3");
 		Play.Type("hold D 0.7");
-		string s = At(97, "hold A 0.6", "wait 2", "show");   // the electric ball took the shield: the stone took HP, 40 / armor 3
+		string s = Play.At(97, "hold A 0.6", "wait 2", "show");   // the electric ball took the shield: the stone took HP, 40 / armor 3
 		Assert.True(s.Contains("ScaleShield 0%") && s.Contains("ScaleHp 27%") && Bike.x < 1);
-		Assert.Contains("ScaleHp 27%  ScaleShield 100%", At(320, "show"));
-		Assert.True(N(At(1130, "hold D 0.7", "wait 0.5", "show"), "m_text_Speed: ") < 120);   // speedMinus halves the speed
+		Assert.Contains("ScaleHp 27%  ScaleShield 100%", Play.At(320, "show"));
+		Assert.True(N(Play.At(1130, "hold D 0.7", "wait 0.5", "show"), "m_text_Speed: ") < 120);   // speedMinus halves the speed
 		Play.Type("hold A 0.6", "wait 0.5");
 		Assert.True(Bike.x < 1);
-		float shield = N(At(1440, "hold D 0.7", "show"), "ScaleShield ");
+		float shield = N(Play.At(1440, "hold D 0.7", "show"), "ScaleShield ");
 		foreach (float z in new[] { 1490, 1530, 1570, 1610 })   // past eWallGlow, eBox, eRing, eFanGlow
 		{
-			s = At(z, "show");
+			s = Play.At(z, "show");
 			Assert.True(N(s, "ScaleShield ") < shield && s.Contains("ScaleHp 27%"), s);
 			shield = N(s, "ScaleShield ");
 		}
@@ -142,16 +125,16 @@ public class RaceTests
 	[Fact]
 	public void ALevelsTimeIsTheZonesPlusWhatTheDoorLeftItsProgressStaysOnARestart()
 	{
-		Race(2);
-		string s = At(25, "show");
+		Play.Race(2);
+		string s = Play.At(25, "show");
 		Assert.InRange(N(s, "m_text_Time: "), 24f, 25f);   // zone 2, level 1: 25 s
 		Assert.Contains("progress: 0,0,5,", s);
-		float left = N(At(292, "wait 1", "show"), "TextLevelC: + ");
-		s = At(325, "show");
+		float left = N(Play.At(292, "wait 1", "show"), "TextLevelC: + ");
+		s = Play.At(325, "show");
 		Assert.InRange(N(s, "m_text_Time: "), 49 + left, 50 + left);
 		Assert.Contains("progress: 0,0,20,", s);
 		Play.Type("key P", "wait 1", "tap pmRestart");   // the race starts over
-		s = At(25, "show");
+		s = Play.At(25, "show");
 		Assert.InRange(N(s, "m_text_Time: "), 24f, 25f);
 		Assert.Contains("progress: 0,0,20,", s);
 	}
@@ -159,10 +142,10 @@ public class RaceTests
 	[Fact]
 	public void AbilitiesNeedACountAndWhatIsSpentIsSavedWhenTheRaceEnds()
 	{
-		Race(1, "TSCALE_COUNT=1");
+		Play.Race(1, "TSCALE_COUNT=1");
 		string s = Play.Type("hold D 0.7", "show");   // into the electric ball and the stones
 		Assert.True(s.Contains("m_text_TScale: x1") && !s.Contains("Ghost") && !s.Contains("TRewind"));
-		At(30, "key G", "key Q");
+		Play.At(30, "key G", "key Q");
 		Assert.False(settings.IS_GHOST || settings.IS_TIMEREWIND);
 		s = Play.Type("key LeftControl", "wait 0.5", "show");
 		Assert.True(Time.timeScale < 1 && !s.Contains("TScale"));
