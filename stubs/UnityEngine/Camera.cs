@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
 	public class Camera : Behaviour
 	{
@@ -14,18 +14,11 @@ namespace UnityEngine
 		public float orthographicSize = 5;
 		public int cullingMask = -1;
 		public float depth;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = Color.black;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
 		public float aspect { get { return Screen.width * rect.width / (Screen.height * rect.height); } }
-
-		public static Camera main
-		{
-			get { return allCameras.FirstOrDefault(c => c.gameObject.tag == "MainCamera"); }
-		}
 
 		public static Camera[] allCameras
 		{

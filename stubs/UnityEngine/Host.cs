@@ -17,13 +17,9 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForFixedUpdate : YieldInstruction { }
-	public class WaitForEndOfFrame : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal IEnumerator routine;
 		internal bool done;
 		internal Func<bool> ready;
@@ -34,7 +30,6 @@ namespace UnityEngine
 		internal string scene;
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public int priority;
 	}
 
 	public static class Host
@@ -91,7 +86,6 @@ namespace UnityEngine
 			{
 				fixedTime += step;
 				Time.deltaTime = step;
-				Time.fixedTime = fixedTime;
 				Broadcast("FixedUpdate");
 				Physics.Step();
 				StartPending();
@@ -152,8 +146,6 @@ namespace UnityEngine
 			return m;
 		}
 
-		internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name) != null; }
-
 		/// <summary>Sends a message to a script as Unity does: by name, errors logged, not thrown.</summary>
 		internal static object Call(MonoBehaviour mb, string name, object arg)
 		{
@@ -202,8 +194,6 @@ namespace UnityEngine
 		internal static void Deactivate(GameObject g)
 		{
 			coroutines.RemoveAll(c => c.owner.gameObject == g);
-			foreach (Component c in g.components.ToArray())
-				if (c is MonoBehaviour mb && mb.awoken && mb.enabled && !mb.destroyed) Call(mb, "OnDisable", null);
 		}
 
 		// ---- coroutines ----
@@ -242,12 +232,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerator Later(MonoBehaviour mb, string method, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Call(mb, method, null);
-		}
-
 		// ---- destruction ----
 
 		internal static void Destroy(Object obj, float t)
@@ -281,7 +265,6 @@ namespace UnityEngine
 			{
 				if (c is Transform) { DestroyNow(c.gameObject); return; }
 				if (c is MonoBehaviour mb) coroutines.RemoveAll(x => x.owner == mb);
-				if (c is MonoBehaviour m2 && m2.awoken && m2.enabled && c.gameObject.active) Call(m2, "OnDisable", null);
 				c.gameObject.components.Remove(c);
 				c.destroyed = true;
 			}

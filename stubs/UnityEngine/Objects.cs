@@ -25,12 +25,8 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public int GetInstanceID() { return GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Host.Destroy(obj, 0); }
-		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -46,7 +42,6 @@ namespace UnityEngine
 				.SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray<Object>();
 		}
 
-		public static Object Instantiate(Object original) { return Host.Clone(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object o = Host.Clone(original);
@@ -66,8 +61,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -144,14 +137,10 @@ namespace UnityEngine
 		public Animation animation { get { return (Animation)GetComponent(typeof(Animation)); } }
 		public Collider collider { get { return (Collider)GetComponent(typeof(Collider)); } }
 		public Rigidbody rigidbody { get { return (Rigidbody)GetComponent(typeof(Rigidbody)); } }
-		public AudioSource audio { get { return (AudioSource)GetComponent(typeof(AudioSource)); } }
-		public Light light { get { return (Light)GetComponent(typeof(Light)); } }
 		public Camera camera { get { return (Camera)GetComponent(typeof(Camera)); } }
-		public GUITexture guiTexture { get { return (GUITexture)GetComponent(typeof(GUITexture)); } }
 
 		public bool CompareTag(string t) { return tag == t; }
 
-		public void SendMessage(string method) { SendMessage(method, null); }
 		public void SendMessage(string method, object value)
 		{
 			foreach (Component c in components.ToArray())
@@ -162,11 +151,6 @@ namespace UnityEngine
 		{
 			return Host.objects.FirstOrDefault(g => g.active && g.name == name);
 		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return Host.objects.FirstOrDefault(g => g.active && g.tag == tag);
-		}
 	}
 
 	public class Component : Object
@@ -174,23 +158,14 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
 		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return gameObject.GetComponentsInChildren(type, includeInactive); }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Animation animation { get { return gameObject.animation; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public AudioSource audio { get { return gameObject.audio; } }
-		public Light light { get { return gameObject.light; } }
 		public Camera camera { get { return gameObject.camera; } }
-		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
-		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
-		public void SendMessage(string method) { gameObject.SendMessage(method, null); }
 	}
 
 	public class Behaviour : Component
@@ -203,8 +178,8 @@ namespace UnityEngine
 			{
 				if (value == isEnabled) return;
 				isEnabled = value;
-				if (gameObject != null && gameObject.active && this is MonoBehaviour mb && mb.awoken)
-					Host.Call(mb, value ? "OnEnable" : "OnDisable", null);
+				if (value && gameObject != null && gameObject.active && this is MonoBehaviour mb && mb.awoken)
+					Host.Call(mb, "OnEnable", null);
 			}
 		}
 	}
@@ -217,27 +192,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string method) { return Host.StartCoroutine(this, (IEnumerator)Host.Call(this, method, null)); }
-		public void StopCoroutine(string method) { Host.coroutines.RemoveAll(c => c.owner == this && c.method == method); }
-		public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
-		public void Invoke(string method, float time) { StartCoroutine(Host.Later(this, method, time)); }
 	}
 
 	[AttributeUsage(AttributeTargets.Method)]
 	public class ContextMenu : Attribute { public ContextMenu(string name) { } }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public class ExecuteInEditMode : Attribute { }
 }

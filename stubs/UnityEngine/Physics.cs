@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Collider : Component
@@ -96,7 +95,7 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider { }
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public class Rigidbody : Component
 	{
@@ -127,8 +126,6 @@ namespace UnityEngine
 			int k1 = a * 32 + b, k2 = b * 32 + a;
 			if (ignore) { ignored.Add(k1); ignored.Add(k2); } else { ignored.Remove(k1); ignored.Remove(k2); }
 		}
-		public static void IgnoreLayerCollision(int a, int b) { IgnoreLayerCollision(a, b, true); }
-		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains(a * 32 + b); }
 
 		internal static IEnumerable<Collider> All()
 		{
@@ -141,24 +138,6 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
 			return Raycast(ray, out hit, distance, layerMask, All());
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
-		{
-			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance)
-		{
-			return Raycast(new Ray(origin, direction), out hit, distance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
-		{
-			return Raycast(new Ray(origin, direction), out RaycastHit _, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			return Raycast(new Ray(origin, direction), out RaycastHit _, distance, DefaultRaycastLayers);
 		}
 
 		internal static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask, IEnumerable<Collider> colliders)
@@ -179,7 +158,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>One physics step: OnTriggerEnter / OnTriggerExit for trigger boxes that start or stop overlapping.</summary>
+		/// <summary>One physics step: OnTriggerEnter for trigger boxes that start overlapping.</summary>
 		internal static void Step()
 		{
 			List<Collider> all = All().ToList();
@@ -200,12 +179,6 @@ namespace UnityEngine
 				if (!pair.Item1.Live || !pair.Item2.Live) continue;
 				Send(pair.Item1, "OnTriggerEnter", pair.Item2);
 				Send(pair.Item2, "OnTriggerEnter", pair.Item1);
-			}
-			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
-			{
-				if (pair.Item1.destroyed || pair.Item2.destroyed) continue;
-				Send(pair.Item1, "OnTriggerExit", pair.Item2);
-				Send(pair.Item2, "OnTriggerExit", pair.Item1);
 			}
 			touching.Clear();
 			foreach (var p in now) touching.Add(p);

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float fixedTime { get; internal set; }
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static float realtimeSinceStartup { get; internal set; }
@@ -28,29 +27,22 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = fixedTime = realtimeSinceStartup = 0;
+			time = deltaTime = realtimeSinceStartup = 0;
 			frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f;
 		}
 	}
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, Delete,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow,
-		RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu,
-		Mouse0, Mouse1, Mouse2
+		Escape,
+		A, C, D, G, N, P, Q,
+		RightArrow, LeftArrow,
+		LeftControl, LeftAlt
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
 	}
 
 	public static class Input
@@ -93,10 +85,8 @@ namespace UnityEngine
 		public static int touchCount { get { return pointer || pointerDown || pointerUp ? 1 : 0; } }
 		public static Touch GetTouch(int index)
 		{
-			TouchPhase phase = pointerDown ? TouchPhase.Began : pointerUp ? TouchPhase.Ended : TouchPhase.Stationary;
-			return new Touch { fingerId = 0, position = mousePosition, phase = phase };
+			return new Touch { position = mousePosition };
 		}
-		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 
 		internal static void EndFrame()
 		{
@@ -104,7 +94,7 @@ namespace UnityEngine
 			pointerDown = pointerUp = false;
 		}
 
-		/// <summary>OnMouseEnter/Exit/Down/Up/UpAsButton for the collider under the pointer, as Unity sends them.</summary>
+		/// <summary>OnMouseEnter/Exit/Down/Up for the collider under the pointer, as Unity sends them.</summary>
 		internal static void SendMouseEvents()
 		{
 			if (!pointer && !pointerDown && !pointerUp && !wasPointer) return;
@@ -125,7 +115,6 @@ namespace UnityEngine
 				GameObject p = pressed;
 				pressed = null;
 				Send(p, "OnMouseUp");
-				if (p == current) Send(p, "OnMouseUpAsButton");
 			}
 			wasPointer = pointer;
 		}
@@ -144,7 +133,7 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
+	public enum ThreadPriority { Low }
 
 	public static class Application
 	{
@@ -186,7 +175,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Data[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Data[key] = value.ToString("R", CultureInfo.InvariantCulture); }
-		public static void SetString(string key, string value) { Data[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
@@ -197,8 +185,6 @@ namespace UnityEngine
 		{
 			return Data.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float r) ? r : defaultValue;
 		}
-		public static string GetString(string key) { return Data.TryGetValue(key, out string v) ? v : ""; }
-		public static void DeleteAll() { Data.Clear(); }
 
 		public static void Save()
 		{
@@ -210,8 +196,6 @@ namespace UnityEngine
 	{
 		public static bool Quiet;
 		public static void Log(object message) { if (!Quiet) Console.WriteLine("log: " + message); }
-		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 	}
 
@@ -228,10 +212,6 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		public int value;
 		public static int NameToLayer(string name) { return Array.IndexOf(Host.LayerNames, name); }
-		public static string LayerToName(int layer) { return Host.LayerNames[layer]; }
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 }

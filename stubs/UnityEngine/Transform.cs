@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	// Only Space.Self is used: moves and turns are along the object's own axes.
+	public enum Space { Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -36,7 +37,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		public Transform Find(string name)
@@ -62,9 +62,9 @@ namespace UnityEngine
 			set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
@@ -76,28 +76,13 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 t) { Translate(t, Space.Self); }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-		public void Translate(Vector3 t, Space space) { position += space == Space.Self ? rotation * t : t; }
+		public void Translate(Vector3 t, Space space) { position += rotation * t; }
 
 		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
-		public void Rotate(Vector3 euler, Space space)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space space)
-		{
-			if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
+		public void Rotate(Vector3 euler, Space space) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -106,7 +91,6 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 point) { LookAt(point, Vector3.up); }
 		public void LookAt(Vector3 point, Vector3 up) { rotation = Quaternion.LookRotation(point - position, up); }
 	}
 }

@@ -2,11 +2,6 @@
 // coercion of a value to a type, string addition and equality.
 using System;
 
-namespace Boo.Lang
-{
-	internal static class Namespace { }
-}
-
 namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
