@@ -8,6 +8,7 @@
 // the level's time (level 1: 7 s less, which each next level gets again from its door), so a plain ride meets the
 // alarm near each door and reaches it with about 7 s left, and a slowed bike finds it shut.
 using System;
+using System.Linq;
 using UnityEngine;
 
 static partial class Scenes
@@ -31,8 +32,7 @@ static partial class Scenes
 
 	// The level times of zones 1..4 that the track is laid out for (scene_game.TIME_LEVEL as the game starts;
 	// the tuning overlay may change those, not the track).
-	static readonly float[][] ZoneTimes = { new float[] { 45, 70, 47, 52, 87 }, new float[] { 25, 50, 20, 41, 60 },
-		new float[] { 50, 50, 80, 65, 80 }, new float[] { 22, 45, 50, 40, 35 } };
+	static readonly float[][] ZoneTimes = scene_game.TIME_LEVEL.Select(times => (float[])times.Clone()).ToArray();
 
 	public static void Zone(int n)
 	{
