@@ -46,14 +46,14 @@ public static class Program
 		if (w.Length == 0) return "";
 		switch (w[0])
 		{
-			case "wait":
+			case "wait" when Number(w, 1):
 				Host.Run(Seconds(w, 1), Frame);
 				return "";
 			case "tap":
 				return Press(w.Length > 1 ? w[1] : null, 0);
-			case "hold":
+			case "hold" when w.Length > 1 && Number(w, 2):
 				return Press(w[1], Seconds(w, 2));
-			case "key":
+			case "key" when w.Length > 1:
 				if (!Enum.TryParse(w[1], out KeyCode key)) return "no key " + w[1];
 				Input.SetKey(key, true);
 				Host.Frame(Frame);
@@ -65,6 +65,12 @@ public static class Program
 			default:
 				return "commands: wait S, tap [NAME], hold NAME S, key KEY, show";
 		}
+	}
+
+	/// <summary>Whether word i is a number of seconds, or is left out.</summary>
+	static bool Number(string[] w, int i)
+	{
+		return w.Length <= i || float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
 	}
 
 	static float Seconds(string[] w, int i)

@@ -20,7 +20,7 @@ static partial class Scenes
 
 		GameObject soundObj = Build.Child(keep, "Sound");
 		foreach (string source in new[] { "audio_source_1", "audio_source_2", "audio_source_3", "audio_ray", "audio_button",
-			"audio_source_one", "audio_dictor", "audio_fon", "audio_fon_menu" })
+			"audio_source_one", "audio_source_loop", "audio_dictor", "audio_fon", "audio_fon_menu" })
 			Build.Child(soundObj, source).AddComponent<AudioSource>();
 		Sound sound = soundObj.AddComponent<Sound>();
 		Build.Clips(sound);

@@ -120,7 +120,7 @@ public class controller_tutorial : MonoBehaviour
 		{
 			isTScale = false;
 			isTimeScale = true;
-			timeStopTScale = Time.realtimeSinceStartup + 5;
+			timeStopTScale = Time.realtimeSinceStartup + ControllerValue.TIMESCALE_TIME;
 			audioTScale.clip = soundTScale1;
 			audioTScale.Play();
 			AudioListener.volume = 0.0f;
@@ -172,7 +172,7 @@ public class controller_tutorial : MonoBehaviour
 				transform.rotation = mPoint.mRotation;
 				CameraTransform.gameObject.transform.position = mPoint.cameraPosition;
 				CameraTransform.gameObject.transform.rotation = mPoint.cameraRotation;
-				settings.HP = mPoint.HP;
+				ControllerValue.HP = mPoint.HP;
 				
 				movSpeed = mPoint.movSpeed;
 				movSpeedR = 0;

@@ -355,7 +355,7 @@ public class scene_result : MonoBehaviour
         text = text.Replace("0", "o");
         if (text.Length > 3)
         {
-            string text2 = text.Substring(0, text.Length - 3);
+            string text2 = IntToStringPoint(n / 1000);
             string text3 = text.Substring(text.Length - 3, 3);
             text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(text2, "."), text3);
         }

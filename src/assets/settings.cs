@@ -415,7 +415,7 @@ public class settings : MonoBehaviour {
 		OPEN_ZONE[5] = true;
 		
 		for (int i=0; i<PROGRESS_ZONE.Length; i++)PROGRESS_ZONE[i] = 0;
-		for (int i=0; i<RECORDS_ZONE.Length-1; i++)RECORDS_ZONE[i] = 0;
+		for (int i=0; i<RECORDS_ZONE.Length; i++)RECORDS_ZONE[i] = 0;
 		
 		
 		openObj = new UnityScript.Lang.Array[COUNT_OBJ.Length];

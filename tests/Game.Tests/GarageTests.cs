@@ -77,6 +77,17 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void SellingTheHandlingPartTakesItsSteeringBack()
+	{
+		ToGarage(50000);
+		Right(9, "tap umBuy", "wait 0.4");   // Spoiler: handling
+		Assert.Equal(12f, settings.MAX_SPEED_R);
+		Assert.Contains("handling 0/0", Play.Type("tap umSell", "wait 0.5", "tap pmYes", "wait 0.5", "show"));
+		Assert.Equal(10f, settings.MAX_SPEED_R);
+		Assert.Equal(30f, settings.DELTA_SPEED_R);
+	}
+
+	[Fact]
 	public void UsingAndBuyingSetTheFiguresTheRaceReads()
 	{
 		ToGarage(200000);

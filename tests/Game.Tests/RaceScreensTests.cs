@@ -90,7 +90,9 @@ public class PauseAndCrashTests
 		Assert.Contains("crash_TextProgress: o%", hp);
 		Hint(hp, 2);
 		Assert.Contains("m_text_Time: 0.00", Play.Type("key N", "wait 1", "show"));
-		HpCrash();
+		Play.At(320, "hold D 0.6");   // level 2's hole, short of where the door shut the first ride
+		Zone2.Until("CrashScene");
+		Assert.InRange(Vector3.Distance(GameObject.Find("Camera").transform.position, GameObject.Find("motorcycle").transform.position), 0f, 15f);
 		Assert.Contains("umBuy", Play.Type("tap cmGarage", "wait 4", "show"));
 		Play.Type("tap umBack", "wait 3", "tap zmPlay", "wait 3");
 		HpCrash();

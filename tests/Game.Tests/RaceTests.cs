@@ -92,7 +92,9 @@ public class RaceTests
 		Play.Race(1);
 		string s = Play.Type("tap options", "wait 1", "show");
 		Assert.Contains("slider 18 Max Speed", s);
-		Assert.Contains("Time Level 1:  field 150", s);
+		Assert.Contains("Time Level 1:  field 45", s);   // zone 1's own
+		typeof(options).GetField("stringToEdit_1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(Object.FindObjectOfType(typeof(options)), "150");   // typed into the field
 		Vector3 at = Bike;
 		Play.Type("wait 2");
 		Assert.Equal(at, Bike);

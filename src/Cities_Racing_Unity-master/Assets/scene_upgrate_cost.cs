@@ -48,7 +48,7 @@
 		s = s.Replace("0", "o");
 		if (s.Length > 3)
 		{
-			string a = s.Substring(0, s.Length - 3);
+			string a = IntToString(n / 1000);
 			string b = s.Substring(s.Length - 3, 3);
 			s = (a + ".") + (b);
 		}

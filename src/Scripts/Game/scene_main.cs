@@ -491,7 +491,7 @@ public class scene_main : MonoBehaviour
 
         if (result.Length > 3)
         {
-            string a = result.Substring(0, result.Length - 3);
+            string a = IntToString(n / 1000);
 
             string b = result.Substring(result.Length - 3, 3);
 

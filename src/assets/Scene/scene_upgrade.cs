@@ -740,6 +740,9 @@ using UnityScript.Lang;
 				Buy.active = true;
 				Sell.active = false;
 				settings.HANDLING_MAX--;
+				if (settings.HANDLING > settings.HANDLING_MAX) settings.HANDLING = settings.HANDLING_MAX;
+				settings.MAX_SPEED_R = settings.HANDLING_MAX_SPEED_R[settings.HANDLING];
+				settings.DELTA_SPEED_R = settings.HANDLING_DELTA_SPEED_R[settings.HANDLING];
 				CombineMoto();
 			}
 			else if (IsValue(settings.buyObj[index][d], 3) && index == 7 && settings.HP_COUNT > 2) {
@@ -1955,7 +1958,7 @@ using UnityScript.Lang;
 		formattedNumber = formattedNumber.Replace('0', 'o');
 
 		if (formattedNumber.Length > 3) {
-		 	string s1 = formattedNumber.Substring (0, formattedNumber.Length - 3);
+		 	string s1 = IntToStringPoint (n / 1000);
  			string s2 = formattedNumber.Substring (formattedNumber.Length - 3, 3);
  			formattedNumber = s1 + "." + s2;		
  		}

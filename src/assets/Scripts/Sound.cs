@@ -36,6 +36,7 @@ public class Sound : MonoBehaviour {
 		audioRay = (AudioSource)GameObject.Find("audio_ray").GetComponent(typeof(AudioSource));
 		audioButton = (AudioSource)GameObject.Find("audio_button").GetComponent(typeof(AudioSource));
 		audioSourceOne = (AudioSource)GameObject.Find("audio_source_one").GetComponent(typeof(AudioSource));
+		audioSourceLoop = (AudioSource)GameObject.Find("audio_source_loop").GetComponent(typeof(AudioSource));
 		audioSourceDictor = (AudioSource)GameObject.Find("audio_dictor").GetComponent(typeof(AudioSource));
 		audioFon = (AudioSource)GameObject.Find("audio_fon").GetComponent(typeof(AudioSource));
 		audioFonMenu = (AudioSource)GameObject.Find("audio_fon_menu").GetComponent(typeof(AudioSource));

@@ -59,12 +59,13 @@ public class TimeRewind : MonoBehaviour {
 			mPoint = (Point)(ArrFIFO[ArrFIFO.length - time]);             			
 			for(int i =0;i<time;i++) ArrFIFO.RemoveAt(ArrFIFO.length-1);
 		}else{
-			mPoint = (Point)(ArrFIFO[ArrFIFO.length - 1]);             						
+			mPoint = (Point)(ArrFIFO[0]);             						
 		}						
 		return mPoint;
 	}
 	public  void  resetState (){
 		ArrFIFO.Clear();
+		ArrFIFO.Add(new Point(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, settings.HP, Controller.movSpeed, scene_game.TIME_TEMP));
 	}	
 	public  void  setPause ( bool state  ){
 		isPause = state;

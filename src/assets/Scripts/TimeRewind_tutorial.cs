@@ -37,7 +37,7 @@ public class TimeRewind_tutorial : MonoBehaviour {
 		maxSize = 30 * speedFrame;
 		ArrFIFO = new UnityScript.Lang.Array () ; 
 		for(int i = 0;i < maxSize;i++){
-			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, settings.HP, Controller.movSpeed);
+			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, ((controller_value_tutorial)GetComponent(typeof(controller_value_tutorial))).HP, Controller.movSpeed);
 			ArrFIFO.Add(mPoint);
 		}
 		tempTime = Time.time + 1/(float)speedFrame;			    
@@ -46,7 +46,7 @@ public class TimeRewind_tutorial : MonoBehaviour {
 		if(isPause) return;		
 		if(Time.time >= tempTime){			
 			if(ArrFIFO.length == maxSize) ArrFIFO.RemoveAt(0);
-			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, settings.HP, Controller.movSpeed);
+			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, ((controller_value_tutorial)GetComponent(typeof(controller_value_tutorial))).HP, Controller.movSpeed);
 			ArrFIFO.Add(mPoint);
 			tempTime = Time.time + 1/(float)speedFrame;
 		}			
@@ -57,7 +57,7 @@ public class TimeRewind_tutorial : MonoBehaviour {
 			mPoint = (tPoint)(ArrFIFO[ArrFIFO.length - time]);             			
 			for(int i =0;i<time;i++) ArrFIFO.RemoveAt(ArrFIFO.length-1);
 		}else{
-			mPoint = (tPoint)(ArrFIFO[ArrFIFO.length - 1]);             						
+			mPoint = (tPoint)(ArrFIFO[0]);             						
 		}						
 		return mPoint;
 	}

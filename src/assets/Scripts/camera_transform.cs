@@ -291,6 +291,7 @@ using UnityScript.Lang;
 			this.IS_RESTART = !this.IS_RESTART;
 			this.cameraDistance = 1f;
 			this.cameraSpeedUp = 11;
+			this.newPosition = Vector3.zero;
 			this.setViewCamera(false);
 			this.StartCoroutine_Auto(this.transformStart());
 		}

@@ -127,7 +127,7 @@ public class follow_ground_ : MonoBehaviour
 		}
 
 // Point B
-		bPosition	= rHit.point - rRay.direction * (dist / 2);
+		bPosition	= inPipe ? rHit.point - rRay.direction * (dist / 2) : rPosition;
 		bDirection	= - transform.up;
 		bRay		= new Ray (bPosition, bDirection);
 		Debug.DrawLine (bRay.origin, bRay.origin + bRay.direction * bDistance, Color.cyan);
@@ -142,6 +142,7 @@ public class follow_ground_ : MonoBehaviour
 		// Right Rotation
 		targetDr = rHit.point - rRay.direction * (dist / 2) - transform.position;
 
+		if(!inGroundA || !inGroundB) return;
 		targetQ.SetLookRotation(transform.position - bHit.point, aHit.normal);
 		
 		transform.rotation = Quaternion.Lerp (transform.rotation, targetQ, 20 * Time.deltaTime / Time.timeScale);

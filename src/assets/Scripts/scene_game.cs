@@ -462,6 +462,7 @@ public class scene_game : MonoBehaviour {
 			
 			yield return null;
 		}
+		if (settings.IS_GHOST_TEMP) yield break;
 		settings.IS_GHOST = false;
 		Moto.renderer.material = MaterialBase;
 		for (i = 0; i < openE.length; i++){
@@ -595,9 +596,9 @@ public class scene_game : MonoBehaviour {
 	}
 	
 	public void setElectro() {
+		if (!ELECTRO_DAMAGE) TEMP_SHIELD = settings.SHIELD;
 		ELECTRO_DAMAGE = true;
 		LightingCircle.SetActiveRecursively(true);
-		TEMP_SHIELD = settings.SHIELD;
 		settings.SHIELD = 0;
 		ELECTRO_STOPTIME = Time.time + 10;
 		audioElectro.Play();

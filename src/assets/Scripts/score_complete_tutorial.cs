@@ -102,12 +102,13 @@ public class score_complete_tutorial : MonoBehaviour
         {
             speedScore = 31 - Mathf.Abs(270 - transform.localEulerAngles.y) / 2;
             Score_2.transform.localScale = new Vector3((startScale.x + (speedScore * 0.01f)), (startScale.y + (speedScore * 0.01f)), (startScale.z + (speedScore * 0.01f)));
+            int lastScore = settings.TEMP_SCORE;
             tempScore += (speedScore * Time.deltaTime / Time.timeScale);
             settings.TEMP_SCORE = ((int)(tempScore));
             if (settings.TEMP_SCORE > 0)
             {
                 Text.text = RuntimeServices.op_Addition("+", IntToString(settings.TEMP_SCORE));
-                mSound.playButtonSound(4);
+                if (settings.TEMP_SCORE != lastScore) mSound.playButtonSound(4);
             }
         }
         if (Time.time >= timeStop)

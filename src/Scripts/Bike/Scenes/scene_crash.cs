@@ -332,7 +332,7 @@ public class scene_crash : MonoBehaviour
 		
 		if(string_.Length > 3)
 		{
-			string str01 = string_.Substring(0, string_.Length - 3);
+			string str01 = IntToStringPoint(n / 1000);
 			string str02 = string_.Substring(string_.Length - 3, 3);
 			string_ = str01 + "." + str02;
 		}

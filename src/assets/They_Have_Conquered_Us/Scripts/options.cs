@@ -115,6 +115,11 @@ public class options : MonoBehaviour {
             if (GUI.Button (this.optionsRect, "| |")) {
                 this.optionsMode = true;
                 Time.timeScale = 0f;
+                this.stringToEdit_1 = scene_game.TIME_LEVEL[scene_game.ZONE - 1][0].ToString();
+                this.stringToEdit_2 = scene_game.TIME_LEVEL[scene_game.ZONE - 1][1].ToString();
+                this.stringToEdit_3 = scene_game.TIME_LEVEL[scene_game.ZONE - 1][2].ToString();
+                this.stringToEdit_4 = scene_game.TIME_LEVEL[scene_game.ZONE - 1][3].ToString();
+                this.stringToEdit_5 = scene_game.TIME_LEVEL[scene_game.ZONE - 1][4].ToString();
             }
         } else {
             GUI.DrawTexture (new Rect (0f, 0f, Screen.width, Screen.height), this.LabelTex);

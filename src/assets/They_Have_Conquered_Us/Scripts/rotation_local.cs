@@ -12,7 +12,7 @@ public class rotation_local : MonoBehaviour {
     }
 
     public virtual void Update () {
-        this.angleZ = this.angleZ + 130 * (Time.realtimeSinceStartup - this.timeTemp) % 360;
+        this.angleZ = (this.angleZ + 130 * (Time.realtimeSinceStartup - this.timeTemp)) % 360;
         transform.localEulerAngles = new Vector3(
                 transform.localEulerAngles.x, 
                 transform.localEulerAngles.y, 

@@ -78,13 +78,13 @@ public class controller_animation : UnityEngine.MonoBehaviour
 		}
 		if (!this.Controller.right && this.right)
 		{
-			this.index = 0;
+			this.index = this.left ? 2 : 0;
 			this.right = false;
 			this.speedTemp = 0;
 		}
 		if (!this.Controller.left && this.left)
 		{
-			this.index = 0;
+			this.index = this.right ? 1 : 0;
 			this.left = false;
 			this.speedTemp = 0;
 		}

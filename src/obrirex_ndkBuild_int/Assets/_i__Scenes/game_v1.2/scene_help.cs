@@ -220,6 +220,7 @@ public class scene_help : MonoBehaviour
 			StartCoroutine_Auto(enableObj((GameObject)nextPage));
 			wantedPosition = PositionCam[index];
 		}
+		((buttonRayMouse)Right.GetComponent(typeof(buttonRayMouse))).stateUp = false;
 		if (((buttonRayMouse)Left.GetComponent(typeof(buttonRayMouse))).stateUp && index - 1 >= 0)
 		{
 			((buttonRayMouse)Left.GetComponent(typeof(buttonRayMouse))).stateUp = false;
@@ -239,6 +240,7 @@ public class scene_help : MonoBehaviour
 			StartCoroutine_Auto(enableObj((GameObject)previousPage));
 			wantedPosition = PositionCam[index];
 		}
+		((buttonRayMouse)Left.GetComponent(typeof(buttonRayMouse))).stateUp = false;
 		CameraTarget.transform.position = Vector3.Lerp(CameraTarget.transform.position, wantedPosition, 3f * Time.deltaTime);
 	}
 
