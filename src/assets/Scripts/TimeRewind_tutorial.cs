@@ -27,6 +27,7 @@ public class TimeRewind_tutorial : MonoBehaviour {
 	private bool isPause;
 	private GameObject cam;
 	private controller_tutorial Controller;
+	private controller_value_tutorial ControllerValue;
 	private tPoint mPoint;	
 	public TimeRewind_tutorial (){
 		 speedFrame = 10;
@@ -34,10 +35,11 @@ public class TimeRewind_tutorial : MonoBehaviour {
 	public  void  Start (){					
 		cam = GameObject.Find("Camera") ;
 		Controller = ( controller_tutorial ) (GameObject.Find("controller_transform").GetComponent(typeof( controller_tutorial )));
+		ControllerValue = ( controller_value_tutorial ) (GetComponent(typeof( controller_value_tutorial )));
 		maxSize = 30 * speedFrame;
 		ArrFIFO = new UnityScript.Lang.Array () ; 
 		for(int i = 0;i < maxSize;i++){
-			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, ((controller_value_tutorial)GetComponent(typeof(controller_value_tutorial))).HP, Controller.movSpeed);
+			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, ControllerValue.HP, Controller.movSpeed);
 			ArrFIFO.Add(mPoint);
 		}
 		tempTime = Time.time + 1/(float)speedFrame;			    
@@ -46,7 +48,7 @@ public class TimeRewind_tutorial : MonoBehaviour {
 		if(isPause) return;		
 		if(Time.time >= tempTime){			
 			if(ArrFIFO.length == maxSize) ArrFIFO.RemoveAt(0);
-			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, ((controller_value_tutorial)GetComponent(typeof(controller_value_tutorial))).HP, Controller.movSpeed);
+			mPoint = new tPoint(transform.position, transform.rotation, cam.transform.position, cam.transform.rotation, ControllerValue.HP, Controller.movSpeed);
 			ArrFIFO.Add(mPoint);
 			tempTime = Time.time + 1/(float)speedFrame;
 		}			
