@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 10: the garage, and the rules it rests on.
+// The garage, and the rules it rests on.
 public class GarageTests
 {
 	static void ToGarage(int coins)

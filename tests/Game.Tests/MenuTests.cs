@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2-8: the menu screens, reached from the start with taps and keys only.
+// The menu screens, reached from the start with taps and keys only.
 public class MenuTests
 {
 	static string Prefs() { return File.ReadAllText(Play.Prefs); }

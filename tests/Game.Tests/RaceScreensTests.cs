@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14, 15, 16: the pause, crash and result screens over the race, in zone 2 of the example's track.
+// The pause, crash and result screens over the race, in zone 2 of the example's track.
 static class Zone2
 {
 	// Level 1: the electric ball and a stone of the right lane, the left lane's bonuses, then the centre.
@@ -31,7 +31,7 @@ public class PauseAndCrashTests
 	static int Clock(string shown) => Zone2.N(shown, "m_text_Time");
 
 	[Fact]
-	public void Job14_PauseStopsTheRaceAndItsButtonsResumeRestartOpenRemoveAdsOrLeave()
+	public void PauseStopsTheRaceAndItsButtonsResumeRestartOpenRemoveAdsOrLeave()
 	{
 		Play.Race(2);
 		Play.At(40);
@@ -73,7 +73,7 @@ public class PauseAndCrashTests
 	static string HpCrash() { Play.At(20, "hold D 0.5"); return Zone2.Until("CrashScene"); }
 
 	[Fact]
-	public void Job15_AShutDoorOrNoHpEndsInTheCrashScreenSavedWhoseButtonsRestartOrLeave()
+	public void AShutDoorOrNoHpEndsInTheCrashScreenSavedWhoseButtonsRestartOrLeave()
 	{
 		Play.Race(2);
 		Play.At(40, "key P", "wait 6", "key Escape");   // the pause screen's draws: the crash's 1-in-9 random hint is not drawn
@@ -138,7 +138,7 @@ public class ResultTests : IClassFixture<ResultTests.Finish>
 	public ResultTests(Finish ride) { this.ride = ride; }
 
 	[Fact]
-	public void Job16_TheFifthDoorShowsTheResultSavesAndSendsTheRecordOpensZone3AndShares()
+	public void TheFifthDoorShowsTheResultSavesAndSendsTheRecordOpensZone3AndShares()
 	{
 		int total = Zone2.N(ride.Result, "result_CoinTotal");
 		Assert.Contains("buttons: rmReplay rmNextZone rmFacebook rmTwitter rmMail", ride.Result);

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11, 12, 13 and 18: the race (left lane bonuses, right lane hazards), and its rules.
+// The race (left lane bonuses, right lane hazards), and its rules.
 public class RaceTests
 {
 	static Vector3 Bike => GameObject.Find("controller_transform").transform.position;
@@ -16,7 +16,7 @@ public class RaceTests
 		float.Parse(Regex.Matches(shown, Regex.Escape(label) + @"([\d.o]+)").Last().Groups[1].Value.Replace('o', '0'), CultureInfo.InvariantCulture);
 
 	[Fact]
-	public void Job11_TheBikeSteersEachLevelCountsDownToItsAlarmItsDoorAddsWhatIsLeftTheFifthFinishes()
+	public void TheBikeSteersEachLevelCountsDownToItsAlarmItsDoorAddsWhatIsLeftTheFifthFinishes()
 	{
 		Play.Race(1);
 		Play.Type("hold A 0.4", "wait 0.5");
@@ -40,7 +40,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job12_RewindWallsAndBonusesChangeTimeBarsSpeedAndCoins()
+	public void RewindWallsAndBonusesChangeTimeBarsSpeedAndCoins()
 	{
 		Play.Race(1, "USE_NITRO=1");
 		float before = N(Play.Type("hold A 0.4", "wait 3.5", "show"), "m_text_Time: ");
@@ -62,7 +62,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job13_EachAbilityByKeyThenByButtonSpendsItsCountAndEnds()
+	public void EachAbilityByKeyThenByButtonSpendsItsCountAndEnds()
 	{
 		Play.Race(1, "USE_NITRO=1", "TSCALE_COUNT=2", "GHOST_COUNT=2", "TIMEREWIND_COUNT=2");
 		string s = Play.Type("wait 3", "key LeftAlt", "wait 2", "show");
@@ -87,7 +87,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job18_TheOverlayPausesItsTimeFieldsSetTheLevelTimeBackResumes()
+	public void TheOverlayPausesItsTimeFieldsSetTheLevelTimeBackResumes()
 	{
 		Play.Race(1);
 		string s = Play.Type("tap options", "wait 1", "show");

@@ -3,7 +3,7 @@ using PhoneServices;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the phone's services behind ImportCs answer the game through its own callbacks.
+// The phone's services behind ImportCs answer the game through its own callbacks.
 public class ServicesTests
 {
 	[Fact]

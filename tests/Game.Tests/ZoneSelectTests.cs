@@ -17,7 +17,7 @@ static class Saved
 	}
 }
 
-// Job 9: zone select.
+// Zone select.
 public class ZoneSelectTests
 {
 	[Fact]
