@@ -73,50 +73,29 @@ public class scene_main : MonoBehaviour
     {
         index = 0;
         mButtons = new UnityScript.Lang.Array();
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Component)targetButtons).transform);
-
-        while (enumerator.MoveNext())
+        foreach (Transform child in targetButtons.transform)
         {
-            object v = enumerator.Current;
+            mButtons.Add(child.gameObject);
 
-            if (!(v is Transform))
-                v = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(v, typeof(Transform));
-
-            Transform child = (Transform)v;
-
-            mButtons.Add(((Component)child).gameObject);
-
-            UnityRuntimeServices.Update(enumerator, child);
-
-            if (((UnityEngine.Object)child).name == "mmSettings")
+            if (child.name == "mmSettings")
             {
-                SettingsObj = ((Component)child).gameObject;
-
-                UnityRuntimeServices.Update(enumerator, child);
+                SettingsObj = child.gameObject;
             }
-            else if (((UnityEngine.Object)child).name == "mmGetCoins")
+            else if (child.name == "mmGetCoins")
             {
-                GetCoinsObj = ((Component)child).gameObject;
-
-                UnityRuntimeServices.Update(enumerator, child);
+                GetCoinsObj = child.gameObject;
             }
-            else if (((UnityEngine.Object)child).name == "mmTimeMode")
+            else if (child.name == "mmTimeMode")
             {
-                TimeModeObj = ((Component)child).gameObject;
-
-                UnityRuntimeServices.Update(enumerator, child);
+                TimeModeObj = child.gameObject;
             }
-            else if (((UnityEngine.Object)child).name == "mmRecords")
+            else if (child.name == "mmRecords")
             {
-                RecordsObj = ((Component)child).gameObject;
-
-                UnityRuntimeServices.Update(enumerator, child);
+                RecordsObj = child.gameObject;
             }
-            else if (((UnityEngine.Object)child).name == "mmRemoveAds")
+            else if (child.name == "mmRemoveAds")
             {
-                RemoveAdsObj = ((Component)child).gameObject;
-
-                UnityRuntimeServices.Update(enumerator, child);
+                RemoveAdsObj = child.gameObject;
             }
         }
 

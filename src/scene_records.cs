@@ -43,76 +43,57 @@ public class scene_records : MonoBehaviour
     {
         index = 0;
         mButtons = new UnityScript.Lang.Array();
-        var enumerator = UnityRuntimeServices.GetEnumerator(targetButtons.transform);
-        while (enumerator.MoveNext())
+        foreach (Transform child in targetButtons.transform)
         {
-            var child = (Transform)enumerator.Current;
             mButtons.Add(child.gameObject);
-            UnityRuntimeServices.Update(enumerator, child);
             if (child.name == "imBack")
             {
                 Back = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             if (child.name == "imMe")
             {
                 Me = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             if (child.name == "imTop")
             {
                 Top = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             if (child.name == "imLeft")
             {
                 Left = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             if (child.name == "imRight")
             {
                 Right = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             if (child.name == "imUp")
             {
                 Up = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             if (child.name == "imDown")
             {
                 Down = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
         }
         mTextN = new UnityScript.Lang.Array();
         {
-            var enumerator2 = UnityRuntimeServices.GetEnumerator(targetTextN.transform);
-            while (enumerator2.MoveNext())
+            foreach (Transform child in targetTextN.transform)
             {
-                var child = (Transform)enumerator2.Current;
                 mTextN.Add(child.gameObject);
-                UnityRuntimeServices.Update(enumerator2, child);
             }
         }
         mTextP = new UnityScript.Lang.Array();
         {
-            var enumerator3 = UnityRuntimeServices.GetEnumerator(targetTextP.transform);
-            while (enumerator3.MoveNext())
+            foreach (Transform child in targetTextP.transform)
             {
-                var child = (Transform)enumerator3.Current;
                 mTextP.Add(child.gameObject);
-                UnityRuntimeServices.Update(enumerator3, child);
             }
         }
         mTextS = new UnityScript.Lang.Array();
         {
-            var enumerator4 = UnityRuntimeServices.GetEnumerator(targetTextS.transform);
-            while (enumerator4.MoveNext())
+            foreach (Transform child in targetTextS.transform)
             {
-                var child = (Transform)enumerator4.Current;
                 mTextS.Add(child.gameObject);
-                UnityRuntimeServices.Update(enumerator4, child);
             }
         }
         mSound = (Sound)(UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound);

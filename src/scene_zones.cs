@@ -99,41 +99,32 @@ public class scene_zones : MonoBehaviour
     {
         mImport = FindObjectOfType(typeof(ImportCs)) as ImportCs;
         mButtons = new Array();
-        var enumerator = UnityRuntimeServices.GetEnumerator(targetButtons.transform);
-        while (enumerator.MoveNext())
+        foreach (Transform child in targetButtons.transform)
         {
-            Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
             mButtons.Add(child.gameObject);
-            UnityRuntimeServices.Update(enumerator, child);
             if (child.name == "zmLeft")
             {
                 this.Left = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             else if (child.name == "zmRight")
             {
                 this.Right = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             else if (child.name == "zmPlay")
             {
                 this.Play = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             else if (child.name == "zmUpgrade")
             {
                 this.Upgrade = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             else if (child.name == "zmHelp")
             {
                 this.HelpZone = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
             else if (child.name == "zmBack")
             {
                 this.Back = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
             }
         }
 
@@ -143,12 +134,9 @@ public class scene_zones : MonoBehaviour
         LoadingScene = FindObjectOfType(typeof(label_screen)) as label_screen;
         Count = targetObj.childCount;
         ZonesObj = new Array();
-        var enumerator3 = UnityRuntimeServices.GetEnumerator(targetObj.transform);
-        while (enumerator3.MoveNext())
+        foreach (Transform child in targetObj.transform)
         {
-            Transform child = (Transform)RuntimeServices.Coerce(enumerator3.Current, typeof(Transform));
             ZonesObj.Add(child.gameObject);
-            UnityRuntimeServices.Update(enumerator3, child);
         }
 
         PositionV = new Vector3[22];
@@ -331,12 +319,9 @@ public class scene_zones : MonoBehaviour
                 indexTemp += -1;
                 trans = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
                 ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).enabled = false;
-                var enumerator5 = UnityRuntimeServices.GetEnumerator(trans.transform);
-                while (enumerator5.MoveNext())
+                foreach (Transform child in trans.transform)
                 {
-                    Transform child2 = (Transform)RuntimeServices.Coerce(enumerator5.Current, typeof(Transform));
-                    child2.gameObject.active = false;
-                    UnityRuntimeServices.Update(enumerator5, child2);
+                    child.gameObject.active = false;
                 }
             }
         }
@@ -357,12 +342,9 @@ public class scene_zones : MonoBehaviour
                 indexTemp += 1;
                 trans = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
                 ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).enabled = false;
-                var enumerator8 = UnityRuntimeServices.GetEnumerator(trans.transform);
-                while (enumerator8.MoveNext())
+                foreach (Transform child in trans.transform)
                 {
-                    Transform child3 = (Transform)RuntimeServices.Coerce(enumerator8.Current, typeof(Transform));
-                    child3.gameObject.active = false;
-                    UnityRuntimeServices.Update(enumerator8, child3);
+                    child.gameObject.active = false;
                 }
             }
         }
@@ -442,12 +424,9 @@ public class scene_zones : MonoBehaviour
                         index = indexTemp;
                         transT = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
                         ((buttonRayMouse)transT.GetComponent(typeof(buttonRayMouse))).enabled = true;
-                        var enumerator = UnityRuntimeServices.GetEnumerator(transT.transform);
-                        while (enumerator.MoveNext())
+                        foreach (Transform child in transT.transform)
                         {
-                            Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
                             child.gameObject.active = true;
-                            UnityRuntimeServices.Update(enumerator, child);
                         }
 
                         for (var j = 0; j < ZonesObj.length; j += 1)
@@ -490,12 +469,9 @@ public class scene_zones : MonoBehaviour
                         index = indexTemp;
                         transT = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
                         ((buttonRayMouse)transT.GetComponent(typeof(buttonRayMouse))).enabled = true;
-                        var enumerator2 = UnityRuntimeServices.GetEnumerator(transT.transform);
-                        while (enumerator2.MoveNext())
+                        foreach (Transform child in transT.transform)
                         {
-                            Transform child = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
                             child.gameObject.active = true;
-                            UnityRuntimeServices.Update(enumerator2, child);
                         }
 
                         for (var j = 0; j < ZonesObj.length; j += 1)
@@ -760,12 +736,9 @@ public class scene_zones : MonoBehaviour
                 trans.renderer.material = MaterialLock;
             }
 
-            var enumerator = UnityRuntimeServices.GetEnumerator(trans.transform);
-            while (enumerator.MoveNext())
+            foreach (Transform child in trans.transform)
             {
-                Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
                 transT = child.gameObject;
-                UnityRuntimeServices.Update(enumerator, child);
                 transT.active = false;
             }
 
@@ -786,12 +759,9 @@ public class scene_zones : MonoBehaviour
 
         trans = (GameObject)RuntimeServices.Coerce(ZonesObj[ind], typeof(GameObject));
         ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).enabled = true;
-        var enumerator2 = UnityRuntimeServices.GetEnumerator(trans.transform);
-        while (enumerator2.MoveNext())
+        foreach (Transform child in trans.transform)
         {
-            Transform child = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
             transT = child.gameObject;
-            UnityRuntimeServices.Update(enumerator2, child);
             transT.active = true;
         }
 
