@@ -107,17 +107,17 @@ public class scene_main : MonoBehaviour
 
         haveTemp = 0;
 
-        mSound = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(Sound)), typeof(Sound)) as Sound;
+        mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
 
-        LoadingScene = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(label_screen)), typeof(label_screen)) as label_screen;
+        LoadingScene = UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
 
-        mImport = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(ImportCs)), typeof(ImportCs)) as ImportCs;
+        mImport = UnityEngine.Object.FindObjectOfType(typeof(ImportCs)) as ImportCs;
 
-        ((Behaviour)ScreenGui).enabled = true;
+        ScreenGui.enabled = true;
 
-        ((Component)ScreenGui).gameObject.transform.position = Vector3.zero;
+        ScreenGui.gameObject.transform.position = Vector3.zero;
 
-        ((Component)ScreenGui).gameObject.transform.localScale = Vector3.zero;
+        ScreenGui.gameObject.transform.localScale = Vector3.zero;
 
         int b;
 
@@ -135,7 +135,7 @@ public class scene_main : MonoBehaviour
 
         ScreenGui.color = u = d;
 
-        ScreenGui.pixelInset = new Rect((float)0, (float)0, (float)UnityEngine.Screen.width, (float)UnityEngine.Screen.height);
+        ScreenGui.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
 
         closeComponent(mButtons);
 
@@ -160,7 +160,7 @@ public class scene_main : MonoBehaviour
         {
             if (UnityEngine.Random.Range(0, 10) > 4)
             {
-                ((Component)DisplayRay).gameObject.active = true;
+                DisplayRay.gameObject.active = true;
 
                 DisplayRay.startRay();
 
@@ -171,16 +171,7 @@ public class scene_main : MonoBehaviour
             {
                 index = UnityEngine.Random.Range(0, mButtons.length);
 
-                scene_main a = this;
-
-                scene_main b = this;
-
-                object d = mButtons[index];
-
-                if (!(d is GameObject))
-                    d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
-
-                a.StartCoroutine_Auto(b.setColor((GameObject)d));
+                StartCoroutine_Auto(setColor((GameObject)mButtons[index]));
             }
 
             timeRand = Time.time + 5;
@@ -277,7 +268,7 @@ public class scene_main : MonoBehaviour
 
     public virtual void readRay()
     {
-        if (((Component)DisplayRay).gameObject.active)
+        if (DisplayRay.gameObject.active)
         {
             if (!(DisplayRay.offset < 0.7f))
                 if (!SettingsObj.active)
@@ -315,7 +306,7 @@ public class scene_main : MonoBehaviour
 
         closeObjects(mButtons);
 
-        ((Behaviour)ScreenGui).enabled = true;
+        ScreenGui.enabled = true;
 
         int a = 1;
 
@@ -387,7 +378,7 @@ public class scene_main : MonoBehaviour
         {
             a += 1.5f * Time.deltaTime;
 
-            obj.renderer.material.color = new Color(a, a, a, (float)1);
+            obj.renderer.material.color = new Color(a, a, a, 1);
 
             yield return null;
         }
@@ -396,7 +387,7 @@ public class scene_main : MonoBehaviour
         {
             a -= 1 * Time.deltaTime;
 
-            obj.renderer.material.color = new Color(a, a, a, (float)1);
+            obj.renderer.material.color = new Color(a, a, a, 1);
 
             yield return null;
         }
@@ -415,7 +406,7 @@ public class scene_main : MonoBehaviour
         {
             a += 1 * Time.deltaTime;
 
-            obj.renderer.material.color = new Color(a, a, a, (float)1);
+            obj.renderer.material.color = new Color(a, a, a, 1);
 
             yield return null;
         }
@@ -424,7 +415,7 @@ public class scene_main : MonoBehaviour
         {
             a -= 0.3f * Time.deltaTime;
 
-            obj.renderer.material.color = new Color(a, a, a, (float)1);
+            obj.renderer.material.color = new Color(a, a, a, 1);
 
             yield return null;
         }
@@ -457,7 +448,7 @@ public class scene_main : MonoBehaviour
             yield return null;
         }
 
-        ((Behaviour)gui).enabled = false;
+        gui.enabled = false;
     }
 
     public virtual string IntToString(int n)
@@ -486,12 +477,7 @@ public class scene_main : MonoBehaviour
 
         for (int b = 0; b < Obj.length; b++)
         {
-            object d = Obj[b];
-
-            if (!(d is GameObject))
-                d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
-
-            a = (GameObject)d;
+            a = (GameObject)Obj[b];
 
             a.active = false;
         }
@@ -503,14 +489,9 @@ public class scene_main : MonoBehaviour
 
         for (int b = 0; b < Obj.length; b++)
         {
-            object d = Obj[b];
+            a = (GameObject)Obj[b];
 
-            if (!(d is GameObject))
-                d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
-
-            a = (GameObject)d;
-
-            ((Behaviour)(buttonRay)a.GetComponent(typeof(buttonRay))).enabled = false;
+            ((buttonRay)a.GetComponent(typeof(buttonRay))).enabled = false;
         }
     }
 
@@ -520,26 +501,21 @@ public class scene_main : MonoBehaviour
 
         for (int b = 0; b < Obj.length; b++)
         {
-            object d = Obj[b];
+            a = (GameObject)Obj[b];
 
-            if (!(d is GameObject))
-                d = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(GameObject));
-
-            a = (GameObject)d;
-
-            ((Behaviour)(buttonRay)a.GetComponent(typeof(buttonRay))).enabled = true;
+            ((buttonRay)a.GetComponent(typeof(buttonRay))).enabled = true;
         }
     }
 
     public virtual IEnumerator closeGame()
     {
-        yield return LoadingScene.StartCoroutine_Auto(LoadingScene.CloseLabelFinish((float)3));
+        yield return LoadingScene.StartCoroutine_Auto(LoadingScene.CloseLabelFinish(3));
 
         mSound.stopSoundFon();
 
-        ((Behaviour)Camera_1).enabled = false;
+        Camera_1.enabled = false;
 
-        ((Behaviour)Camera_2).enabled = false;
+        Camera_2.enabled = false;
 
         mImport.finish();
 

@@ -96,9 +96,9 @@ public class scene_records : MonoBehaviour
                 mTextS.Add(child.gameObject);
             }
         }
-        mSound = (Sound)(UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound);
-        LoadingScene = (label_screen)(UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen);
-        mImport = (ImportCs)(UnityEngine.Object.FindObjectOfType(typeof(ImportCs)) as ImportCs);
+        mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
+        LoadingScene = UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
+        mImport = UnityEngine.Object.FindObjectOfType(typeof(ImportCs)) as ImportCs;
         ScreenGui.enabled = true;
         ScreenGui.gameObject.transform.position = Vector3.zero;
         ScreenGui.gameObject.transform.localScale = Vector3.zero;
@@ -122,7 +122,7 @@ public class scene_records : MonoBehaviour
     }
     public virtual void Update()
     {
-        if (settings.IS_LOADET && Time.time >= (float)timeRand)
+        if (settings.IS_LOADET && Time.time >= timeRand)
         {
             if (UnityEngine.Random.Range(0, 10) > 4)
             {
@@ -226,21 +226,21 @@ public class scene_records : MonoBehaviour
     {
         if (DisplayRay.gameObject.active)
         {
-            if (DisplayRay.offset >= (float)0.6 && !Back.active)
+            if (DisplayRay.offset >= 0.6f && !Back.active)
                 StartCoroutine_Auto(openColor(Back));
-            if (DisplayRay.offset >= (float)0.2 && !Me.active)
+            if (DisplayRay.offset >= 0.2f && !Me.active)
                 StartCoroutine_Auto(openColor(Me));
-            if (DisplayRay.offset >= (float)0.2 && !Top.active)
+            if (DisplayRay.offset >= 0.2f && !Top.active)
                 StartCoroutine_Auto(openColor(Top));
-            if (DisplayRay.offset >= (float)0.5 && !Left.active)
+            if (DisplayRay.offset >= 0.5f && !Left.active)
                 StartCoroutine_Auto(openColor(Left));
-            if (DisplayRay.offset >= (float)0.3 && !Right.active)
+            if (DisplayRay.offset >= 0.3f && !Right.active)
                 StartCoroutine_Auto(openColor(Right));
-            if (DisplayRay.offset >= (float)0.2 && !Down.active)
+            if (DisplayRay.offset >= 0.2f && !Down.active)
                 StartCoroutine_Auto(openColor(Down));
-            if (DisplayRay.offset >= (float)0.2 && !Up.active)
+            if (DisplayRay.offset >= 0.2f && !Up.active)
                 StartCoroutine_Auto(openColor(Up));
-            if (DisplayRay.offset >= (float)0.2)
+            if (DisplayRay.offset >= 0.2f)
                 if (ScreenGui.color.a == 1)
                     StartCoroutine_Auto(setColorGui(ScreenGui));
         }

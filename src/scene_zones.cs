@@ -143,13 +143,13 @@ public class scene_zones : MonoBehaviour
         RotationV = new Quaternion[22];
         AlphaV = new float[22];
         goEnable = new bool[Count];
-        trans = (GameObject)RuntimeServices.Coerce(ZonesObj[0], typeof(GameObject));
+        trans = (GameObject)ZonesObj[0];
         PositionV[10] = trans.transform.localPosition;
         RotationV[10] = trans.transform.localRotation;
-        trans = (GameObject)RuntimeServices.Coerce(ZonesObj[1], typeof(GameObject));
+        trans = (GameObject)ZonesObj[1];
         PositionV[11] = trans.transform.localPosition;
         RotationV[11] = trans.transform.localRotation;
-        trans = (GameObject)RuntimeServices.Coerce(ZonesObj[2], typeof(GameObject));
+        trans = (GameObject)ZonesObj[2];
         PositionV[12] = trans.transform.localPosition;
         RotationV[12] = trans.transform.localRotation;
         AlphaV[11] = 1;
@@ -169,14 +169,14 @@ public class scene_zones : MonoBehaviour
             AlphaV[j] = 0;
         }
 
-        trans = (GameObject)RuntimeServices.Coerce(ZonesObj[0], typeof(GameObject));
+        trans = (GameObject)ZonesObj[0];
         for (var i = 9; i >= 0; i += -1)
         {
             PositionV[i] = PositionV[i + 1] - trans.transform.TransformDirection(0, 0, 0.3f);
             RotationV[i] = trans.transform.localRotation;
         }
 
-        trans = (GameObject)RuntimeServices.Coerce(ZonesObj[2], typeof(GameObject));
+        trans = (GameObject)ZonesObj[2];
         for (var i = 13; i < 22; i += 1)
         {
             PositionV[i] = PositionV[i - 1] - trans.transform.TransformDirection(0, 0, 0.3f);
@@ -241,7 +241,7 @@ public class scene_zones : MonoBehaviour
             else
             {
                 indRand = UnityEngine.Random.Range(0, mButtons.length);
-                StartCoroutine_Auto(setColor((GameObject)RuntimeServices.Coerce(mButtons[indRand], typeof(GameObject))));
+                StartCoroutine_Auto(setColor((GameObject)mButtons[indRand]));
             }
 
             timeRand = Time.time + 5;
@@ -317,7 +317,7 @@ public class scene_zones : MonoBehaviour
             {
                 index = indexTemp;
                 indexTemp += -1;
-                trans = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
+                trans = (GameObject)ZonesObj[index];
                 ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).enabled = false;
                 foreach (Transform child in trans.transform)
                 {
@@ -340,7 +340,7 @@ public class scene_zones : MonoBehaviour
             {
                 index = indexTemp;
                 indexTemp += 1;
-                trans = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
+                trans = (GameObject)ZonesObj[index];
                 ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).enabled = false;
                 foreach (Transform child in trans.transform)
                 {
@@ -361,7 +361,7 @@ public class scene_zones : MonoBehaviour
             startZone(indexTemp);
         }
 
-        trans = (GameObject)RuntimeServices.Coerce(ZonesObj[indexTemp], typeof(GameObject));
+        trans = (GameObject)ZonesObj[indexTemp];
         if (((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).stateUp)
         {
             ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).stateUp = false;
@@ -403,7 +403,7 @@ public class scene_zones : MonoBehaviour
             {
                 for (var i = 0; i < indexTemp; i += 1)
                 {
-                    trans = (GameObject)RuntimeServices.Coerce(ZonesObj[i], typeof(GameObject));
+                    trans = (GameObject)ZonesObj[i];
                     trans.transform.position = Vector3.Lerp(trans.transform.position, PositionV[i + 11 - indexTemp], speed * Time.deltaTime);
                     trans.transform.rotation = Quaternion.Lerp(trans.transform.rotation, RotationV[i + 11 - indexTemp], speed * Time.deltaTime);
                     trans.renderer.material.color = Color.Lerp(trans.renderer.material.color, new Color(trans.renderer.material.color.r, trans.renderer.material.color.g, trans.renderer.material.color.b, AlphaV[i + 11 - indexTemp]), speed * 2 * Time.deltaTime);
@@ -415,14 +415,14 @@ public class scene_zones : MonoBehaviour
 
                 for (var i = indexTemp; i < ZonesObj.length; i += 1)
                 {
-                    trans = (GameObject)RuntimeServices.Coerce(ZonesObj[i], typeof(GameObject));
+                    trans = (GameObject)ZonesObj[i];
                     trans.transform.position = Vector3.Lerp(trans.transform.position, PositionV[i + 11 - indexTemp], offsetTemp * Time.deltaTime);
                     trans.transform.rotation = Quaternion.Lerp(trans.transform.rotation, RotationV[i + 11 - indexTemp], offsetTemp * Time.deltaTime);
                     trans.renderer.material.color = Color.Lerp(trans.renderer.material.color, new Color(trans.renderer.material.color.r, trans.renderer.material.color.g, trans.renderer.material.color.b, AlphaV[i + 11 - indexTemp]), offsetTemp * 2 * Time.deltaTime);
                     if (Vector3.Distance(trans.transform.position, PositionV[i + 11 - indexTemp]) < 0.001f)
                     {
                         index = indexTemp;
-                        transT = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
+                        transT = (GameObject)ZonesObj[index];
                         ((buttonRayMouse)transT.GetComponent(typeof(buttonRayMouse))).enabled = true;
                         foreach (Transform child in transT.transform)
                         {
@@ -431,7 +431,7 @@ public class scene_zones : MonoBehaviour
 
                         for (var j = 0; j < ZonesObj.length; j += 1)
                         {
-                            var goObj = (GameObject)RuntimeServices.Coerce(ZonesObj[j], typeof(GameObject));
+                            var goObj = (GameObject)ZonesObj[j];
                             goObj.transform.localPosition = PositionV[j + 11 - index];
                             goObj.transform.localRotation = RotationV[j + 11 - index];
                             var alpha = AlphaV[j + 11 - index];
@@ -448,7 +448,7 @@ public class scene_zones : MonoBehaviour
             {
                 for (var i = ZonesObj.length - 1; i > indexTemp; i += -1)
                 {
-                    trans = (GameObject)RuntimeServices.Coerce(ZonesObj[i], typeof(GameObject));
+                    trans = (GameObject)ZonesObj[i];
                     trans.transform.position = Vector3.Lerp(trans.transform.position, PositionV[i + 11 - indexTemp], speed * Time.deltaTime);
                     trans.transform.rotation = Quaternion.Lerp(trans.transform.rotation, RotationV[i + 11 - indexTemp], speed * Time.deltaTime);
                     trans.renderer.material.color = Color.Lerp(trans.renderer.material.color, new Color(trans.renderer.material.color.r, trans.renderer.material.color.g, trans.renderer.material.color.b, AlphaV[i + 11 - indexTemp]), speed * 2 * Time.deltaTime);
@@ -460,14 +460,14 @@ public class scene_zones : MonoBehaviour
 
                 for (var i = indexTemp; i >= 0; i += -1)
                 {
-                    trans = (GameObject)RuntimeServices.Coerce(ZonesObj[i], typeof(GameObject));
+                    trans = (GameObject)ZonesObj[i];
                     trans.transform.position = Vector3.Lerp(trans.transform.position, PositionV[i + 11 - indexTemp], offsetTemp * Time.deltaTime);
                     trans.transform.rotation = Quaternion.Lerp(trans.transform.rotation, RotationV[i + 11 - indexTemp], offsetTemp * Time.deltaTime);
                     trans.renderer.material.color = Color.Lerp(trans.renderer.material.color, new Color(trans.renderer.material.color.r, trans.renderer.material.color.g, trans.renderer.material.color.b, AlphaV[i + 11 - indexTemp]), offsetTemp * 2 * Time.deltaTime);
                     if (Vector3.Distance(trans.transform.position, PositionV[i + 11 - indexTemp]) < 0.001f)
                     {
                         index = indexTemp;
-                        transT = (GameObject)RuntimeServices.Coerce(ZonesObj[index], typeof(GameObject));
+                        transT = (GameObject)ZonesObj[index];
                         ((buttonRayMouse)transT.GetComponent(typeof(buttonRayMouse))).enabled = true;
                         foreach (Transform child in transT.transform)
                         {
@@ -476,7 +476,7 @@ public class scene_zones : MonoBehaviour
 
                         for (var j = 0; j < ZonesObj.length; j += 1)
                         {
-                            var goObj = (GameObject)RuntimeServices.Coerce(ZonesObj[j], typeof(GameObject));
+                            var goObj = (GameObject)ZonesObj[j];
                             goObj.transform.localPosition = PositionV[j + 11 - index];
                             goObj.transform.localRotation = RotationV[j + 11 - index];
                             var alpha = AlphaV[j + 11 - index];
@@ -709,7 +709,7 @@ public class scene_zones : MonoBehaviour
         var goObj = default(GameObject);
         for (var i = 0; i < Obj.length; i += 1)
         {
-            goObj = (GameObject)RuntimeServices.Coerce(Obj[i], typeof(GameObject));
+            goObj = (GameObject)Obj[i];
             goObj.active = false;
         }
     }
@@ -719,7 +719,7 @@ public class scene_zones : MonoBehaviour
         var goObj = default(GameObject);
         for (var i = 0; i < Obj.length; i += 1)
         {
-            goObj = (GameObject)RuntimeServices.Coerce(Obj[i], typeof(GameObject));
+            goObj = (GameObject)Obj[i];
             goObj.active = true;
         }
     }
@@ -729,7 +729,7 @@ public class scene_zones : MonoBehaviour
         var k = 0;
         while (k < ZonesObj.length)
         {
-            trans = (GameObject)RuntimeServices.Coerce(ZonesObj[k], typeof(GameObject));
+            trans = (GameObject)ZonesObj[k];
             trans.active = true;
             if (!settings.OPEN_ZONE[k])
             {
@@ -747,7 +747,7 @@ public class scene_zones : MonoBehaviour
 
         for (var j = 0; j < ZonesObj.length; j += 1)
         {
-            trans = (GameObject)RuntimeServices.Coerce(ZonesObj[j], typeof(GameObject));
+            trans = (GameObject)ZonesObj[j];
             trans.transform.localPosition = PositionV[j + 11 - ind];
             trans.transform.localRotation = RotationV[j + 11 - ind];
             var alpha = AlphaV[j + 11 - ind];
@@ -757,7 +757,7 @@ public class scene_zones : MonoBehaviour
             ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).enabled = false;
         }
 
-        trans = (GameObject)RuntimeServices.Coerce(ZonesObj[ind], typeof(GameObject));
+        trans = (GameObject)ZonesObj[ind];
         ((buttonRayMouse)trans.GetComponent(typeof(buttonRayMouse))).enabled = true;
         foreach (Transform child in trans.transform)
         {
