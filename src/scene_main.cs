@@ -119,21 +119,11 @@ public class scene_main : MonoBehaviour
 
         ScreenGui.gameObject.transform.localScale = Vector3.zero;
 
-        int b;
+        Color color = ScreenGui.color;
 
-        int i = b = 1;
+        color.a = 1;
 
-        Color n;
-
-        Color d = n = ScreenGui.color;
-
-        float r;
-
-        d.a = r = (float)b;
-
-        Color u;
-
-        ScreenGui.color = u = d;
+        ScreenGui.color = color;
 
         ScreenGui.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
 
@@ -308,17 +298,11 @@ public class scene_main : MonoBehaviour
 
         ScreenGui.enabled = true;
 
-        int a = 1;
+        Color color = ScreenGui.color;
 
-        Color b = ScreenGui.color;
+        color.a = 1;
 
-        float d;
-
-        b.a = d = a;
-
-        Color g;
-
-        ScreenGui.color = g = b;
+        ScreenGui.color = color;
 
         DisplayRay.startRay();
 
@@ -331,21 +315,11 @@ public class scene_main : MonoBehaviour
     {
         obj.SetActiveRecursively(true);
 
-        int n;
+        Color color = obj.renderer.material.color;
 
-        int b = n = 0;
+        color.a = 0;
 
-        Color r;
-
-        Color d = r = obj.renderer.material.color;
-
-        float u;
-
-        d.a = u = b;
-
-        Color v;
-
-        obj.renderer.material.color = v = d;
+        obj.renderer.material.color = color;
 
         float a = 0;
 
@@ -353,21 +327,11 @@ public class scene_main : MonoBehaviour
         {
             a += 1.5f * Time.deltaTime;
 
-            float w;
+            Color fadeColor = obj.renderer.material.color;
 
-            float g = w = a;
+            fadeColor.a = a;
 
-            Color x;
-
-            Color i = x = obj.renderer.material.color;
-
-            float y;
-
-            i.a = y = g;
-
-            Color z;
-
-            obj.renderer.material.color = z = i;
+            obj.renderer.material.color = fadeColor;
 
             yield return null;
         }
@@ -429,21 +393,11 @@ public class scene_main : MonoBehaviour
         {
             a -= 0.3f * Time.deltaTime;
 
-            float g;
+            Color color = gui.color;
 
-            float b = g = a;
+            color.a = a;
 
-            Color i;
-
-            Color d = i = gui.color;
-
-            float n;
-
-            d.a = n = b;
-
-            Color r;
-
-            gui.color = r = d;
+            gui.color = color;
 
             yield return null;
         }
