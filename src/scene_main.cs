@@ -419,7 +419,7 @@ public class scene_main : MonoBehaviour
 
             string b = result.Substring(result.Length - 3, 3);
 
-            result = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(a , "."), b);
+            result = a + "." + b;
         }
 
         return result;

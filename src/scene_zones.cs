@@ -222,7 +222,7 @@ public class scene_zones : MonoBehaviour
                     textValueItem = (TextMesh)objects[0];
                     textValueItem.text = "Zone completed.";
                     textValueItem = (TextMesh)objects[1];
-                    textValueItem.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Get ", IntToString(settings.COINS_PLUS)), " coins.");
+                    textValueItem.text = "Get " + IntToString(settings.COINS_PLUS) + " coins.";
                 }
             }
         }
@@ -255,7 +255,7 @@ public class scene_zones : MonoBehaviour
                 if (settings.PROGRESS_ZONE[indexTemp] < 100)
                 {
                     StrTemp = IntToString(settings.PROGRESS_ZONE[indexTemp]);
-                    TextProgress.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: ", StrTemp), "%");
+                    TextProgress.text = "progress: " + StrTemp + "%";
                 }
                 else
                 {
@@ -770,7 +770,7 @@ public class scene_zones : MonoBehaviour
             if (settings.PROGRESS_ZONE[indexTemp] < 100)
             {
                 StrTemp = IntToString(settings.PROGRESS_ZONE[ind]);
-                TextProgress.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: ", StrTemp), "%");
+                TextProgress.text = "progress: " + StrTemp + "%";
             }
             else
             {
@@ -794,13 +794,13 @@ public class scene_zones : MonoBehaviour
         text = text.Replace("0", "o");
         if (text.Length == 1 && text != "o")
         {
-            text = RuntimeServices.op_Addition("o", text);
+            text = "o" + text;
         }
         else if (text.Length > 3)
         {
             var text6 = text.Substring(0, text.Length - 3);
             var text7 = text.Substring(text.Length - 3, 3);
-            text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(text6, "."), text7);
+            text = text6 + "." + text7;
         }
 
         return text;
