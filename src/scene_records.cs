@@ -303,8 +303,7 @@ public class scene_records : MonoBehaviour
     }
     public virtual System.Collections.IEnumerator setColor(GameObject obj)
     {
-        float temp = 0;
-        temp = obj.renderer.material.color.r;
+        float temp = obj.renderer.material.color.r;
         while (temp < 1)
         {
             temp += (float)(1) * Time.deltaTime;

@@ -671,8 +671,7 @@ public class scene_zones : MonoBehaviour
 
     public virtual System.Collections.IEnumerator setColor(GameObject obj)
     {
-        var i = 0f;
-        i = obj.renderer.material.color.r;
+        var i = obj.renderer.material.color.r;
         while (i < 1)
         {
             i += 1 * Time.deltaTime;
