@@ -72,7 +72,7 @@ public class scene_record : MonoBehaviour {
 					DisplayRay.startRay();
 					mSound.playRaySound();				
 				} else {
-					index =(int)Random.Range(0, mButtons.length);
+					index =Random.Range(0, mButtons.length);
 					StartCoroutine_Auto(setColor((GameObject)mButtons[index]));				
 				}
 				timeRand = Time.time + 5;
