@@ -75,31 +75,20 @@ public class scene_help : MonoBehaviour
 	{
 		mImport = UnityEngine.Object.FindObjectOfType(typeof(ImportCs)) as ImportCs;
 		mButtons = new UnityScript.Lang.Array();
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(targetButtons.transform);
-		while (enumerator.MoveNext())
+		foreach (Transform child in targetButtons.transform)
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			Transform child = (Transform)current;
 			mButtons.Add(child.gameObject);
-			UnityRuntimeServices.Update(enumerator, child);
 			if (child.name == "hmLeft")
 			{
 				Left = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 			}
 			else if (child.name == "hmRight")
 			{
 				Right = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 			}
 			else if (child.name == "hmBack")
 			{
 				Back = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 			}
 		}
 		mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
@@ -108,17 +97,9 @@ public class scene_help : MonoBehaviour
 		wantedPosition = PositionCam[0];
 		index = 0;
 		obj = new UnityScript.Lang.Array();
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(targetText.transform);
-		while (enumerator2.MoveNext())
+		foreach (Transform page in targetText.transform)
 		{
-			object current2 = enumerator2.Current;
-			if (!(current2 is Transform))
-			{
-				current2 = RuntimeServices.Coerce(current2, typeof(Transform));
-			}
-			Transform child2 = (Transform)current2;
-			obj.Add(child2.gameObject);
-			UnityRuntimeServices.Update(enumerator2, child2);
+			obj.Add(page.gameObject);
 		}
 		for (int i = 0; i < obj.length; i++)
 		{

@@ -36,37 +36,23 @@ public class scene_pause : MonoBehaviour {
     public virtual IEnumerator Start() {
         index = 0;
         mButtons = new UnityScript.Lang.Array();
-        var _enum = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(targetButtons.transform);
-        while (_enum.MoveNext()) {
-            object o = _enum.Current;
-            if (!(o is Transform)) {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(Transform));
-            }
-            Transform child = ((Transform)(o));
+        foreach (Transform child in targetButtons.transform) {
             mButtons.Add(child.gameObject);
-			UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        
 			
 			if(child.name=="pmResume"){
 				Resume = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="pmRestart"){
 				Restart = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="pmMainMenu"){
 				MainMenu = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="pmGarage"){
 				Garage = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="pmSettings"){
 				Settings = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="pmHelp"){
 				HelpMenu = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="pmRemoveAds"){
 				RemoveAdsObj = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}			
         }
         mSound = (FindObjectOfType(typeof(Sound))) as Sound;

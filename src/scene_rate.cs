@@ -23,24 +23,14 @@ public class scene_rate : MonoBehaviour {
     public virtual IEnumerator Start() {
         index = 0;
         mButtons = new UnityScript.Lang.Array();
-        var _enum = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(targetButtons.transform);
-        while (_enum.MoveNext()) {
-            object o = _enum.Current;
-            if (!(o is Transform)) {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(Transform));
-            }
-            Transform child = ((Transform)(o));
+        foreach (Transform child in targetButtons.transform) {
             mButtons.Add(child.gameObject);
-			UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			if(child.name=="imRate"){
 				Rate = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="imNever"){
 				Never = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}else if(child.name=="imSkip"){
 				Skip = child.gameObject;
-				UnityScript.Lang.UnityRuntimeServices.Update(_enum, child);        			
 			}
         }
         mSound = (FindObjectOfType(typeof(Sound))) as Sound;
