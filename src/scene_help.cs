@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class scene_help : MonoBehaviour
@@ -103,29 +101,14 @@ public class scene_help : MonoBehaviour
 		}
 		for (int i = 0; i < obj.length; i++)
 		{
-			object page = obj[i];
-			if (!(page is GameObject))
-			{
-				page = RuntimeServices.Coerce(page, typeof(GameObject));
-			}
-			trans = (GameObject)page;
+			trans = (GameObject)obj[i];
 			trans.active = false;
 		}
-		object firstPage = obj[index];
-		if (!(firstPage is GameObject))
-		{
-			firstPage = RuntimeServices.Coerce(firstPage, typeof(GameObject));
-		}
-		trans = (GameObject)firstPage;
+		trans = (GameObject)obj[index];
 		trans.active = true;
 		for (int i = 0; i < mButtons.length; i++)
 		{
-			object button = mButtons[i];
-			if (!(button is GameObject))
-			{
-				button = RuntimeServices.Coerce(button, typeof(GameObject));
-			}
-			trans = (GameObject)button;
+			trans = (GameObject)mButtons[i];
 			trans.active = false;
 		}
 		ScreenGui.enabled = true;
@@ -164,12 +147,7 @@ public class scene_help : MonoBehaviour
 			else
 			{
 				indexRand = UnityEngine.Random.Range(0, mButtons.length);
-				object button = mButtons[indexRand];
-				if (!(button is GameObject))
-				{
-					button = RuntimeServices.Coerce(button, typeof(GameObject));
-				}
-				StartCoroutine_Auto(setColor((GameObject)button));
+				StartCoroutine_Auto(setColor((GameObject)mButtons[indexRand]));
 			}
 			timeRand = Time.time + 5f;
 		}
@@ -186,19 +164,9 @@ public class scene_help : MonoBehaviour
 		{
 			((buttonRayMouse)Right.GetComponent(typeof(buttonRayMouse))).stateUp = false;
 			mSound.playButtonSound(1);
-			object currentPage = obj[index];
-			if (!(currentPage is GameObject))
-			{
-				currentPage = RuntimeServices.Coerce(currentPage, typeof(GameObject));
-			}
-			disableObj((GameObject)currentPage);
+			disableObj((GameObject)obj[index]);
 			index++;
-			object nextPage = obj[index];
-			if (!(nextPage is GameObject))
-			{
-				nextPage = RuntimeServices.Coerce(nextPage, typeof(GameObject));
-			}
-			StartCoroutine_Auto(enableObj((GameObject)nextPage));
+			StartCoroutine_Auto(enableObj((GameObject)obj[index]));
 			wantedPosition = PositionCam[index];
 		}
 		((buttonRayMouse)Right.GetComponent(typeof(buttonRayMouse))).stateUp = false;
@@ -206,19 +174,9 @@ public class scene_help : MonoBehaviour
 		{
 			((buttonRayMouse)Left.GetComponent(typeof(buttonRayMouse))).stateUp = false;
 			mSound.playButtonSound(1);
-			object currentPage = obj[index];
-			if (!(currentPage is GameObject))
-			{
-				currentPage = RuntimeServices.Coerce(currentPage, typeof(GameObject));
-			}
-			disableObj((GameObject)currentPage);
+			disableObj((GameObject)obj[index]);
 			index--;
-			object previousPage = obj[index];
-			if (!(previousPage is GameObject))
-			{
-				previousPage = RuntimeServices.Coerce(previousPage, typeof(GameObject));
-			}
-			StartCoroutine_Auto(enableObj((GameObject)previousPage));
+			StartCoroutine_Auto(enableObj((GameObject)obj[index]));
 			wantedPosition = PositionCam[index];
 		}
 		((buttonRayMouse)Left.GetComponent(typeof(buttonRayMouse))).stateUp = false;
@@ -281,32 +239,17 @@ public class scene_help : MonoBehaviour
 		int i = 0;
 		for (; i < obj.length; i++)
 		{
-			object page = this.obj[i];
-			if (!(page is GameObject))
-			{
-				page = RuntimeServices.Coerce(page, typeof(GameObject));
-			}
-			trans = (GameObject)page;
+			trans = (GameObject)obj[i];
 			trans.active = false;
 		}
-		object firstPage = this.obj[index];
-		if (!(firstPage is GameObject))
-		{
-			firstPage = RuntimeServices.Coerce(firstPage, typeof(GameObject));
-		}
-		trans = (GameObject)firstPage;
+		trans = (GameObject)obj[index];
 		trans.active = true;
 		CameraTarget.transform.position = PositionCam[index];
 		wantedPosition = CameraTarget.transform.position;
 		i = 0;
 		for (; i < mButtons.length; i++)
 		{
-			object button = mButtons[i];
-			if (!(button is GameObject))
-			{
-				button = RuntimeServices.Coerce(button, typeof(GameObject));
-			}
-			trans = (GameObject)button;
+			trans = (GameObject)mButtons[i];
 			trans.active = false;
 		}
 		ScreenGui.enabled = true;

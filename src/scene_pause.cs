@@ -283,12 +283,7 @@ public class scene_pause : MonoBehaviour {
 		GameObject obj = null;
         for (int i = 0; i < Obj.length; i++)
         {
-			object o = Obj[i];
-            if ((!(o is GameObject)))
-            {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(GameObject));
-            }
-            obj = ((GameObject)(o));
+            obj = (GameObject)Obj[i];
 			obj.active = false;
         }
 		
@@ -299,12 +294,7 @@ public class scene_pause : MonoBehaviour {
 		GameObject obj = null;
         for (int i = 0; i < Obj.length; i++)
         {
-			object o = Obj[i];
-            if ((!(o is GameObject)))
-            {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(GameObject));
-            }
-            obj = ((GameObject)(o));
+            obj = (GameObject)Obj[i];
 			obj.active = true;
 			obj.renderer.material.color = new Color(0.5f,0.5f,0.5f,1);
         }		
@@ -315,12 +305,7 @@ public class scene_pause : MonoBehaviour {
 		GameObject obj = null;
         for (int i = 0; i < Obj.length; i++)
         {
-			object o = Obj[i];
-            if ((!(o is GameObject)))
-            {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(GameObject));
-            }
-            obj = ((GameObject)(o));
+            obj = (GameObject)Obj[i];
 			((buttonRay)obj.GetComponent(typeof(buttonRay))).enabled = false;
         }
 		
@@ -331,12 +316,7 @@ public class scene_pause : MonoBehaviour {
 		GameObject obj = null;
         for (int i = 0; i < Obj.length; i++)
         {
-			object o = Obj[i];
-            if ((!(o is GameObject)))
-            {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(GameObject));
-            }
-            obj = ((GameObject)(o));
+            obj = (GameObject)Obj[i];
 			((buttonRay)obj.GetComponent(typeof(buttonRay))).enabled = true;
         }		
 	}

@@ -175,12 +175,7 @@ public class scene_rate : MonoBehaviour {
 		GameObject obj = null;
         for (int i = 0; i < Obj.length; i++)
         {
-			object o = Obj[i];
-            if ((!(o is GameObject)))
-            {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(GameObject));
-            }
-            obj = ((GameObject)(o));
+            obj = (GameObject)Obj[i];
 			((buttonRay)obj.GetComponent(typeof(buttonRay))).enabled = true;
         }		
 	}
@@ -189,12 +184,7 @@ public class scene_rate : MonoBehaviour {
 		GameObject obj = null;
         for (int i = 0; i < Obj.length; i++)
         {
-			object o = Obj[i];
-            if ((!(o is GameObject)))
-            {
-                o = Boo.Lang.Runtime.RuntimeServices.Coerce(o, typeof(GameObject));
-            }
-            obj = ((GameObject)(o));
+            obj = (GameObject)Obj[i];
 			((buttonRay)obj.GetComponent(typeof(buttonRay))).enabled = false;
         }		
 	}
