@@ -8,12 +8,12 @@ public class controller_trigger_tutorial : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.DamageManager = UnityEngine.Object.FindObjectOfType(((typeof(enemy_manager_tutorial))) as System.Type) as enemy_manager_tutorial;
+		this.DamageManager = UnityEngine.Object.FindObjectOfType(typeof(enemy_manager_tutorial)) as enemy_manager_tutorial;
 	}
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider myCollision)
 	{
-		this.DamageManager.setObj(((myCollision as UnityEngine.Component).gameObject));
+		this.DamageManager.setObj(myCollision.gameObject);
 	}
 
 	public virtual void Main()

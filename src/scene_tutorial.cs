@@ -187,10 +187,8 @@ public class scene_tutorial : MonoBehaviour {
 
                 if (transB.GetComponent(typeof(Renderer))) transB.renderer.enabled = true;
                 else {
-                    Transform child;
-                    foreach (Transform child_loopVar in transB.transform) {
-                        child = child_loopVar;
-                        ((Transform)child).gameObject.renderer.enabled = true;
+                    foreach (Transform child in transB.transform) {
+                        child.gameObject.renderer.enabled = true;
                     }
                 }
 
@@ -544,10 +542,8 @@ public class scene_tutorial : MonoBehaviour {
 	//---------------------------------Смена слоия мешей у кнопок, чтобы не создавать отдельное меню и сцену для обучения---------------------------
 
 	public virtual void ChangeLayersRecursively(Transform trans,string name){
-		Transform child;
-		foreach (Transform child_loopVar in trans){
-			child = child_loopVar;
-			((Transform) child).gameObject.layer = LayerMask.NameToLayer(name);
+		foreach (Transform child in trans){
+			child.gameObject.layer = LayerMask.NameToLayer(name);
 			ChangeLayersRecursively(child, name);
 		}
 	}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class score_complete_tutorial : MonoBehaviour
@@ -35,8 +33,8 @@ public class score_complete_tutorial : MonoBehaviour
 
     public virtual void Start()
     {
-        Text = ((TextMesh)(TextScore.GetComponent(typeof(TextMesh))));
-        mSound = ((Sound)(UnityEngine.Object.FindObjectOfType(typeof(Sound)))) as Sound;
+        Text = (TextMesh)TextScore.GetComponent(typeof(TextMesh));
+        mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
     }
 
     public virtual void OnEnable()
@@ -65,12 +63,12 @@ public class score_complete_tutorial : MonoBehaviour
         temp = target.transform.eulerAngles.z;
         tempScore = 0;
         state = false;
-        timeStop = (Time.time + 5);
+        timeStop = Time.time + 5;
     }
 
     public virtual void FixedUpdate()
     {
-        transform.Rotate(new Vector3(((float)(0)), ((float)(0)), ((float)(1))) * ((float)(15)) * ((controller_tutorial)(target.GetComponent(typeof(controller_tutorial)))).movSpeedR * Time.deltaTime);
+        transform.Rotate(new Vector3(0, 0, 1) * 15 * ((controller_tutorial)target.GetComponent(typeof(controller_tutorial))).movSpeedR * Time.deltaTime);
         float score1AngleZ = ((90 - transform.localEulerAngles.y) + 270) % 360;
         Vector3 score1Angles = Score_1.transform.localEulerAngles;
         float newScore1AngleZ = score1AngleZ;
@@ -103,11 +101,11 @@ public class score_complete_tutorial : MonoBehaviour
             speedScore = 31 - Mathf.Abs(270 - transform.localEulerAngles.y) / 2;
             Score_2.transform.localScale = new Vector3((startScale.x + (speedScore * 0.01f)), (startScale.y + (speedScore * 0.01f)), (startScale.z + (speedScore * 0.01f)));
             int lastScore = settings.TEMP_SCORE;
-            tempScore += (speedScore * Time.deltaTime / Time.timeScale);
-            settings.TEMP_SCORE = ((int)(tempScore));
+            tempScore += speedScore * Time.deltaTime / Time.timeScale;
+            settings.TEMP_SCORE = (int)tempScore;
             if (settings.TEMP_SCORE > 0)
             {
-                Text.text = RuntimeServices.op_Addition("+", IntToString(settings.TEMP_SCORE));
+                Text.text = "+" + IntToString(settings.TEMP_SCORE);
                 if (settings.TEMP_SCORE != lastScore) mSound.playButtonSound(4);
             }
         }
@@ -118,7 +116,7 @@ public class score_complete_tutorial : MonoBehaviour
             {
                 if (child.gameObject.name.IndexOf("score") != -1)
                 {
-                    ((score_complete_tutorial)(child.gameObject.GetComponent(typeof(score_complete_tutorial)))).closeScore();
+                    ((score_complete_tutorial)child.gameObject.GetComponent(typeof(score_complete_tutorial))).closeScore();
                 }
                 child.gameObject.SetActiveRecursively(false);
             }
@@ -142,8 +140,8 @@ public class score_complete_tutorial : MonoBehaviour
 
     public virtual void closeTextScore(GameObject obj)
     {
-        GameObject textScoreObject = ((GameObject)(UnityEngine.Object.Instantiate(obj, obj.transform.position, obj.transform.rotation)));
-        ((m_text_score)(textScoreObject.GetComponent(typeof(m_text_score)))).setDestroy();
+        GameObject textScoreObject = (GameObject)UnityEngine.Object.Instantiate(obj, obj.transform.position, obj.transform.rotation);
+        ((m_text_score)textScoreObject.GetComponent(typeof(m_text_score))).setDestroy();
     }
 
     public virtual string IntToString(int n)
