@@ -55,9 +55,9 @@ public class scene_pause : MonoBehaviour {
 				RemoveAdsObj = child.gameObject;
 			}			
         }
-        mSound = (FindObjectOfType(typeof(Sound))) as Sound;
-        LoadingScene = (FindObjectOfType(typeof(label_screen))) as label_screen;
-        GameScene = (FindObjectOfType(typeof(scene_game))) as scene_game;
+        mSound = FindObjectOfType(typeof(Sound)) as Sound;
+        LoadingScene = FindObjectOfType(typeof(label_screen)) as label_screen;
+        GameScene = FindObjectOfType(typeof(scene_game)) as scene_game;
 		mImport = (FindObjectOfType(typeof(ImportCs))) as ImportCs;
 		yield return new WaitForSeconds(0.1f);
 		timeRand = Time.realtimeSinceStartup+5;		

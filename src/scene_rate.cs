@@ -33,8 +33,8 @@ public class scene_rate : MonoBehaviour {
 				Skip = child.gameObject;
 			}
         }
-        mSound = (FindObjectOfType(typeof(Sound))) as Sound;
-        LoadingScene = (FindObjectOfType(typeof(label_screen))) as label_screen;
+        mSound = FindObjectOfType(typeof(Sound)) as Sound;
+        LoadingScene = FindObjectOfType(typeof(label_screen)) as label_screen;
 		mImport = (FindObjectOfType(typeof(ImportCs))) as ImportCs;
 		yield return new WaitForSeconds(0.1f);
 		settings.LOAD_MENU[6] = 1;
