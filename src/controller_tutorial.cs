@@ -300,8 +300,7 @@ public class controller_tutorial : MonoBehaviour
 	
 	public string IntToString(int n)
 	{
-		string s;
-		 s = n.ToString("f0");
+		string s = n.ToString("f0");
 		 s = s.Replace("0","o"); 
 		 return s;
 	}
