@@ -244,9 +244,7 @@ public class Sound : MonoBehaviour {
 	}	
 	public virtual IEnumerator  playVibro ( float time  ){
 		if(settings.VIBRO_ON){
-			float timeStop;
-			timeStop = new float();
-			timeStop = Time.time + time;			
+			float timeStop = Time.time + time;			
 			while(Time.time < timeStop){				
 				if(Time.timeScale == 0) yield break;
 				Handheld.Vibrate();

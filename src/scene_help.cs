@@ -191,8 +191,7 @@ public class scene_help : MonoBehaviour
 	public virtual IEnumerator enableObj(GameObject obj)
 	{
 		obj.active = true;
-		Color mColor = default(Color);
-		mColor = obj.renderer.material.GetColor("_Color");
+		Color mColor = obj.renderer.material.GetColor("_Color");
 		float alpha2 = 0f;
 		while (alpha2 < 1f)
 		{
@@ -293,8 +292,7 @@ public class scene_help : MonoBehaviour
 
 	public virtual IEnumerator setColor(GameObject obj)
 	{
-		float time = 0f;
-		time = obj.renderer.material.color.r;
+		float time = obj.renderer.material.color.r;
 		while (time < 1f)
 		{
 			time += 1f * Time.deltaTime;

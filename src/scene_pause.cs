@@ -242,8 +242,7 @@ public class scene_pause : MonoBehaviour {
 	
 	public virtual IEnumerator setColor ( GameObject obj  ){
         if (!obj.active) yield break;
-		float alpha = 0;					
-        alpha = obj.renderer.material.color.r;		
+        float alpha = obj.renderer.material.color.r;		
 		float timeT =  Time.realtimeSinceStartup;
 		
 		while(alpha < 1)

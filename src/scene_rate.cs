@@ -153,8 +153,7 @@ public class scene_rate : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator setColor ( GameObject obj  ){
-		float alpha = 0;					
-        alpha = obj.renderer.material.color.r;		
+        float alpha = obj.renderer.material.color.r;		
 		
 		while(alpha < 1)
 		{

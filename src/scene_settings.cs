@@ -435,8 +435,7 @@ public class scene_settings : MonoBehaviour
 	
 	public virtual IEnumerator setColor(GameObject obj)
 	{
-		float c= 0f;
-		c= obj.renderer.material.color.r;
+		float c= obj.renderer.material.color.r;
 		while (c < 1)
 		{
 			c += 1 * Time.deltaTime;
