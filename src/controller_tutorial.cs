@@ -160,7 +160,7 @@ public class controller_tutorial : MonoBehaviour
 		int indexTemp = 0;
 		float timeStop = Time.time;
 		float speed = 0.5f;
-		float temp = 0;
+		float progress = 0;
 		time *= mTimeRewind.speedFrame;
 		
 		while(index < time)
@@ -178,8 +178,8 @@ public class controller_tutorial : MonoBehaviour
 				movSpeedR = 0;
 				indexTemp = index;
 			}
-			temp += Time.deltaTime * speed;
-			index = (int)Mathf.Lerp(1, time, Mathf.Clamp01(temp));
+			progress += Time.deltaTime * speed;
+			index = (int)Mathf.Lerp(1, time, Mathf.Clamp01(progress));
 			yield return null;
 		}
 		

@@ -180,9 +180,9 @@ public class scene_tutorial : MonoBehaviour {
 
     public virtual void CombineMoto() {
         if (Moto.GetComponent(typeof(Renderer))) Moto.renderer.materials = new Material[0];
-        for (int i3 = 0; i3 < objB.Length; i3++) {
-            for (int i2 = 0; i2 < objB[i3].length; i2++) {
-                transB = (GameObject)objB[i3][i2];
+        for (int i = 0; i < objB.Length; i++) {
+            for (int j = 0; j < objB[i].length; j++) {
+                transB = (GameObject)objB[i][j];
                 transB.SetActiveRecursively(false);
 
                 if (transB.GetComponent(typeof(Renderer))) transB.renderer.enabled = true;
@@ -194,8 +194,8 @@ public class scene_tutorial : MonoBehaviour {
 
             }
         }
-        for (int i2 = 0; i2 < objE.length; i2++) {
-            transE = (GameObject)objE[i2];
+        for (int i = 0; i < objE.length; i++) {
+            transE = (GameObject)objE[i];
             transE.SetActiveRecursively(false);
         }
 
@@ -509,14 +509,14 @@ public class scene_tutorial : MonoBehaviour {
         obj.renderer.material.color = temColor;
         while (a < 0.79f) {
             a += 1.3f * Time.deltaTime;
-            Color temColor2 = obj.renderer.material.color;
-            temColor2.a = a;
-            obj.renderer.material.color = temColor2;
+            Color fadeColor = obj.renderer.material.color;
+            fadeColor.a = a;
+            obj.renderer.material.color = fadeColor;
             yield return null;
         }
-        Color temColor3 = obj.renderer.material.color;
-        temColor3.a = 0.79f;
-        obj.renderer.material.color = temColor3;
+        Color endColor = obj.renderer.material.color;
+        endColor.a = 0.79f;
+        obj.renderer.material.color = endColor;
     }
 
     public virtual IEnumerator closeColor(GameObject obj) { 
@@ -526,14 +526,14 @@ public class scene_tutorial : MonoBehaviour {
         obj.renderer.material.color = temColor;
         while (a >0) {
             a -= 1.3f*Time.deltaTime;
-            Color temColor2 = obj.renderer.material.color;
-            temColor2.a = a;
-            obj.renderer.material.color = temColor2;
+            Color fadeColor = obj.renderer.material.color;
+            fadeColor.a = a;
+            obj.renderer.material.color = fadeColor;
             yield return null;
         }
-        Color temColor3 = obj.renderer.material.color;
-        temColor3.a = 0.79f;
-        obj.renderer.material.color = temColor3;
+        Color endColor = obj.renderer.material.color;
+        endColor.a = 0.79f;
+        obj.renderer.material.color = endColor;
         obj.active = false;
 
     }
