@@ -192,16 +192,16 @@ public class scene_help : MonoBehaviour
 	{
 		obj.active = true;
 		Color mColor = obj.renderer.material.GetColor("_Color");
-		float alpha2 = 0f;
-		while (alpha2 < 1f)
+		float alpha = 0f;
+		while (alpha < 1f)
 		{
 			if (!obj.active)
 			{
 				obj.renderer.material.SetColor("_Color", new Color(mColor.r, mColor.g, mColor.b, 1f));
 				break;
 			}
-			obj.renderer.material.SetColor("_Color", new Color(mColor.r, mColor.g, mColor.b, alpha2));
-			alpha2 += 1f * Time.deltaTime;
+			obj.renderer.material.SetColor("_Color", new Color(mColor.r, mColor.g, mColor.b, alpha));
+			alpha += 1f * Time.deltaTime;
 			yield return null;
 		}
 	}
