@@ -136,7 +136,7 @@ public class scene_help : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (settings.IS_LOADET && !(Time.time < timeRand))
+		if (settings.IS_LOADET && Time.time >= timeRand)
 		{
 			if (UnityEngine.Random.Range(0, 10) > 4)
 			{
