@@ -34,8 +34,8 @@ public class TimeRewind_tutorial : MonoBehaviour {
 	}
 	public  void  Start (){					
 		cam = GameObject.Find("Camera") ;
-		Controller = ( controller_tutorial ) (GameObject.Find("controller_transform").GetComponent(typeof( controller_tutorial )));
-		ControllerValue = ( controller_value_tutorial ) (GetComponent(typeof( controller_value_tutorial )));
+		Controller = ( controller_tutorial ) GameObject.Find("controller_transform").GetComponent(typeof( controller_tutorial ));
+		ControllerValue = ( controller_value_tutorial ) GetComponent(typeof( controller_value_tutorial ));
 		maxSize = 30 * speedFrame;
 		ArrFIFO = new UnityScript.Lang.Array () ; 
 		for(int i = 0;i < maxSize;i++){
