@@ -49,57 +49,42 @@ public class scene_getcoins : MonoBehaviour
 	{
 		index = 0;
 		mButtons = new UnityScript.Lang.Array();
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(targetButtons.transform);
-		while (enumerator.MoveNext())
+		foreach (Transform child in targetButtons.transform)
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			Transform child = (Transform)current;
 			mButtons.Add(child.gameObject);
-			UnityRuntimeServices.Update(enumerator, child);
 			if (child.name == "smBack")
 			{
 				Back = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 				continue;
 			}
 			if (child.name == "smGet_01")
 			{
 				Get_01 = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 				continue;
 			}
 			if (child.name == "smGet_02")
 			{
 				Get_02 = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 				continue;
 			}
 			if (child.name == "smGet_03")
 			{
 				Get_03 = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 				continue;
 			}
 			if (child.name == "smGet_04")
 			{
 				Get_04 = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 				continue;
 			}
 			if (child.name == "smGet_05")
 			{
 				Get_05 = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 				continue;
 			}
 			if (child.name == "smGet_06")
 			{
 				Get_06 = child.gameObject;
-				UnityRuntimeServices.Update(enumerator, child);
 			}
 		}
 		mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
@@ -137,12 +122,7 @@ public class scene_getcoins : MonoBehaviour
 			else
 			{
 				index = UnityEngine.Random.Range(0, mButtons.length);
-				object button = mButtons[index];
-				if (!(button is GameObject))
-				{
-					button = RuntimeServices.Coerce(button, typeof(GameObject));
-				}
-				StartCoroutine_Auto(setColor((GameObject)button));
+				StartCoroutine_Auto(setColor((GameObject)mButtons[index]));
 			}
 			timeRand = Time.time + 5f;
 		}
@@ -234,12 +214,7 @@ public class scene_getcoins : MonoBehaviour
 		mImport.initInap();
 		for (int i = 0; i < mButtons.length; i++)
 		{
-			object button = mButtons[i];
-			if (!(button is GameObject))
-			{
-				button = RuntimeServices.Coerce(button, typeof(GameObject));
-			}
-			trans = (GameObject)button;
+			trans = (GameObject)mButtons[i];
 			trans.active = false;
 		}
 		DisplayRay.startRay();
@@ -279,8 +254,7 @@ public class scene_getcoins : MonoBehaviour
 
 	public virtual IEnumerator setColor(GameObject obj)
 	{
-		float time = 0f;
-		time = obj.renderer.material.color.r;
+		float time = obj.renderer.material.color.r;
 		while (time < 1f)
 		{
 			time += 1f * Time.deltaTime;
