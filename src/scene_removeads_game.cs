@@ -28,35 +28,24 @@ public class scene_removeads_game : MonoBehaviour
     {
         index = 0;
         mButtons = new UnityScript.Lang.Array();
-        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((Component)(object)targetButtons).transform);
-        while (enumerator.MoveNext())
+        foreach (Transform child in targetButtons.transform)
         {
-            object obj = enumerator.Current;
-            if (!(obj is Transform))
-            {
-                obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(Transform));
-            }
-            Transform child = (Transform)obj;
-            mButtons.Add(((Component)(object)child).gameObject);
-            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            mButtons.Add(child.gameObject);
             if (child.name == "rmCancel")
             {
-                Cancel = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+                Cancel = child.gameObject;
             }
             else if (child.name == "rmRemoveAds")
             {
                 RemoveAds = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
             }
             else if (child.name == "rmRestorePurchace")
             {
                 Restore = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
             }
         }
-        mSound = (object)UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
-        LoadingScene = (object)UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
+        mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
+        LoadingScene = UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
         mImport = (object)UnityEngine.Object.FindObjectOfType(typeof(ImportCs)) as ImportCs;
         yield return new WaitForSeconds(0.1f);
         timeRand = Time.realtimeSinceStartup + 5;
@@ -83,14 +72,14 @@ public class scene_removeads_game : MonoBehaviour
         {
             if (UnityEngine.Random.Range(0, 10) > 4)
             {
-                ((Component)(object)DisplayRay).gameObject.active = true;
+                DisplayRay.gameObject.active = true;
                 DisplayRay.startRay();
                 mSound.playRaySound();
             }
             else
             {
                 index = UnityEngine.Random.Range(0, mButtons.length);
-                this.StartCoroutine_Auto(setColor((GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(mButtons[index], typeof(GameObject))));
+                this.StartCoroutine_Auto(setColor((GameObject)mButtons[index]));
             }
             timeRand = Time.realtimeSinceStartup + 5;
         }
@@ -118,7 +107,7 @@ public class scene_removeads_game : MonoBehaviour
 
     public virtual void readRay()
     {
-        if (((Component)(object)DisplayRay).gameObject.active)
+        if (DisplayRay.gameObject.active)
         {
             if (!(DisplayRay.offset < 0.2f) && !Cancel.active)
             {
@@ -140,7 +129,7 @@ public class scene_removeads_game : MonoBehaviour
         mImport.doNotDisplayModuleAVKO();
         for (int i = 0; i < mButtons.length; i++)
         {
-            trans = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(mButtons[i], typeof(GameObject));
+            trans = (GameObject)mButtons[i];
             trans.active = false;
         }
         DisplayRay.startRay();
