@@ -143,16 +143,15 @@ public class scene_removeads : MonoBehaviour
     {
         obj.SetActiveRecursively(true);
         Color color = obj.renderer.material.color;
-        float num = color.a = 0;
-        Color color2 = obj.renderer.material.color = color;
+        color.a = 0;
+        obj.renderer.material.color = color;
         float alpha = 0;
         while (alpha < 1)
         {
             alpha += 1.5f * UnityEngine.Time.deltaTime;
-            float num2 = alpha;
-            Color color3 = obj.renderer.material.color;
-            float num3 = color3.a = num2;
-            Color color4 = obj.renderer.material.color = color3;
+            Color fadeColor = obj.renderer.material.color;
+            fadeColor.a = alpha;
+            obj.renderer.material.color = fadeColor;
             yield return null;
         }
         alpha = obj.renderer.material.color.r;
@@ -172,18 +171,17 @@ public class scene_removeads : MonoBehaviour
 
     public virtual IEnumerator setColor(GameObject obj)
     {
-        float num = 0f;
-        num = obj.renderer.material.color.r;
-        while (num < 1)
+        float brightness = obj.renderer.material.color.r;
+        while (brightness < 1)
         {
-            num += 1 * UnityEngine.Time.deltaTime;
-            obj.renderer.material.color = new Color(num, num, num, 1f);
+            brightness += 1 * UnityEngine.Time.deltaTime;
+            obj.renderer.material.color = new Color(brightness, brightness, brightness, 1f);
             yield return null;
         }
-        while (num > 0.5f)
+        while (brightness > 0.5f)
         {
-            num -= 0.3f * UnityEngine.Time.deltaTime;
-            obj.renderer.material.color = new Color(num, num, num, 1f);
+            brightness -= 0.3f * UnityEngine.Time.deltaTime;
+            obj.renderer.material.color = new Color(brightness, brightness, brightness, 1f);
             yield return null;
         }
     }

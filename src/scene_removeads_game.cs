@@ -141,17 +141,16 @@ public class scene_removeads_game : MonoBehaviour
     {
         obj.SetActiveRecursively(true);
         Color color = obj.renderer.material.color;
-        float num = color.a = 0;
-        Color color2 = obj.renderer.material.color = color;
+        color.a = 0;
+        obj.renderer.material.color = color;
         float timeT = Time.realtimeSinceStartup;
         float alpha = 0;
         while (alpha < 1)
         {
             alpha += 1.5f * (Time.realtimeSinceStartup - timeT);
-            float num2 = alpha;
-            Color color3 = obj.renderer.material.color;
-            float num3 = color3.a = num2;
-            Color color4 = obj.renderer.material.color = color3;
+            Color fadeColor = obj.renderer.material.color;
+            fadeColor.a = alpha;
+            obj.renderer.material.color = fadeColor;
             timeT = Time.realtimeSinceStartup;
             yield return null;
         }
@@ -174,20 +173,19 @@ public class scene_removeads_game : MonoBehaviour
 
     public virtual IEnumerator setColor(GameObject obj)
     {
-        float num = 0f;
-        num = obj.renderer.material.color.r;
+        float brightness = obj.renderer.material.color.r;
         float timeT = Time.realtimeSinceStartup;
-        while (num < 1)
+        while (brightness < 1)
         {
-            num += 1 * (Time.realtimeSinceStartup - timeT);
-            obj.renderer.material.color = new Color(num, num, num, 1f);
+            brightness += 1 * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(brightness, brightness, brightness, 1f);
             timeT = Time.realtimeSinceStartup;
             yield return null;
         }
-        while (num > 0.5f)
+        while (brightness > 0.5f)
         {
-            num -= 0.3f * (Time.realtimeSinceStartup - timeT);
-            obj.renderer.material.color = new Color(num, num, num, 1f);
+            brightness -= 0.3f * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(brightness, brightness, brightness, 1f);
             timeT = Time.realtimeSinceStartup;
             yield return null;
         }
