@@ -34,26 +34,26 @@ public class scene_menu : MonoBehaviour
     {
         menuColor = new Color[]
         {
-            new Color((float)1, 0.26f, 0.26f, (float)1),
-            new Color(0.61f, (float)0, (float)0, (float)1),
-            new Color((float)1, 0.26f, 0.26f, (float)1),
-            new Color(0.61f, (float)0, (float)0, (float)1),
-            new Color((float)1, (float)0, (float)0, (float)1),
-            new Color((float)1, (float)0, (float)0, (float)1),
-            new Color((float)1, (float)0, (float)0, (float)1),
-            new Color((float)1, (float)0, (float)0, (float)1),
-            new Color((float)1, (float)0, (float)0, (float)1),
-            new Color((float)1, (float)0, (float)0, (float)1)
+            new Color(1, 0.26f, 0.26f, 1),
+            new Color(0.61f, 0, 0, 1),
+            new Color(1, 0.26f, 0.26f, 1),
+            new Color(0.61f, 0, 0, 1),
+            new Color(1, 0, 0, 1),
+            new Color(1, 0, 0, 1),
+            new Color(1, 0, 0, 1),
+            new Color(1, 0, 0, 1),
+            new Color(1, 0, 0, 1),
+            new Color(1, 0, 0, 1)
         };
     }
 
     public virtual void Start()
     {
-        LoadingScene = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(label_screen)), typeof(label_screen)) as label_screen;
+        LoadingScene = UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
 
-        mSound = Boo.Lang.Runtime.RuntimeServices.Coerce(UnityEngine.Object.FindObjectOfType(typeof(Sound)), typeof(Sound)) as Sound;
+        mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
 
-        AudioListener.volume = (float)1;
+        AudioListener.volume = 1;
 
         mSound.playSoundFon(1);
     }
