@@ -67,17 +67,15 @@ public class scene_menu : MonoBehaviour
 
     public virtual void openMenu(int scene)
     {
-        int a = scene;
-
-        if (a == 1)
+        if (scene == 1)
             MainScene.SetActiveRecursively(true);
-        else if (a == 2)
+        else if (scene == 2)
             SettingsScene.SetActiveRecursively(true);
-        else if (a == 3)
+        else if (scene == 3)
             HelpScene.SetActiveRecursively(true);
-        else if (a == 4)
+        else if (scene == 4)
             GarageScene.SetActiveRecursively(true);
-        else if (a == 5)
+        else if (scene == 5)
             ZoneSelectScene.SetActiveRecursively(true);
     }
 }
