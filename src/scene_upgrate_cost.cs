@@ -15,10 +15,10 @@
 	}
 			public virtual void Start()
 	{
-		TextCost = ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("text_Cost").GetComponent(typeof(UnityEngine.TextMesh))));
-		TextHave = ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("text_YouHave").GetComponent(typeof(UnityEngine.TextMesh))));
+		TextCost = (UnityEngine.TextMesh)UnityEngine.GameObject.Find("text_Cost").GetComponent(typeof(UnityEngine.TextMesh));
+		TextHave = (UnityEngine.TextMesh)UnityEngine.GameObject.Find("text_YouHave").GetComponent(typeof(UnityEngine.TextMesh));
 		CoinHave = UnityEngine.GameObject.Find("coin_have");
-		Upgrade = ((scene_upgrade)(((UnityEngine.Component)(this)).GetComponent(typeof(scene_upgrade))));
+		Upgrade = (scene_upgrade)GetComponent(typeof(scene_upgrade));
 		CoinHaveStartX = CoinHave.transform.localPosition.x;
 		costTemp = 0;
 		haveTemp = settings.COINS;
@@ -35,7 +35,7 @@
 		}
 		if (haveTemp != settings.COINS)
 		{
-			haveTemp = ((int)(offsetCoins(haveTemp, settings.COINS)));
+			haveTemp = (int)offsetCoins(haveTemp, settings.COINS);
 			StrTemp = IntToString(haveTemp);
 			TextHave.text = string.Empty;
 			TextHave.text = (("you have: ") + (StrTemp));
@@ -79,7 +79,7 @@
 			public virtual System.Collections.IEnumerator setTextMesh(UnityEngine.TextMesh transText, string str)
 	{
 		transText.text = string.Empty;
-		yield return (object)new UnityEngine.WaitForSeconds(0.10f);
+		yield return new UnityEngine.WaitForSeconds(0.10f);
 		transText.text = str;
 	}
 			public virtual void Main()
