@@ -23,7 +23,7 @@
 		costTemp = 0;
 		haveTemp = settings.COINS;
 		StrTemp = IntToString(haveTemp);
-		TextHave.text = (("you have: ") + (StrTemp));
+		TextHave.text = "you have: " + StrTemp;
 	}
 			public virtual void FixedUpdate()
 	{
@@ -31,26 +31,25 @@
 		{
 			costTemp = Matrix[Upgrade.index][Upgrade.d];
 			StrTemp = IntToString(costTemp);
-			StartCoroutine_Auto(setTextMesh(TextCost, (("cost: ") + (StrTemp))));
+			StartCoroutine_Auto(setTextMesh(TextCost, "cost: " + StrTemp));
 		}
 		if (haveTemp != settings.COINS)
 		{
 			haveTemp = (int)offsetCoins(haveTemp, settings.COINS);
 			StrTemp = IntToString(haveTemp);
 			TextHave.text = string.Empty;
-			TextHave.text = (("you have: ") + (StrTemp));
+			TextHave.text = "you have: " + StrTemp;
 		}
 	}
 			public virtual string IntToString(int n)
 	{
-		string s = null;
-		s = n.ToString("f0");
+		string s = n.ToString("f0");
 		s = s.Replace("0", "o");
 		if (s.Length > 3)
 		{
 			string a = IntToString(n / 1000);
 			string b = s.Substring(s.Length - 3, 3);
-			s = (a + ".") + (b);
+			s = a + "." + b;
 		}
 		return s;
 	}
