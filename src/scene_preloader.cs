@@ -22,11 +22,11 @@ public class scene_preloader : MonoBehaviour {
     private int n = 1;
     public virtual IEnumerator Start() {
 		float cof = 0.8f;
-		RootObj =((Transform)transform.parent).gameObject;
+		RootObj = transform.parent.gameObject;
         UnityEngine.Object.DontDestroyOnLoad(RootObj);
 		Text.text = "loading ...";
-		LoadingScene = (FindObjectOfType(typeof(label_screen))) as label_screen;
-		mSound = (FindObjectOfType(typeof(Sound))) as Sound;		
+		LoadingScene = FindObjectOfType(typeof(label_screen)) as label_screen;
+		mSound = FindObjectOfType(typeof(Sound)) as Sound;		
 		tempProgress = 0;
 		ScreenGui.color = new Color(1,0,0,0.7f);
 		ScreenGui.pixelInset = new Rect(0,0,0,0);
@@ -93,7 +93,7 @@ public class scene_preloader : MonoBehaviour {
 				for (int i = 0; i < settings.LOAD_MENU.Length; i++)
 					settings.LOAD_MENU[i] = 0;	
 
-				mImport = (FindObjectOfType(typeof(ImportCs))) as ImportCs;
+				mImport = FindObjectOfType(typeof(ImportCs)) as ImportCs;
 				mImport.initScoreLoopCore();				
 			}
 		}
@@ -111,7 +111,7 @@ public class scene_preloader : MonoBehaviour {
 	
 	public virtual IEnumerator LoadNewLevel ( string nameLevel  ){
 		Application.backgroundLoadingPriority = ThreadPriority.Low;
-		LoadingLevel = (Application.LoadLevelAsync(nameLevel));		
+		LoadingLevel = Application.LoadLevelAsync(nameLevel);		
 		yield return LoadingLevel;
 	}
 	
