@@ -166,9 +166,7 @@ public class label_screen : MonoBehaviour
         yield return StartCoroutine(CloseLabel(3));
         PreloaderScreen.SetActiveRecursively(false);
         settings.IS_LOADET = true;
-        GameObject Menu = null;
-
-        Menu = GameObject.Find("OptionsMenu");
+        GameObject Menu = GameObject.Find("OptionsMenu");
         if (Menu != null)
             ((scene_menu)Menu.GetComponent(typeof(scene_menu))).openMenu(sceneMenu);
 
