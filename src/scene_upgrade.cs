@@ -163,10 +163,9 @@ using UnityScript.Lang;
 		ScreenGui.enabled = true;
 		ScreenGui.gameObject.transform.position = Vector3.zero;
 		ScreenGui.gameObject.transform.localScale = Vector3.zero;
-		float a1 = 1;			
-		Color b1 = ScreenGui.color;
-		b1.a = a1;						
-		ScreenGui.color = b1;
+		Color guiColor = ScreenGui.color;
+		guiColor.a = 1;						
+		ScreenGui.color = guiColor;
 		ScreenGui.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
 		
 		Popup.SetActiveRecursively(false);
@@ -1133,13 +1132,11 @@ using UnityScript.Lang;
 					Buy.active = true;
 					Buy.GetComponent<buttonRayMouse>().enabled = true;
 					
-					float a1 = 1;
-			
-					Color b1 = Buy.renderer.material.color;
+					Color buyColor = Buy.renderer.material.color;
 					
-					b1.a = a1;
+					buyColor.a = 1;
 					
-					Buy.renderer.material.color = b1;
+					Buy.renderer.material.color = buyColor;
 					Sell.active = false;
 					Use.active = false;
 				}
@@ -1165,13 +1162,11 @@ using UnityScript.Lang;
 					Buy.active = true;
 					Buy.GetComponent<buttonRayMouse>().enabled = true;
 					
-					float a2 = 1;
-			
-					Color b2 = Buy.renderer.material.color;
+					Color buyColor = Buy.renderer.material.color;
 					
-					b2.a = a2;
+					buyColor.a = 1;
 					
-					Buy.renderer.material.color = b2;
+					Buy.renderer.material.color = buyColor;
 					Sell.active = false;
 				}
 			}
@@ -1196,13 +1191,11 @@ using UnityScript.Lang;
 				Buy.active = true;
 				Buy.GetComponent<buttonRayMouse>().enabled = true;
 				
-				float a3 = 1;
-			
-				Color b3 = Buy.renderer.material.color;
+				Color buyColor = Buy.renderer.material.color;
 					
-				b3.a = a3;
+				buyColor.a = 1;
 					
-				Buy.renderer.material.color = b3;
+				Buy.renderer.material.color = buyColor;
 				Sell.active = false;
 			}
 			
@@ -1403,13 +1396,11 @@ using UnityScript.Lang;
 					Buy.active = true;
 					Buy.GetComponent<buttonRayMouse>().enabled = true;
 					
-					float a4 = 1;
-			
-					Color b4 = Buy.renderer.material.color;
+					Color buyColor = Buy.renderer.material.color;
 					
-					b4.a = a4;
+					buyColor.a = 1;
 					
-					Buy.renderer.material.color = b4;
+					Buy.renderer.material.color = buyColor;
 					Sell.active = false;
 					Use.active = false;
 				}
@@ -1435,13 +1426,11 @@ using UnityScript.Lang;
 					Buy.active = true;
 					Buy.GetComponent<buttonRayMouse>().enabled = true;
 					
-					float a5 = 1;
-			
-					Color b5 = Buy.renderer.material.color;
+					Color buyColor = Buy.renderer.material.color;
 					
-					b5.a = a5;
+					buyColor.a = 1;
 					
-					Buy.renderer.material.color = b5;
+					Buy.renderer.material.color = buyColor;
 					Sell.active = false;
 				}
 			}
@@ -1466,13 +1455,11 @@ using UnityScript.Lang;
 				Buy.active = true;
 				Buy.GetComponent<buttonRayMouse>().enabled = true;
 				
-				float a6 = 1;
-			
-				Color b6 = Buy.renderer.material.color;
+				Color buyColor = Buy.renderer.material.color;
 					
-				b6.a = a6;
+				buyColor.a = 1;
 					
-				Buy.renderer.material.color = b6;
+				Buy.renderer.material.color = buyColor;
 				Sell.active = false;
 			}
 			
@@ -1736,10 +1723,9 @@ using UnityScript.Lang;
 		closeObjects(mButtons);
 
 		ScreenGui.enabled = true;
-		float a1 = 1;			
-		Color b1 = ScreenGui.color;
-		b1.a = a1;						
-		ScreenGui.color = b1;
+		Color guiColor = ScreenGui.color;
+		guiColor.a = 1;						
+		ScreenGui.color = guiColor;
 		
 		DisplayRay.startRay();
 		mSound.playRaySound();
