@@ -178,9 +178,8 @@ using UnityScript.Lang;
 		item = 0;
 		
 		tempV = RotationU[index];
-		Vector3 eulerV = tempV;
 		Quaternion rotU = MotoPivot.rotation;
-		rotU.eulerAngles = eulerV;
+		rotU.eulerAngles = tempV;
 		MotoPivot.rotation = rotU;
 		
 		objU = new Array[targetObj.childCount];
@@ -1737,9 +1736,8 @@ using UnityScript.Lang;
 		item = 0;
 		
 		tempV = RotationU[index];
-		Vector3 eulerV = tempV;
 		Quaternion rotU = MotoPivot.rotation;
-		rotU.eulerAngles = eulerV;
+		rotU.eulerAngles = tempV;
 		MotoPivot.rotation = rotU;
 		
 		Popup.SetActiveRecursively(false);
@@ -1856,20 +1854,19 @@ using UnityScript.Lang;
 	
 		float a1 = 0;
 			
-		Color b1 = obj.renderer.material.color;
+		Color startColor = obj.renderer.material.color;
 			
-		b1.a = a1;
+		startColor.a = a1;
 			
-		obj.renderer.material.color = b1;
+		obj.renderer.material.color = startColor;
 		
 		a1 = 0;
 		
 		while (a1 < 1) {
 			a1 += 1.5f * Time.deltaTime;
-			float c1 = a1;			
-			Color d1 = obj.renderer.material.color;		
-			d1.a = c1;				
-			obj.renderer.material.color = d1;
+			Color fadeColor = obj.renderer.material.color;		
+			fadeColor.a = a1;				
+			obj.renderer.material.color = fadeColor;
 			yield return null;
 		}
 		
@@ -1913,10 +1910,9 @@ using UnityScript.Lang;
 		
 		while (a1 > 0) {
 			a1 -= .3f * Time.deltaTime;
-			float c1 = a1;
-			Color d1 = gui.color;
-			d1.a = c1;
-			gui.color = d1;
+			Color fadeColor = gui.color;
+			fadeColor.a = a1;
+			gui.color = fadeColor;
 			yield return null;
 		}
 		
