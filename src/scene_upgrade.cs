@@ -804,8 +804,7 @@ using UnityScript.Lang;
 			Popup.SetActiveRecursively(true);
 			settings.IS_POPUP = true;
 			
-	  	 	Component[] scriptsT = null;
-	  	 	scriptsT = Popup.GetComponentsInChildren(typeof(TextMesh));
+	  	 	Component[] scriptsT = Popup.GetComponentsInChildren(typeof(TextMesh));
 	  	 	if (!(scriptsT == null)) {
 		  	 	switch (index) {
 		  	 		case 0: {
@@ -1032,8 +1031,7 @@ using UnityScript.Lang;
 				transText = (GameObject)objText[index];
 				StartCoroutine(enableText(transText));
 			}
-			Component[] scriptsT = null;
-	  	 	scriptsT = transText.GetComponentsInChildren(typeof(TextMesh));
+			Component[] scriptsT = transText.GetComponentsInChildren(typeof(TextMesh));
 	  	 	if (!(scriptsT == null)) {
 		  	 	switch (index) {
 		  	 		case 0: {
@@ -1297,8 +1295,7 @@ using UnityScript.Lang;
 				transText = (GameObject)objText[index];
 				StartCoroutine(enableText(transText));
 			}
-			Component[] scriptsU = null;
-	  	 	scriptsU = transText.GetComponentsInChildren(typeof(TextMesh));
+			Component[] scriptsU = transText.GetComponentsInChildren(typeof(TextMesh));
 	  	 	if (!(scriptsU == null)) {
 		  	 	switch (index) {
 		  	 		case 0: {
@@ -1540,10 +1537,8 @@ using UnityScript.Lang;
 	public IEnumerator disableObj(GameObject obj, int d) {
 		if (!obj.active) yield break;
 		
-		Component[] childComponents = null;
-		MeshRenderer childRenderer = null;
-		childComponents = obj.GetComponentsInChildren(typeof(MeshRenderer));
-		childRenderer = (MeshRenderer)childComponents[0];
+		Component[] childComponents = obj.GetComponentsInChildren(typeof(MeshRenderer));
+		MeshRenderer childRenderer = (MeshRenderer)childComponents[0];
 	    	                                    		
 		float transX = obj.transform.localPosition.x;
 		Color[] mColor = new Color[childComponents.Length];
@@ -1579,10 +1574,8 @@ using UnityScript.Lang;
 	public IEnumerator enableObj(GameObject obj, int d) {
 		obj.SetActiveRecursively(true);
 
-		Component[] childComponents = null;
-		MeshRenderer childRenderer = null;
-		childComponents = obj.GetComponentsInChildren(typeof(MeshRenderer));
-		childRenderer = (MeshRenderer)childComponents[0];
+		Component[] childComponents = obj.GetComponentsInChildren(typeof(MeshRenderer));
+		MeshRenderer childRenderer = (MeshRenderer)childComponents[0];
 	    	 
 		Color[] mColor = new Color[childComponents.Length];
 		
@@ -1685,8 +1678,7 @@ using UnityScript.Lang;
 	}
 	public IEnumerator enableText(GameObject obj) {
 		obj.SetActiveRecursively(true);
-		Color mColor;		
-		mColor = obj.renderer.material.GetColor("_Color");
+		Color mColor = obj.renderer.material.GetColor("_Color");
 		float a1 = 0;		
 		
 		while (a1 < 1) {
@@ -1884,8 +1876,7 @@ using UnityScript.Lang;
 		}
 	}
 	public IEnumerator setColor (GameObject obj) {
-		float a1 = 0;
-		a1 = obj.renderer.material.color.r;
+		float a1 = obj.renderer.material.color.r;
 		while (a1 < 1) {
 			if (obj == Use && Use.GetComponent<buttonRayMouse>().enabled == false) {
 				obj.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1);
@@ -1926,16 +1917,14 @@ using UnityScript.Lang;
 		}
 	}
 	public string IntToString (int n) {
-		string formattedNumber = null;
-		formattedNumber = n.ToString("f0");
+		string formattedNumber = n.ToString("f0");
 		
 		formattedNumber = formattedNumber.Replace('0', 'o');
 
 		return formattedNumber;
 	}
 	public string IntToStringPoint (int n) { //конвертирование числа в строку с разделителями
-		string formattedNumber = null;
-		formattedNumber = n.ToString("f0");
+		string formattedNumber = n.ToString("f0");
 		
 		formattedNumber = formattedNumber.Replace('0', 'o');
 
