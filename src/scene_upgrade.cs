@@ -191,7 +191,6 @@ using UnityScript.Lang;
 			}
 			i++;
 		}
-		i = 0;
 		for (i = 0; i < objU.Length; i++) {
 			for (int j = 0; j < objU[i].length; j++) {
 				transU = (GameObject)objU[i][j];
@@ -215,7 +214,6 @@ using UnityScript.Lang;
 			}
 			i++;
 		}
-		i = 0;
 		for (i = 0; i < objMark.Length; i++) {
 			for (int j = 0; j < objMark[i].length; j++) {
 				transMark = (GameObject)objMark[i][j];
@@ -241,7 +239,6 @@ using UnityScript.Lang;
 			}
 			i++;
 		}
-		i = 0;
 		for (i = 0;  i< objM.Length; i++) {
 			for (int j = 0; j < objM[i].length; j++) {
 				transM = (GameObject)objM[i][j];
@@ -263,11 +260,9 @@ using UnityScript.Lang;
 	  	 //отображение выбранного обвеса мото
 		
 		objE = new Array();
-		i = 0;
 		foreach (Transform mTranform in targetObjElement.transform) {
 				objE.Add(mTranform.gameObject);
 		}
-		i = 0;
 		for (i = 0; i < objE.length; i++) {
 			transE = (GameObject)objE[i];
 			transE.SetActiveRecursively(false);
@@ -301,7 +296,6 @@ using UnityScript.Lang;
 		foreach (Transform mTranform in targetText.transform) {
 				objText.Add(mTranform.gameObject);
 		}
-		i = 0;
 		for (i = 0; i < objText.length; i++) {
 			transText = (GameObject)objText[i];
 			transText.SetActiveRecursively(false);
@@ -315,7 +309,6 @@ using UnityScript.Lang;
 		foreach (Transform mTranform in targetTextU.transform) {
 			objTextU.Add(mTranform.gameObject);
 		}
-		i = 0;
 		for (i = 0; i < objTextU.length; i++) {
 			transTextU = (GameObject)objTextU[i];
 			transTextU.SetActiveRecursively(false);
@@ -328,7 +321,6 @@ using UnityScript.Lang;
 		foreach (Transform mTranform in targetIndicator.transform) {
 			objIndicator.Add(mTranform.gameObject);
 		}
-		i = 0;
 		for (i = 0; i < objIndicator.length; i++) {
 			transIndicator = (GameObject)objIndicator[i];
 			transIndicator.SetActiveRecursively(false);
