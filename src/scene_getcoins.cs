@@ -228,55 +228,55 @@ public class scene_getcoins : MonoBehaviour
 		Color startColor = obj.renderer.material.color;
 		startColor.a = 0f;
 		obj.renderer.material.color = startColor;
-		float time = 0f;
-		while (time < 1f)
+		float alpha = 0f;
+		while (alpha < 1f)
 		{
-			time += 1.5f * Time.deltaTime;
+			alpha += 1.5f * Time.deltaTime;
 			Color fadeColor = obj.renderer.material.color;
-			fadeColor.a = time;
+			fadeColor.a = alpha;
 			obj.renderer.material.color = fadeColor;
 			yield return null;
 		}
-		time = obj.renderer.material.color.r;
-		while (time < 1f)
+		alpha = obj.renderer.material.color.r;
+		while (alpha < 1f)
 		{
-			time += 1.5f * Time.deltaTime;
-			obj.renderer.material.color = new Color(time, time, time, 1f);
+			alpha += 1.5f * Time.deltaTime;
+			obj.renderer.material.color = new Color(alpha, alpha, alpha, 1f);
 			yield return null;
 		}
-		while (time > 0.5f)
+		while (alpha > 0.5f)
 		{
-			time -= 1f * Time.deltaTime;
-			obj.renderer.material.color = new Color(time, time, time, 1f);
+			alpha -= 1f * Time.deltaTime;
+			obj.renderer.material.color = new Color(alpha, alpha, alpha, 1f);
 			yield return null;
 		}
 	}
 
 	public virtual IEnumerator setColor(GameObject obj)
 	{
-		float time = obj.renderer.material.color.r;
-		while (time < 1f)
+		float brightness = obj.renderer.material.color.r;
+		while (brightness < 1f)
 		{
-			time += 1f * Time.deltaTime;
-			obj.renderer.material.color = new Color(time, time, time, 1f);
+			brightness += 1f * Time.deltaTime;
+			obj.renderer.material.color = new Color(brightness, brightness, brightness, 1f);
 			yield return null;
 		}
-		while (time > 0.5f)
+		while (brightness > 0.5f)
 		{
-			time -= 0.3f * Time.deltaTime;
-			obj.renderer.material.color = new Color(time, time, time, 1f);
+			brightness -= 0.3f * Time.deltaTime;
+			obj.renderer.material.color = new Color(brightness, brightness, brightness, 1f);
 			yield return null;
 		}
 	}
 
 	public virtual IEnumerator setColorGui(GUITexture gui)
 	{
-		float time = 0.5f;
-		while (time > 0f)
+		float alpha = 0.5f;
+		while (alpha > 0f)
 		{
-			time -= 0.3f * Time.deltaTime;
+			alpha -= 0.3f * Time.deltaTime;
 			Color color = gui.color;
-			color.a = time;
+			color.a = alpha;
 			gui.color = color;
 			yield return null;
 		}
