@@ -44,41 +44,28 @@ public class scene_result : MonoBehaviour
     {
         index = 0;
         mButtons = new UnityScript.Lang.Array();
-        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((Component)(object)targetButtons).transform);
-        while (enumerator.MoveNext())
+        foreach (Transform child in targetButtons.transform)
         {
-            object obj = enumerator.Current;
-            if (!(obj is Transform))
-            {
-                obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(Transform));
-            }
-            Transform child = (Transform)obj;
-            mButtons.Add(((Component)(object)child).gameObject);
-            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+            mButtons.Add(child.gameObject);
             if (child.name == "rmReplay")
             {
-                ReplayObj = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+                ReplayObj = child.gameObject;
             }
             else if (child.name == "rmNextZone")
             {
-                NextObj = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+                NextObj = child.gameObject;
             }
             else if (child.name == "rmTwitter")
             {
-                TwObj = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+                TwObj = child.gameObject;
             }
             else if (child.name == "rmFacebook")
             {
-                FbObj = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+                FbObj = child.gameObject;
             }
             else if (child.name == "rmMail")
             {
-                MailObj = ((Component)(object)child).gameObject;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
+                MailObj = child.gameObject;
             }
         }
         mSound = (object)UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
