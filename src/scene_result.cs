@@ -68,9 +68,9 @@ public class scene_result : MonoBehaviour
                 MailObj = child.gameObject;
             }
         }
-        mSound = (object)UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
-        LoadingScene = (object)UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
-        GameScene = (object)UnityEngine.Object.FindObjectOfType(typeof(scene_game)) as scene_game;
+        mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
+        LoadingScene = UnityEngine.Object.FindObjectOfType(typeof(label_screen)) as label_screen;
+        GameScene = UnityEngine.Object.FindObjectOfType(typeof(scene_game)) as scene_game;
         mImport = (object)UnityEngine.Object.FindObjectOfType(typeof(ImportCs)) as ImportCs;
         yield return new WaitForSeconds(0.1f);
         timeRand = Time.realtimeSinceStartup + 5;
@@ -84,8 +84,8 @@ public class scene_result : MonoBehaviour
         {
             return;
         }
-        ((Behaviour)(object)Camera_1).enabled = false;
-        ((Behaviour)(object)Camera_2).enabled = false;
+        Camera_1.enabled = false;
+        Camera_2.enabled = false;
         TextTime.text = IntToString((int)scene_game.TIME_TEMP);
         TextBonus.text = IntToString(scene_game.COUNT_BONUS);
         TextMaxSpeed.text = IntToString((int)(scene_game.MAX_SPEED_SAVE * 10));
@@ -126,36 +126,36 @@ public class scene_result : MonoBehaviour
         {
             if (UnityEngine.Random.Range(0, 10) > 4)
             {
-                ((Component)(object)DisplayRay).gameObject.active = true;
+                DisplayRay.gameObject.active = true;
                 DisplayRay.startRay();
                 mSound.playRaySound();
             }
             else
             {
                 index = UnityEngine.Random.Range(0, mButtons.length);
-                this.StartCoroutine_Auto(setColor((GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(mButtons[index], typeof(GameObject))));
+                this.StartCoroutine_Auto(setColor((GameObject)mButtons[index]));
             }
             timeRand = Time.realtimeSinceStartup + 5;
         }
         readRay();
-        if (((buttonRay)(object)ReplayObj.GetComponent(typeof(buttonRay))).stateUp)
+        if (((buttonRay)ReplayObj.GetComponent(typeof(buttonRay))).stateUp)
         {
             mImport.setPositionModuleAVKO(2, 23);
-            ((buttonRay)(object)ReplayObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            ((buttonRay)ReplayObj.GetComponent(typeof(buttonRay))).stateUp = false;
             closeComponent(mButtons);
             Time.timeScale = 1;
             mSound.playButton();
             AudioListener.volume = 1;
             GameScene.Restart();
-            ((Behaviour)(object)Camera_1).enabled = true;
-            ((Behaviour)(object)Camera_2).enabled = true;
+            Camera_1.enabled = true;
+            Camera_2.enabled = true;
             mSound.stopRaySound();
             ThisScene.SetActiveRecursively(false);
         }
-        if (((buttonRay)(object)NextObj.GetComponent(typeof(buttonRay))).stateUp)
+        if (((buttonRay)NextObj.GetComponent(typeof(buttonRay))).stateUp)
         {
             mImport.doNotDisplayModuleAVKO();
-            ((buttonRay)(object)NextObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            ((buttonRay)NextObj.GetComponent(typeof(buttonRay))).stateUp = false;
             closeComponent(mButtons);
             Time.timeScale = 1;
             mSound.playButton();
@@ -163,25 +163,25 @@ public class scene_result : MonoBehaviour
             mSound.stopRaySound();
             LoadingScene.StartCoroutine_Auto(LoadingScene.SceneMenuLoad((GameObject)null, "menu_scene", 5));
         }
-        if (((buttonRay)(object)FbObj.GetComponent(typeof(buttonRay))).stateUp)
+        if (((buttonRay)FbObj.GetComponent(typeof(buttonRay))).stateUp)
         {
-            ((buttonRay)(object)FbObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            ((buttonRay)FbObj.GetComponent(typeof(buttonRay))).stateUp = false;
             Time.timeScale = 1;
             mSound.playButton();
             mSound.stopRaySound();
             mImport.openFacebook();
         }
-        if (((buttonRay)(object)TwObj.GetComponent(typeof(buttonRay))).stateUp)
+        if (((buttonRay)TwObj.GetComponent(typeof(buttonRay))).stateUp)
         {
-            ((buttonRay)(object)TwObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            ((buttonRay)TwObj.GetComponent(typeof(buttonRay))).stateUp = false;
             Time.timeScale = 1;
             mSound.playButton();
             mSound.stopRaySound();
             mImport.openTwitter();
         }
-        if (((buttonRay)(object)MailObj.GetComponent(typeof(buttonRay))).stateUp)
+        if (((buttonRay)MailObj.GetComponent(typeof(buttonRay))).stateUp)
         {
-            ((buttonRay)(object)MailObj.GetComponent(typeof(buttonRay))).stateUp = false;
+            ((buttonRay)MailObj.GetComponent(typeof(buttonRay))).stateUp = false;
             Time.timeScale = 1;
             mSound.playButton();
             mSound.stopRaySound();
@@ -191,7 +191,7 @@ public class scene_result : MonoBehaviour
 
     public virtual void readRay()
     {
-        if (((Component)(object)DisplayRay).gameObject.active)
+        if (DisplayRay.gameObject.active)
         {
             if (!(DisplayRay.offset < 0.7f) && !ReplayObj.active)
             {
@@ -302,7 +302,7 @@ public class scene_result : MonoBehaviour
         GameObject gameObject = null;
         for (int i = 0; i < Obj.length; i++)
         {
-            gameObject = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Obj[i], typeof(GameObject));
+            gameObject = (GameObject)Obj[i];
             gameObject.active = false;
         }
     }
@@ -312,8 +312,8 @@ public class scene_result : MonoBehaviour
         GameObject gameObject = null;
         for (int i = 0; i < Obj.length; i++)
         {
-            gameObject = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Obj[i], typeof(GameObject));
-            ((Behaviour)(object)gameObject.GetComponent(typeof(buttonRay))).enabled = false;
+            gameObject = (GameObject)Obj[i];
+            ((Behaviour)gameObject.GetComponent(typeof(buttonRay))).enabled = false;
         }
     }
 
@@ -322,8 +322,8 @@ public class scene_result : MonoBehaviour
         GameObject gameObject = null;
         for (int i = 0; i < Obj.length; i++)
         {
-            gameObject = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Obj[i], typeof(GameObject));
-            ((Behaviour)(object)gameObject.GetComponent(typeof(buttonRay))).enabled = true;
+            gameObject = (GameObject)Obj[i];
+            ((Behaviour)gameObject.GetComponent(typeof(buttonRay))).enabled = true;
         }
     }
 
