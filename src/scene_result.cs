@@ -89,8 +89,8 @@ public class scene_result : MonoBehaviour
         TextTime.text = IntToString((int)scene_game.TIME_TEMP);
         TextBonus.text = IntToString(scene_game.COUNT_BONUS);
         TextMaxSpeed.text = IntToString((int)(scene_game.MAX_SPEED_SAVE * 10));
-        TextHealth.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(IntToString((int)(settings.HP / (settings.HP_COUNT * 20) * 100)), "%");
-        TextShield.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(IntToString((int)settings.SHIELD), "%");
+        TextHealth.text = IntToString((int)(settings.HP / (settings.HP_COUNT * 20) * 100)) + "%";
+        TextShield.text = IntToString((int)settings.SHIELD) + "%";
         int num = (int)(scene_game.TIME_TEMP * 200 * (float)settings.ZONE_N);
         StrTemp = IntToStringPoint(num);
         CoinTime.text = StrTemp;
@@ -108,7 +108,7 @@ public class scene_result : MonoBehaviour
         CoinShield.text = StrTemp;
         total = num + num2 + num3 + num4 + num5;
         StrTemp = IntToStringPoint(total);
-        CoinTotal.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("total: ", StrTemp);
+        CoinTotal.text = "total: " + StrTemp;
         if (settings.RECORDS_ZONE[settings.ZONE_N] < total)
         {
             settings.RECORDS_ZONE[settings.ZONE_N] = total;
@@ -344,7 +344,7 @@ public class scene_result : MonoBehaviour
         {
             string text2 = IntToStringPoint(n / 1000);
             string text3 = text.Substring(text.Length - 3, 3);
-            text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(text2, "."), text3);
+            text = text2 + "." + text3;
         }
         return text;
     }
