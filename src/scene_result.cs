@@ -230,17 +230,16 @@ public class scene_result : MonoBehaviour
     {
         obj.SetActiveRecursively(true);
         Color color = obj.renderer.material.color;
-        float num = color.a = 0;
-        Color color2 = obj.renderer.material.color = color;
+        color.a = 0;
+        obj.renderer.material.color = color;
         float timeT = Time.realtimeSinceStartup;
         float alpha = 0;
         while (alpha < 1)
         {
             alpha += 1.5f * (Time.realtimeSinceStartup - timeT);
-            float num2 = alpha;
-            Color color3 = obj.renderer.material.color;
-            float num3 = color3.a = num2;
-            Color color4 = obj.renderer.material.color = color3;
+            color = obj.renderer.material.color;
+            color.a = alpha;
+            obj.renderer.material.color = color;
             timeT = Time.realtimeSinceStartup;
             yield return null;
         }
@@ -263,8 +262,7 @@ public class scene_result : MonoBehaviour
 
     public virtual IEnumerator setColor(GameObject obj)
     {
-        float num = 0f;
-        num = obj.renderer.material.color.r;
+        float num = obj.renderer.material.color.r;
         float timeT = Time.realtimeSinceStartup;
         while (num < 1)
         {
@@ -288,9 +286,8 @@ public class scene_result : MonoBehaviour
         while (alpha > 0)
         {
             alpha -= 0.3f * UnityEngine.Time.deltaTime;
-            float num = alpha;
             Color color = gui.color;
-            float num2 = color.a = num;
+            color.a = alpha;
             gui.color = color;
             yield return null;
         }
@@ -329,16 +326,14 @@ public class scene_result : MonoBehaviour
 
     public virtual string IntToString(int n)
     {
-        string text = null;
-        text = ((n).ToString("f0"));
+        string text = n.ToString("f0");
         text = text.Replace("0", "o");
         return text;
     }
 
     public virtual string IntToStringPoint(int n)
     {
-        string text = null;
-        text = ((n).ToString("f0"));
+        string text = n.ToString("f0");
         text = text.Replace("0", "o");
         if (text.Length > 3)
         {
