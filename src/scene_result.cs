@@ -91,22 +91,22 @@ public class scene_result : MonoBehaviour
         TextMaxSpeed.text = IntToString((int)(scene_game.MAX_SPEED_SAVE * 10));
         TextHealth.text = IntToString((int)(settings.HP / (settings.HP_COUNT * 20) * 100)) + "%";
         TextShield.text = IntToString((int)settings.SHIELD) + "%";
-        int num = (int)(scene_game.TIME_TEMP * 200 * (float)settings.ZONE_N);
-        StrTemp = IntToStringPoint(num);
+        int coinTime = (int)(scene_game.TIME_TEMP * 200 * (float)settings.ZONE_N);
+        StrTemp = IntToStringPoint(coinTime);
         CoinTime.text = StrTemp;
-        int num2 = scene_game.COUNT_BONUS * 10;
-        StrTemp = IntToStringPoint(num2);
+        int coinBonus = scene_game.COUNT_BONUS * 10;
+        StrTemp = IntToStringPoint(coinBonus);
         CoinBonus.text = StrTemp;
-        int num3 = (int)(scene_game.MAX_SPEED_SAVE * 10);
-        StrTemp = IntToStringPoint(num3);
+        int coinMaxSpeed = (int)(scene_game.MAX_SPEED_SAVE * 10);
+        StrTemp = IntToStringPoint(coinMaxSpeed);
         CoinMaxSpeed.text = StrTemp;
-        int num4 = (int)(settings.HP / (settings.HP_COUNT * 20) * 100 * 4);
-        StrTemp = IntToStringPoint(num4);
+        int coinHealth = (int)(settings.HP / (settings.HP_COUNT * 20) * 100 * 4);
+        StrTemp = IntToStringPoint(coinHealth);
         CoinHealth.text = StrTemp;
-        int num5 = (int)(settings.SHIELD * 4);
-        StrTemp = IntToStringPoint(num5);
+        int coinShield = (int)(settings.SHIELD * 4);
+        StrTemp = IntToStringPoint(coinShield);
         CoinShield.text = StrTemp;
-        total = num + num2 + num3 + num4 + num5;
+        total = coinTime + coinBonus + coinMaxSpeed + coinHealth + coinShield;
         StrTemp = IntToStringPoint(total);
         CoinTotal.text = "total: " + StrTemp;
         if (settings.RECORDS_ZONE[settings.ZONE_N] < total)
@@ -262,19 +262,19 @@ public class scene_result : MonoBehaviour
 
     public virtual IEnumerator setColor(GameObject obj)
     {
-        float num = obj.renderer.material.color.r;
+        float fade = obj.renderer.material.color.r;
         float timeT = Time.realtimeSinceStartup;
-        while (num < 1)
+        while (fade < 1)
         {
-            num += 1 * (Time.realtimeSinceStartup - timeT);
-            obj.renderer.material.color = new Color(num, num, num, 1f);
+            fade += 1 * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(fade, fade, fade, 1f);
             timeT = Time.realtimeSinceStartup;
             yield return null;
         }
-        while (num > 0.5f)
+        while (fade > 0.5f)
         {
-            num -= 0.3f * (Time.realtimeSinceStartup - timeT);
-            obj.renderer.material.color = new Color(num, num, num, 1f);
+            fade -= 0.3f * (Time.realtimeSinceStartup - timeT);
+            obj.renderer.material.color = new Color(fade, fade, fade, 1f);
             timeT = Time.realtimeSinceStartup;
             yield return null;
         }
@@ -296,31 +296,31 @@ public class scene_result : MonoBehaviour
 
     public virtual void closeObjects(UnityScript.Lang.Array Obj)
     {
-        GameObject gameObject = null;
+        GameObject button = null;
         for (int i = 0; i < Obj.length; i++)
         {
-            gameObject = (GameObject)Obj[i];
-            gameObject.active = false;
+            button = (GameObject)Obj[i];
+            button.active = false;
         }
     }
 
     public virtual void closeComponent(UnityScript.Lang.Array Obj)
     {
-        GameObject gameObject = null;
+        GameObject button = null;
         for (int i = 0; i < Obj.length; i++)
         {
-            gameObject = (GameObject)Obj[i];
-            ((Behaviour)gameObject.GetComponent(typeof(buttonRay))).enabled = false;
+            button = (GameObject)Obj[i];
+            ((Behaviour)button.GetComponent(typeof(buttonRay))).enabled = false;
         }
     }
 
     public virtual void openComponent(UnityScript.Lang.Array Obj)
     {
-        GameObject gameObject = null;
+        GameObject button = null;
         for (int i = 0; i < Obj.length; i++)
         {
-            gameObject = (GameObject)Obj[i];
-            ((Behaviour)gameObject.GetComponent(typeof(buttonRay))).enabled = true;
+            button = (GameObject)Obj[i];
+            ((Behaviour)button.GetComponent(typeof(buttonRay))).enabled = true;
         }
     }
 
@@ -337,9 +337,9 @@ public class scene_result : MonoBehaviour
         text = text.Replace("0", "o");
         if (text.Length > 3)
         {
-            string text2 = IntToStringPoint(n / 1000);
-            string text3 = text.Substring(text.Length - 3, 3);
-            text = text2 + "." + text3;
+            string thousands = IntToStringPoint(n / 1000);
+            string lastThree = text.Substring(text.Length - 3, 3);
+            text = thousands + "." + lastThree;
         }
         return text;
     }
