@@ -61,16 +61,16 @@ public class controller : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.buttonRight = ((buttonRay)(UnityEngine.GameObject.Find("gmRight") as UnityEngine.GameObject).GetComponent(((typeof(buttonRay))) as System.Type));
-		this.buttonLeft = ((buttonRay)(UnityEngine.GameObject.Find("gmLeft") as UnityEngine.GameObject).GetComponent(((typeof(buttonRay))) as System.Type));
-		this.FollowGround = ((follow_ground)(UnityEngine.GameObject.Find("controller_transform") as UnityEngine.GameObject).GetComponent(((typeof(follow_ground))) as System.Type));
-		this.CameraTransform = ((camera_transform)(UnityEngine.GameObject.Find("Camera") as UnityEngine.GameObject).GetComponent(((typeof(camera_transform))) as System.Type));
-		this.mTimeRewind = ((TimeRewind)(UnityEngine.GameObject.Find("controller_transform") as UnityEngine.GameObject).GetComponent(((typeof(TimeRewind))) as System.Type));
-		this.mSound = UnityEngine.Object.FindObjectOfType(((typeof(Sound))) as System.Type) as Sound;
-		this.GameScene = UnityEngine.Object.FindObjectOfType(((typeof(scene_game))) as System.Type) as scene_game;
-		this.textTScale = ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("m_text_TScale") as UnityEngine.GameObject).GetComponentInChildren(((typeof(UnityEngine.TextMesh))) as System.Type));
-		this.textGhost = ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("m_text_Ghost") as UnityEngine.GameObject).GetComponentInChildren(((typeof(UnityEngine.TextMesh))) as System.Type));
-		this.textTRewind = ((UnityEngine.TextMesh)(UnityEngine.GameObject.Find("m_text_TRewind") as UnityEngine.GameObject).GetComponentInChildren(((typeof(UnityEngine.TextMesh))) as System.Type));
+		this.buttonRight = (buttonRay)UnityEngine.GameObject.Find("gmRight").GetComponent(typeof(buttonRay));
+		this.buttonLeft = (buttonRay)UnityEngine.GameObject.Find("gmLeft").GetComponent(typeof(buttonRay));
+		this.FollowGround = (follow_ground)UnityEngine.GameObject.Find("controller_transform").GetComponent(typeof(follow_ground));
+		this.CameraTransform = (camera_transform)UnityEngine.GameObject.Find("Camera").GetComponent(typeof(camera_transform));
+		this.mTimeRewind = (TimeRewind)UnityEngine.GameObject.Find("controller_transform").GetComponent(typeof(TimeRewind));
+		this.mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
+		this.GameScene = UnityEngine.Object.FindObjectOfType(typeof(scene_game)) as scene_game;
+		this.textTScale = (UnityEngine.TextMesh)UnityEngine.GameObject.Find("m_text_TScale").GetComponentInChildren(typeof(UnityEngine.TextMesh));
+		this.textGhost = (UnityEngine.TextMesh)UnityEngine.GameObject.Find("m_text_Ghost").GetComponentInChildren(typeof(UnityEngine.TextMesh));
+		this.textTRewind = (UnityEngine.TextMesh)UnityEngine.GameObject.Find("m_text_TRewind").GetComponentInChildren(typeof(UnityEngine.TextMesh));
 		if (settings.TSCALE_COUNT == 0)
 		{
 			this.buttonTScale.SetActiveRecursively(false);
@@ -138,17 +138,17 @@ public class controller : UnityEngine.MonoBehaviour
 				this.left = false;
 			}
 		}
-		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.LeftAlt) || (((buttonRay)(this.buttonNitro.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp)
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.LeftAlt) || ((buttonRay)this.buttonNitro.GetComponent(typeof(buttonRay))).stateUp)
 		{
-			(((buttonRay)(this.buttonNitro.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp = false;
+			((buttonRay)this.buttonNitro.GetComponent(typeof(buttonRay))).stateUp = false;
 			if (!settings.IS_NITRO && !(settings.NITRO <= 10) && scene_game.START_ZONE)
 			{
 				this.GameScene.setNitro();
 			}
 		}
-		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.LeftControl) || (((buttonRay)(this.buttonTScale.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp)
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.LeftControl) || ((buttonRay)this.buttonTScale.GetComponent(typeof(buttonRay))).stateUp)
 		{
-			(((buttonRay)(this.buttonTScale.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp = false;
+			((buttonRay)this.buttonTScale.GetComponent(typeof(buttonRay))).stateUp = false;
 			if (!settings.IS_TSCALE && !settings.IS_TIMEREWIND && !settings.IS_GHOST && settings.TSCALE_COUNT > 0 && scene_game.START_ZONE)
 			{
 				this.GameScene.StartCoroutine_Auto(this.GameScene.setTScale(settings.TSCALE_TIME));
@@ -168,9 +168,9 @@ public class controller : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Q) || (((buttonRay)(this.buttonTRewind.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp)
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Q) || ((buttonRay)this.buttonTRewind.GetComponent(typeof(buttonRay))).stateUp)
 		{
-			(((buttonRay)(this.buttonTRewind.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp = false;
+			((buttonRay)this.buttonTRewind.GetComponent(typeof(buttonRay))).stateUp = false;
 			if (!settings.IS_TSCALE && !settings.IS_GHOST && settings.TIMEREWIND_COUNT > 0 && !this.mTimeRewind.getPause() && scene_game.IN_LEVEL && scene_game.START_ZONE)
 			{
 				settings.TIMEREWIND_COUNT--;
@@ -184,9 +184,9 @@ public class controller : UnityEngine.MonoBehaviour
 				this.StartCoroutine_Auto(this.rewindTime(settings.TIMEREWIND_TIME));
 			}
 		}
-		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.G) || (((buttonRay)(this.buttonGhost.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp)
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.G) || ((buttonRay)this.buttonGhost.GetComponent(typeof(buttonRay))).stateUp)
 		{
-			(((buttonRay)(this.buttonGhost.GetComponent(((typeof(buttonRay))) as System.Type)))).stateUp = false;
+			((buttonRay)this.buttonGhost.GetComponent(typeof(buttonRay))).stateUp = false;
 			if (!settings.IS_TSCALE && !settings.IS_TIMEREWIND && !settings.IS_GHOST && settings.GHOST_COUNT > 0 && scene_game.START_ZONE)
 			{
 				settings.GHOST_COUNT--;
@@ -196,7 +196,7 @@ public class controller : UnityEngine.MonoBehaviour
 					this.buttonGhost.SetActiveRecursively(false);
 					this.textGhost.gameObject.active = false;
 				}
-				this.GameScene.setGhost((float)(settings.GHOST_TIME));
+				this.GameScene.setGhost(settings.GHOST_TIME);
 			}
 		}
 	}
@@ -252,7 +252,7 @@ public class controller : UnityEngine.MonoBehaviour
 						}
 						else
 						{
-							this.movSpeedR = (float)(-settings.MAX_SPEED_R);
+							this.movSpeedR = -settings.MAX_SPEED_R;
 						}
 					}
 					if (!this.right && !this.left)
@@ -272,13 +272,13 @@ public class controller : UnityEngine.MonoBehaviour
 					}
 					if (settings.IS_TSCALE)
 					{
-						this.transform.Translate(this.movSpeedR * UnityEngine.Time.deltaTime / UnityEngine.Time.timeScale / 2f, (float)0, (float)0, UnityEngine.Space.Self);
+						this.transform.Translate(this.movSpeedR * UnityEngine.Time.deltaTime / UnityEngine.Time.timeScale / 2f, 0, 0, UnityEngine.Space.Self);
 					}
 					else
 					{
-						this.transform.Translate(this.movSpeedR * UnityEngine.Time.deltaTime, (float)0, (float)0, UnityEngine.Space.Self);
+						this.transform.Translate(this.movSpeedR * UnityEngine.Time.deltaTime, 0, 0, UnityEngine.Space.Self);
 					}
-					this.transform.Translate((float)0, (float)0, this.movSpeed * UnityEngine.Time.deltaTime, UnityEngine.Space.Self);
+					this.transform.Translate(0, 0, this.movSpeed * UnityEngine.Time.deltaTime, UnityEngine.Space.Self);
 				}
 			}
 		}
@@ -289,8 +289,8 @@ public class controller : UnityEngine.MonoBehaviour
 		int replayCount = scene_game.REPLAY_COUNT;
 		int timeSave = time;
 		settings.IS_TIMEREWIND = true;
-		this.mSound.StartCoroutine_Auto(this.mSound.setVolumeFon((float)0, 10f));
-		this.mSound.StartCoroutine_Auto(this.mSound.playAudioSource(((UnityEngine.AudioSource)(UnityEngine.GameObject.Find("audio_rewind") as UnityEngine.GameObject).GetComponent(((typeof(UnityEngine.AudioSource))) as System.Type)), (float)1, 10f));
+		this.mSound.StartCoroutine_Auto(this.mSound.setVolumeFon(0, 10f));
+		this.mSound.StartCoroutine_Auto(this.mSound.playAudioSource((UnityEngine.AudioSource)UnityEngine.GameObject.Find("audio_rewind").GetComponent(typeof(UnityEngine.AudioSource)), 1, 10f));
 		this.RewindScreen.active = true;
 		scene_game.MOTO_CONTROL = false;
 		this.movSpeed = 0;
@@ -313,8 +313,8 @@ public class controller : UnityEngine.MonoBehaviour
 				this.FollowGround.enabled = true;
 				this.CameraTransform.enabled = true;
 				this.RewindScreen.active = false;
-				this.mSound.StartCoroutine_Auto(this.mSound.stopAudioSource(((UnityEngine.AudioSource)(UnityEngine.GameObject.Find("audio_rewind") as UnityEngine.GameObject).GetComponent(((typeof(UnityEngine.AudioSource))) as System.Type)), 10f));
-				this.mSound.StartCoroutine_Auto(this.mSound.setVolumeFon((float)1, 10f));
+				this.mSound.StartCoroutine_Auto(this.mSound.stopAudioSource((UnityEngine.AudioSource)UnityEngine.GameObject.Find("audio_rewind").GetComponent(typeof(UnityEngine.AudioSource)), 10f));
+				this.mSound.StartCoroutine_Auto(this.mSound.setVolumeFon(1, 10f));
 				settings.IS_TIMEREWIND = false;
 				yield break;
 			}
@@ -332,7 +332,7 @@ public class controller : UnityEngine.MonoBehaviour
 				indexTemp = index;
 			}
 			temp += UnityEngine.Time.deltaTime * speed;
-			index = (int)UnityEngine.Mathf.Lerp((float)1, (float)time, UnityEngine.Mathf.Clamp01(temp));
+			index = (int)UnityEngine.Mathf.Lerp(1, time, UnityEngine.Mathf.Clamp01(temp));
 			yield return null;
 		}
 		this.GameScene.closeTriggerZone(timeSave);
@@ -342,10 +342,10 @@ public class controller : UnityEngine.MonoBehaviour
 		this.FollowGround.enabled = true;
 		this.CameraTransform.enabled = true;
 		this.RewindScreen.active = false;
-		this.mSound.StartCoroutine_Auto(this.mSound.stopAudioSource(((UnityEngine.AudioSource)(UnityEngine.GameObject.Find("audio_rewind") as UnityEngine.GameObject).GetComponent(((typeof(UnityEngine.AudioSource))) as System.Type)), 10f));
-		this.mSound.StartCoroutine_Auto(this.mSound.setVolumeFon((float)1, 10f));
+		this.mSound.StartCoroutine_Auto(this.mSound.stopAudioSource((UnityEngine.AudioSource)UnityEngine.GameObject.Find("audio_rewind").GetComponent(typeof(UnityEngine.AudioSource)), 10f));
+		this.mSound.StartCoroutine_Auto(this.mSound.setVolumeFon(1, 10f));
 		settings.IS_TIMEREWIND = false;
-		this.GameScene.setGhost((float)2);
+		this.GameScene.setGhost(2);
 	}
 
 	public virtual string IntToString(int n)
