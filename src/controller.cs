@@ -78,7 +78,7 @@ public class controller : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			this.textTScale.text = RuntimeServices.op_Addition("x", this.IntToString(settings.TSCALE_COUNT));
+			this.textTScale.text = "x" + this.IntToString(settings.TSCALE_COUNT);
 		}
 		if (settings.TIMEREWIND_COUNT == 0)
 		{
@@ -87,7 +87,7 @@ public class controller : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			this.textTRewind.text = RuntimeServices.op_Addition("x", this.IntToString(settings.TIMEREWIND_COUNT));
+			this.textTRewind.text = "x" + this.IntToString(settings.TIMEREWIND_COUNT);
 		}
 		if (settings.GHOST_COUNT == 0)
 		{
@@ -96,7 +96,7 @@ public class controller : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			this.textGhost.text = RuntimeServices.op_Addition("x", this.IntToString(settings.GHOST_COUNT));
+			this.textGhost.text = "x" + this.IntToString(settings.GHOST_COUNT);
 		}
 		if (!settings.USE_NITRO)
 		{
@@ -153,7 +153,7 @@ public class controller : UnityEngine.MonoBehaviour
 			{
 				this.GameScene.StartCoroutine_Auto(this.GameScene.setTScale(settings.TSCALE_TIME));
 				settings.TSCALE_COUNT--;
-				this.StartCoroutine_Auto(this.setTextMesh(this.textTScale, RuntimeServices.op_Addition("x", this.IntToString(settings.TSCALE_COUNT))));
+				this.StartCoroutine_Auto(this.setTextMesh(this.textTScale, "x" + this.IntToString(settings.TSCALE_COUNT)));
 				if (settings.TSCALE_COUNT == 0)
 				{
 					this.buttonTScale.SetActiveRecursively(false);
@@ -174,7 +174,7 @@ public class controller : UnityEngine.MonoBehaviour
 			if (!settings.IS_TSCALE && !settings.IS_GHOST && settings.TIMEREWIND_COUNT > 0 && !this.mTimeRewind.getPause() && scene_game.IN_LEVEL && scene_game.START_ZONE)
 			{
 				settings.TIMEREWIND_COUNT--;
-				this.StartCoroutine_Auto(this.setTextMesh(this.textTRewind, RuntimeServices.op_Addition("x", this.IntToString(settings.TIMEREWIND_COUNT))));
+				this.StartCoroutine_Auto(this.setTextMesh(this.textTRewind, "x" + this.IntToString(settings.TIMEREWIND_COUNT)));
 				if (settings.TIMEREWIND_COUNT == 0)
 				{
 					this.buttonTRewind.SetActiveRecursively(false);
@@ -190,7 +190,7 @@ public class controller : UnityEngine.MonoBehaviour
 			if (!settings.IS_TSCALE && !settings.IS_TIMEREWIND && !settings.IS_GHOST && settings.GHOST_COUNT > 0 && scene_game.START_ZONE)
 			{
 				settings.GHOST_COUNT--;
-				this.StartCoroutine_Auto(this.setTextMesh(this.textGhost, RuntimeServices.op_Addition("x", this.IntToString(settings.GHOST_COUNT))));
+				this.StartCoroutine_Auto(this.setTextMesh(this.textGhost, "x" + this.IntToString(settings.GHOST_COUNT)));
 				if (settings.GHOST_COUNT == 0)
 				{
 					this.buttonGhost.SetActiveRecursively(false);
