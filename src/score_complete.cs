@@ -40,8 +40,8 @@ public class score_complete : MonoBehaviour
 
     public virtual void Start()
     {
-        Text = ((TextMesh)(TextScore.GetComponent(typeof(TextMesh))));
-        mSound = ((Sound)(UnityEngine.Object.FindObjectOfType(typeof(Sound)))) as Sound;
+        Text = (TextMesh)TextScore.GetComponent(typeof(TextMesh));
+        mSound = UnityEngine.Object.FindObjectOfType(typeof(Sound)) as Sound;
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ public class score_complete : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        transform.Rotate(new Vector3(((float)(0)), ((float)(0)), ((float)(1))) * ((float)(15)) * ((controller)(target.GetComponent(typeof(controller)))).movSpeedR * Time.deltaTime);
+        transform.Rotate(new Vector3(0, 0, 1) * 15 * ((controller)target.GetComponent(typeof(controller))).movSpeedR * Time.deltaTime);
         float score1AngleZ = ((90 - transform.localEulerAngles.y) + 270) % 360;
         Vector3 score1Angles = Score_1.transform.localEulerAngles;
         float newScore1AngleZ = score1AngleZ;
@@ -112,7 +112,7 @@ public class score_complete : MonoBehaviour
             speedScore = 21 - Mathf.Abs(270 - transform.localEulerAngles.y) / 3;
             Score_2.transform.localScale = new Vector3((startScale.x + (speedScore * 0.01f)), (startScale.y + (speedScore * 0.01f)), (startScale.z + (speedScore * 0.01f)));
             tempScore += (speedScore * Time.deltaTime);
-            settings.TEMP_SCORE = ((int)(tempScore));
+            settings.TEMP_SCORE = (int)tempScore;
             if (tempIntScore != settings.TEMP_SCORE)
             {
                 tempIntScore = settings.TEMP_SCORE;
@@ -132,7 +132,7 @@ public class score_complete : MonoBehaviour
                 Transform child = (Transform)children.Current;
                 if (child.gameObject.name.IndexOf("score") != -1)
                 {
-                    ((score_complete)(child.gameObject.GetComponent(typeof(score_complete)))).closeScore();
+                    ((score_complete)child.gameObject.GetComponent(typeof(score_complete))).closeScore();
                 }
                 child.gameObject.SetActiveRecursively(false);
             }
@@ -163,8 +163,8 @@ public class score_complete : MonoBehaviour
     /// </param>
     public virtual void closeTextScore(GameObject obj)
     {
-        GameObject textScoreObject = ((GameObject)(UnityEngine.Object.Instantiate(obj, obj.transform.position, obj.transform.rotation)));
-        ((m_text_score)(textScoreObject.GetComponent(typeof(m_text_score)))).setDestroy();
+        GameObject textScoreObject = (GameObject)UnityEngine.Object.Instantiate(obj, obj.transform.position, obj.transform.rotation);
+        ((m_text_score)textScoreObject.GetComponent(typeof(m_text_score))).setDestroy();
     }
 
     /// <summary>
