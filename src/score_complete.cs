@@ -126,10 +126,8 @@ public class score_complete : MonoBehaviour
         if (Time.time >= timeStop)
         {
             GameObject scoreCircle = GameObject.Find("ScoreCircle");
-            IEnumerator children;
-            for (children = UnityRuntimeServices.GetEnumerator(scoreCircle.transform); children.MoveNext(); )
+            foreach (Transform child in scoreCircle.transform)
             {
-                Transform child = (Transform)children.Current;
                 if (child.gameObject.name.IndexOf("score") != -1)
                 {
                     ((score_complete)child.gameObject.GetComponent(typeof(score_complete))).closeScore();
