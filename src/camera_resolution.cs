@@ -26,8 +26,8 @@ using UnityScript.Lang;
 		{
 			if (this.view)
 			{
-				MonoBehaviour.print(RuntimeServices.op_Addition("Width:   ", Screen.width));
-				MonoBehaviour.print(RuntimeServices.op_Addition("Height:  ", Screen.height));
+				MonoBehaviour.print("Width:   " + Screen.width);
+				MonoBehaviour.print("Height:  " + Screen.height);
 				float ratio;
 				float winW = (float)Screen.width;
 				float winH = (float)Screen.height;

@@ -120,7 +120,7 @@ public class score_complete : MonoBehaviour
             }
             if (settings.TEMP_SCORE > 0)
             {
-                Text.text = RuntimeServices.op_Addition("+", IntToString(settings.TEMP_SCORE));
+                Text.text = "+" + IntToString(settings.TEMP_SCORE);
             }
         }
         if (Time.time >= timeStop)

@@ -20,8 +20,8 @@ public class screen_size : MonoBehaviour
         {
             WinW = Screen.width;
             WinH = Screen.height;
-            print(RuntimeServices.op_Addition("Width:   ", WinW));
-            print(RuntimeServices.op_Addition("Height:  ", WinH));
+            print("Width:   " + WinW);
+            print("Height:  " + WinH);
         }
     }
 
