@@ -228,12 +228,7 @@ using UnityScript.Lang;
 				this.TriggerMoto.active = false;
 				for (index = 0; index < this.GameScene.openE.length; index++)
 				{
-					object temp_ = this.GameScene.openE[index];
-					if (!(temp_ is GameObject))
-					{
-						temp_ = RuntimeServices.Coerce(temp_, typeof(GameObject));
-					}
-					e = (GameObject)temp_;
+					e = (GameObject)this.GameScene.openE[index];
 					e.SetActiveRecursively(false);
 				}
 				if (this.GameScene.NitroParticle.active)
@@ -252,12 +247,7 @@ using UnityScript.Lang;
 				{
 					for (index = 0; index < this.GameScene.openE.length; index++)
 					{
-						object temp_2 = this.GameScene.openE[index];
-						if (!(temp_2 is GameObject))
-						{
-							temp_2 = RuntimeServices.Coerce(temp_2, typeof(GameObject));
-						}
-						e = (GameObject)temp_2;
+						e = (GameObject)this.GameScene.openE[index];
 						e.SetActiveRecursively(true);
 					}
 				}
