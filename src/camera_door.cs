@@ -20,7 +20,7 @@ using UnityScript.Lang;
 
 		public virtual void FixedUpdate()
 		{
-			this.transform.localEulerAngles = new Vector3(this.startRotation.x - (this.target.transform.localEulerAngles.z % (float)360), this.startRotation.y, this.startRotation.z);
+			this.transform.localEulerAngles = new Vector3(this.startRotation.x - (this.target.transform.localEulerAngles.z % 360), this.startRotation.y, this.startRotation.z);
 		}
 
 		public virtual void Main()

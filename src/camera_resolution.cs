@@ -14,7 +14,7 @@ using UnityScript.Lang;
 
 		public virtual IEnumerator Start()
 		{
-			yield return new WaitForSeconds((float)0.1f);
+			yield return new WaitForSeconds(0.1f);
 			float ratio;
 			float winW = (float)Screen.width;
 			float winH = (float)Screen.height;

@@ -222,7 +222,7 @@ using UnityScript.Lang;
 			int index;
 			if (isViewFirst)
 			{
-				this.cameraHeight = (float)0.9;
+				this.cameraHeight = 0.9f;
 				this.MotoMesh.renderer.enabled = false;
 				this.TriggerCamera.active = true;
 				this.TriggerMoto.active = false;
@@ -239,7 +239,7 @@ using UnityScript.Lang;
 			}
 			else
 			{
-				this.cameraHeight = (float)1.1;
+				this.cameraHeight = 1.1f;
 				this.MotoMesh.renderer.enabled = true;
 				this.TriggerCamera.active = false;
 				this.TriggerMoto.active = true;

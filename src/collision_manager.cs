@@ -84,11 +84,11 @@ public class collision_manager : MonoBehaviour
 
     public virtual void Start()
     {
-        GuiDamage = (object)FindObjectOfType(typeof(gui_damage)) as gui_damage;
+        GuiDamage = FindObjectOfType(typeof(gui_damage)) as gui_damage;
         Controller = (controller)GameObject.Find("controller_transform").GetComponent(typeof(controller));
         ControllerValue = (controller_value)GameObject.Find("controller_transform").GetComponent(typeof(controller_value));
-        mSound = (object)FindObjectOfType(typeof(Sound)) as Sound;
-        GameScene = (object)FindObjectOfType(typeof(scene_game)) as scene_game;
+        mSound = FindObjectOfType(typeof(Sound)) as Sound;
+        GameScene = FindObjectOfType(typeof(scene_game)) as scene_game;
         Moto = GameObject.Find("motorcycle");
         TriggerCamera = GameObject.Find("trigger_camera");
         TriggerMoto = GameObject.Find("trigger_moto");
@@ -101,7 +101,7 @@ public class collision_manager : MonoBehaviour
 
     public virtual void setCollision(GameObject CollisionObj)
     {
-        if (Controller.movSpeed == 0 || scene_game.GAME_OVER || settings.IS_TIMEREWIND || (UnityEngine.Object)tempObj == (UnityEngine.Object)CollisionObj || CollisionObj.tag == "Untagged" || CollisionObj.tag == "road")
+        if (Controller.movSpeed == 0 || scene_game.GAME_OVER || settings.IS_TIMEREWIND || tempObj == CollisionObj || CollisionObj.tag == "Untagged" || CollisionObj.tag == "road")
             return;
         FACTOR_SPEED = Mathf.Pow(Mathf.Abs(Controller.movSpeed / Mathf.Max(Controller.movSpeed, GameScene.MAX_SPEED_TEMP)), 1.5f);
         FACTOR_DAMAGE = Mathf.Pow(Mathf.Abs(Controller.movSpeed / Mathf.Max(Controller.movSpeed, GameScene.MAX_SPEED_TEMP)), 1.5f);
@@ -164,9 +164,9 @@ public class collision_manager : MonoBehaviour
                 GameScene.StartCoroutine_Auto(GameScene.offsetTScale());
             if (settings.IS_NITRO)
                 GameScene.offsetNitro();
-            if (TriggerCamera != (UnityEngine.Object)null)
+            if (TriggerCamera != null)
                 TriggerCamera.active = false;
-            if (TriggerMoto != (UnityEngine.Object)null)
+            if (TriggerMoto != null)
                 TriggerMoto.active = false;
             Physics.gravity = -GameObject.Find("controller_transform").transform.up * (float)9;
             scene_game.MOTO_CONTROL = false;
@@ -217,22 +217,22 @@ public class collision_manager : MonoBehaviour
                 i.gameObject.SetActiveRecursively(true);
             }
             score_complete mscore_complete = (score_complete)mGameObject.GetComponentInChildren(typeof(score_complete));
-            mscore_complete.setTime(UnityBuiltins.parseInt(((UnityEngine.Object)CollisionObj).name.Substring(12)));
+            mscore_complete.setTime(UnityBuiltins.parseInt(CollisionObj.name.Substring(12)));
         }
         else if (a == "bonusTRewind")
         {
             mSound.playNewSound(SoundSuperBonus, (float)1, (float)1);
-            GameScene.setTRewind(UnityBuiltins.parseInt(((UnityEngine.Object)CollisionObj).name.Substring(14)));
+            GameScene.setTRewind(UnityBuiltins.parseInt(CollisionObj.name.Substring(14)));
         }
         else if (a == "bonusGhost")
         {
             mSound.playNewSound(SoundSuperBonus, (float)1, (float)1);
-            GameScene.setGhost((float)UnityBuiltins.parseInt(((UnityEngine.Object)CollisionObj).name.Substring(12)));
+            GameScene.setGhost((float)UnityBuiltins.parseInt(CollisionObj.name.Substring(12)));
         }
         else if (a == "bonusTScale")
         {
             mSound.playNewSound(SoundSuperBonus, (float)1, (float)1);
-            GameScene.StartCoroutine_Auto(GameScene.setTScale(UnityBuiltins.parseInt(((UnityEngine.Object)CollisionObj).name.Substring(13))));
+            GameScene.StartCoroutine_Auto(GameScene.setTScale(UnityBuiltins.parseInt(CollisionObj.name.Substring(13))));
         }
         else if (a == "bonusShield")
         {

@@ -18,11 +18,11 @@ public class controller_animation : UnityEngine.MonoBehaviour
 	
 	private UnityEngine.Vector3 tempV;
 	
-	private UnityEngine.Vector3[] RotationU = (new[] {new UnityEngine.Vector3(270f, 90f, (float)0), new UnityEngine.Vector3(320f, 105f, (float)0), new UnityEngine.Vector3(220f, 75f, (float)0)});
+	private UnityEngine.Vector3[] RotationU = (new[] {new UnityEngine.Vector3(270f, 90f, 0), new UnityEngine.Vector3(320f, 105f, 0), new UnityEngine.Vector3(220f, 75f, 0)});
 	
 	public virtual void Start()
 	{
-		this.Controller = ((controller)(UnityEngine.GameObject.Find("controller_transform") as UnityEngine.GameObject).GetComponent(((typeof(controller))) as System.Type));
+		this.Controller = (controller)UnityEngine.GameObject.Find("controller_transform").GetComponent(typeof(controller));
 		this.index = 0;
 		this.tempV = this.RotationU[this.index];
 		this.speedTemp = 0;

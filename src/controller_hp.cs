@@ -56,24 +56,24 @@ public class controller_hp : UnityEngine.MonoBehaviour
 	{
 		if (this.scaleNitro == null)
 		{
-			this.scaleNitro = ((UnityEngine.GameObject)(UnityEngine.GameObject.Find("gmScaleNitro")));
+			this.scaleNitro = UnityEngine.GameObject.Find("gmScaleNitro");
 		}
 		this.scaleNitro.transform.localScale = new UnityEngine.Vector3(this.NITRO / 100, (float)1, (float)1);
-		this.rendererNitro = ((UnityEngine.Renderer)this.scaleNitro.GetComponentInChildren(((typeof(UnityEngine.Renderer))) as System.Type));
+		this.rendererNitro = (UnityEngine.Renderer)this.scaleNitro.GetComponentInChildren(typeof(UnityEngine.Renderer));
 		this.colorNitro = this.rendererNitro.material.GetColor("_Color");
 		if (this.scaleShield == null)
 		{
-			this.scaleShield = ((UnityEngine.GameObject)(UnityEngine.GameObject.Find("gmScaleShield")));
+			this.scaleShield = UnityEngine.GameObject.Find("gmScaleShield");
 		}
 		this.scaleShield.transform.localScale = new UnityEngine.Vector3(this.SHIELD / 100, (float)1, (float)1);
-		this.rendererShield = ((UnityEngine.Renderer)this.scaleShield.GetComponentInChildren(((typeof(UnityEngine.Renderer))) as System.Type));
+		this.rendererShield = (UnityEngine.Renderer)this.scaleShield.GetComponentInChildren(typeof(UnityEngine.Renderer));
 		this.colorShield = this.rendererShield.material.GetColor("_Color");
 		if (this.scaleHp == null)
 		{
-			this.scaleHp = ((UnityEngine.GameObject)(UnityEngine.GameObject.Find("gmScaleHp")));
+			this.scaleHp = UnityEngine.GameObject.Find("gmScaleHp");
 		}
 		this.scaleHp.transform.localScale = new UnityEngine.Vector3(this.HP / 100, (float)1, (float)1);
-		this.rendererHp = ((UnityEngine.Renderer)this.scaleHp.GetComponentInChildren(((typeof(UnityEngine.Renderer))) as System.Type));
+		this.rendererHp = (UnityEngine.Renderer)this.scaleHp.GetComponentInChildren(typeof(UnityEngine.Renderer));
 		this.colorHp = this.rendererHp.material.GetColor("_Color");
 		if (this.MotoShield != null)
 		{

@@ -8,12 +8,12 @@ public class controller_trigger : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.DamageManager = UnityEngine.Object.FindObjectOfType(((typeof(collision_manager))) as System.Type) as collision_manager;
+		this.DamageManager = UnityEngine.Object.FindObjectOfType(typeof(collision_manager)) as collision_manager;
 	}
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider myCollision)
 	{
-		this.DamageManager.setCollision(((myCollision as UnityEngine.Component).gameObject));
+		this.DamageManager.setCollision(myCollision.gameObject);
 	}
 
 	public virtual void Main()
