@@ -350,8 +350,7 @@ public class controller : UnityEngine.MonoBehaviour
 
 	public virtual string IntToString(int n)
 	{
-		string s = null;
-		s = n.ToString("f0");
+		string s = n.ToString("f0");
 		s = s.Replace("0", "o");
 		return s;
 	}

@@ -35,7 +35,6 @@ public class handling : MonoBehaviour
 		if(offsetTemp != offsetFinish)
 		{
 			int i;
-			i = new int();
 
 			float deltaValue = Mathf.Abs(offsetTemp - offsetFinish) + 35;
 			if(offsetTemp <= offsetFinish) i = 1;

@@ -243,9 +243,7 @@ public class scene_crash : MonoBehaviour
 	
 	public IEnumerator setColor(GameObject obj)
 	{
-		float fade = 0;
-		
-		fade = obj.renderer.material.color.r;
+		float fade = obj.renderer.material.color.r;
 		
 		float timeT = Time.realtimeSinceStartup;
 		
@@ -317,8 +315,7 @@ public class scene_crash : MonoBehaviour
 	
 	public string IntToString(int n)
 	{
-		string string_;
-		string_ = n.ToString("f0");
+		string string_ = n.ToString("f0");
 		string_ = string_.Replace("0", "o");
 		
 		return string_;
@@ -326,8 +323,7 @@ public class scene_crash : MonoBehaviour
 	
 	public string IntToStringPoint(int n)
 	{
-		string string_;
-		string_ = n.ToString("f0");
+		string string_ = n.ToString("f0");
 		string_ = string_.Replace("0", "o");
 		
 		if(string_.Length > 3)

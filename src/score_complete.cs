@@ -50,26 +50,20 @@ public class score_complete : MonoBehaviour
     public virtual void OnEnable()
     {
         Vector3 score1Angles = Score_1.transform.localEulerAngles;
-        float score1AngleZ = 90f;
-        Vector3 newScore1Angles = score1Angles;
-        newScore1Angles.z = score1AngleZ;
-        Score_1.transform.localEulerAngles = newScore1Angles;
+        score1Angles.z = 90f;
+        Score_1.transform.localEulerAngles = score1Angles;
     
         Vector3 score2Angles = Score_2.transform.localEulerAngles;
-        float score2AngleZ = 90f;
-        Vector3 newScore2Angles = score2Angles;
-        newScore2Angles.z = score2AngleZ;
-        Score_2.transform.localEulerAngles = newScore2Angles;
+        score2Angles.z = 90f;
+        Score_2.transform.localEulerAngles = score2Angles;
     
         Score_1.active = false;
         Score_2.active = true;
         startScale = Score_2.transform.localScale;
         startRotation = transform.localEulerAngles;
         Vector3 ownAngles = transform.localEulerAngles;
-        int ownAngleY = 270;
-        Vector3 newOwnAngles = ownAngles;
-        newOwnAngles.y = ownAngleY;
-        transform.localEulerAngles = newOwnAngles;
+        ownAngles.y = 270;
+        transform.localEulerAngles = ownAngles;
         temp = target.transform.eulerAngles.z;
         tempScore = 0;
         tempIntScore = settings.TEMP_SCORE;
@@ -82,17 +76,13 @@ public class score_complete : MonoBehaviour
         transform.Rotate(new Vector3(0, 0, 1) * 15 * ((controller)target.GetComponent(typeof(controller))).movSpeedR * Time.deltaTime);
         float score1AngleZ = ((90 - transform.localEulerAngles.y) + 270) % 360;
         Vector3 score1Angles = Score_1.transform.localEulerAngles;
-        float newScore1AngleZ = score1AngleZ;
-        Vector3 newScore1Angles = score1Angles;
-        newScore1Angles.z = newScore1AngleZ;
-        Score_1.transform.localEulerAngles = newScore1Angles;
+        score1Angles.z = score1AngleZ;
+        Score_1.transform.localEulerAngles = score1Angles;
     
         float score2AngleZ = ((90 - transform.localEulerAngles.y) + 270) % 360;
         Vector3 score2Angles = Score_2.transform.localEulerAngles;
-        float newScore2AngleZ = score2AngleZ;
-        Vector3 newScore2Angles = score2Angles;
-        newScore2Angles.z = newScore2AngleZ;
-        Score_2.transform.localEulerAngles = newScore2Angles;
+        score2Angles.z = score2AngleZ;
+        Score_2.transform.localEulerAngles = score2Angles;
     
         if (transform.localEulerAngles.y >= 210 && transform.localEulerAngles.y <= 330 && !state)
         {
@@ -176,8 +166,7 @@ public class score_complete : MonoBehaviour
     /// </returns>
     public virtual string IntToString(int n)
     {
-        string someString = null;
-        someString = n.ToString("f0");
+        string someString = n.ToString("f0");
         someString = someString.Replace("0", "o");
         return someString;
     }
