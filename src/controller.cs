@@ -301,7 +301,7 @@ public class controller : UnityEngine.MonoBehaviour
 		int indexTemp = 0;
 		float timeStop = UnityEngine.Time.time;
 		float speed = 0.5f;
-		float temp = 0;
+		float progress = 0;
 		time *= this.mTimeRewind.speedFrame;
 		while (index < time)
 		{
@@ -331,8 +331,8 @@ public class controller : UnityEngine.MonoBehaviour
 				scene_game.TIME_TEMP = this.mPoint.timeTemp;
 				indexTemp = index;
 			}
-			temp += UnityEngine.Time.deltaTime * speed;
-			index = (int)UnityEngine.Mathf.Lerp(1, time, UnityEngine.Mathf.Clamp01(temp));
+			progress += UnityEngine.Time.deltaTime * speed;
+			index = (int)UnityEngine.Mathf.Lerp(1, time, UnityEngine.Mathf.Clamp01(progress));
 			yield return null;
 		}
 		this.GameScene.closeTriggerZone(timeSave);

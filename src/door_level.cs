@@ -55,8 +55,8 @@ public class door_level : MonoBehaviour
         int numberX = level_temp % 3;
         int numberY = level_temp / 3;
         Vector2 vector = new Vector2((float)(1.0 / 3), (float)(1.0 / 3));
-        Vector2 size = new Vector2((numberX + 0) * vector.x, 1 - vector.y - (numberY + 0) * vector.y);
-        NumberLevel.renderer.material.mainTextureOffset = size;
+        Vector2 offset = new Vector2((numberX + 0) * vector.x, 1 - vector.y - (numberY + 0) * vector.y);
+        NumberLevel.renderer.material.mainTextureOffset = offset;
     }
     
     public virtual void FixedUpdate ()

@@ -34,16 +34,16 @@ public class handling : MonoBehaviour
 	{
 		if(offsetTemp != offsetFinish)
 		{
-			int i;
+			int direction;
 
 			float deltaValue = Mathf.Abs(offsetTemp - offsetFinish) + 35;
-			if(offsetTemp <= offsetFinish) i = 1;
-			else i = -1;
+			if(offsetTemp <= offsetFinish) direction = 1;
+			else direction = -1;
 			
-			if(!(i * offsetTemp + i * deltaValue * Time.deltaTime >= i * offsetFinish))
+			if(!(direction * offsetTemp + direction * deltaValue * Time.deltaTime >= direction * offsetFinish))
 			{
 				((atlas_set)obj.GetComponent(typeof(atlas_set))).SetTexture(50 - 50 / maxValue * offsetTemp);
-				offsetTemp += i * deltaValue * Time.deltaTime;
+				offsetTemp += direction * deltaValue * Time.deltaTime;
 			}
 			else
 			{

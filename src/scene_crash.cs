@@ -328,9 +328,9 @@ public class scene_crash : MonoBehaviour
 		
 		if(string_.Length > 3)
 		{
-			string str01 = IntToStringPoint(n / 1000);
-			string str02 = string_.Substring(string_.Length - 3, 3);
-			string_ = str01 + "." + str02;
+			string thousands = IntToStringPoint(n / 1000);
+			string lastThree = string_.Substring(string_.Length - 3, 3);
+			string_ = thousands + "." + lastThree;
 		}
 		
 		return string_;
