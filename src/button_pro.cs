@@ -83,16 +83,16 @@ using UnityScript.Lang;
 			this.startScale = this.transform.localScale;
 			this.mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
 			this.vertices = this.mesh.vertices;
-			this.uvs = (Vector2[])new Vector2[((System.Array)this.vertices).Length];
+			this.uvs = new Vector2[this.vertices.Length];
 			this.size = this.sizeSprite / this.sizeAtlas;
 			this.x = this.startX / this.sizeAtlas + this.startIndex * this.size;
 			this.y = (this.sizeAtlas - this.sizeSprite - this.startY) / this.sizeAtlas;
 			if (!this.setNow)
 			{
-				for (int i = 0; i < ((System.Array)this.uvs).Length; i++)
+				for (int i = 0; i < this.uvs.Length; i++)
 				{
 					ref Vector2 uv = ref this.uvs[i];
-					uv = new Vector2(((Vector2)this.mesh.uv[i]).x * this.size + this.x, ((Vector2)this.mesh.uv[i]).y * this.size + this.y);
+					uv = new Vector2(this.mesh.uv[i].x * this.size + this.x, this.mesh.uv[i].y * this.size + this.y);
 				}
 				this.mesh.uv = this.uvs;
 			}
@@ -129,10 +129,10 @@ using UnityScript.Lang;
 				this.size = this.sizeSprite / this.sizeAtlas;
 				this.x = (this.startIndex - this.tempIndex) * this.size;
 				this.y = 0;
-				for (int i = 0; i < ((System.Array)this.uvs).Length; i++)
+				for (int i = 0; i < this.uvs.Length; i++)
 				{
 					ref Vector2 uv = ref this.uvs[i];
-					uv = new Vector2(((Vector2)this.mesh.uv[i]).x + this.x, ((Vector2)this.mesh.uv[i]).y + this.y);
+					uv = new Vector2(this.mesh.uv[i].x + this.x, this.mesh.uv[i].y + this.y);
 				}
 				this.mesh.uv = this.uvs;
 				this.tempIndex = this.startIndex;
@@ -171,10 +171,10 @@ using UnityScript.Lang;
 						this.y = -this.v * this.size + this.u * this.rowSize * this.size;
 						this.v = this.index / this.columnSize;
 					}
-					for (int i = 0; i < ((System.Array)this.uvs).Length; i++)
+					for (int i = 0; i < this.uvs.Length; i++)
 					{
 						ref Vector2 uv = ref this.uvs[i];
-						uv = new Vector2(((Vector2)this.mesh.uv[i]).x + this.x, ((Vector2)this.mesh.uv[i]).y + this.y);
+						uv = new Vector2(this.mesh.uv[i].x + this.x, this.mesh.uv[i].y + this.y);
 					}
 					this.mesh.uv = this.uvs;
 				}
@@ -190,11 +190,11 @@ using UnityScript.Lang;
 			}
 			this.mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).sharedMesh;
 			this.vertices = this.mesh.vertices;
-			this.uvs = (Vector2[])new Vector2[((System.Array)this.vertices).Length];
-			if (((System.Array)this.uvs0).Length == 0)
+			this.uvs = new Vector2[this.vertices.Length];
+			if (this.uvs0.Length == 0)
 			{
-				this.uvs0 = (Vector2[])new Vector2[((System.Array)this.vertices).Length];
-				for (int i = 0; i < ((System.Array)this.mesh.uv).Length; i++)
+				this.uvs0 = new Vector2[this.vertices.Length];
+				for (int i = 0; i < this.mesh.uv.Length; i++)
 				{
 					ref Vector2 uv = ref this.uvs0[i];
 					uv = this.mesh.uv[i];
@@ -203,10 +203,10 @@ using UnityScript.Lang;
 			this.size = this.sizeSprite / this.sizeAtlas;
 			this.x = this.startX / this.sizeAtlas;
 			this.y = (this.sizeAtlas - this.sizeSprite - this.startY) / this.sizeAtlas;
-			for (int i = 0; i < ((System.Array)this.uvs).Length; i++)
+			for (int i = 0; i < this.uvs.Length; i++)
 			{
 				ref Vector2 uv = ref this.uvs[i];
-				uv = new Vector2(((Vector2)this.mesh.uv[i]).x * this.size + this.x, ((Vector2)this.mesh.uv[i]).y * this.size + this.y);
+				uv = new Vector2(this.mesh.uv[i].x * this.size + this.x, this.mesh.uv[i].y * this.size + this.y);
 			}
 			this.mesh.uv = this.uvs;
 			this.setNow = true;
@@ -215,12 +215,12 @@ using UnityScript.Lang;
 		[ContextMenu("Reset All")]
 		public virtual void ResetAll()
 		{
-			if (this.setNow || ((System.Array)this.uvs0).Length != 0)
+			if (this.setNow || this.uvs0.Length != 0)
 			{
 				this.mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).sharedMesh;
 				this.vertices = this.mesh.vertices;
-				this.uvs = (Vector2[])new Vector2[((System.Array)this.vertices).Length];
-				for (int i = 0; i < ((System.Array)this.uvs).Length; i++)
+				this.uvs = new Vector2[this.vertices.Length];
+				for (int i = 0; i < this.uvs.Length; i++)
 				{
 					ref Vector2 uv = ref this.uvs[i];
 					uv = this.uvs0[i];
