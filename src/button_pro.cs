@@ -7,11 +7,11 @@ using UnityScript.Lang;
 	{
 		public button_pro() : base()
 		{
-			this.sizeAtlas = (float)2048;
-			this.sizeSprite = (float)1024;
+			this.sizeAtlas = 2048;
+			this.sizeSprite = 1024;
 			this.columnSize = 3;
 			this.rowSize = 3;
-			this.framesPerSecond = (float)24;
+			this.framesPerSecond = 24;
 			this.totalFrames = 9;
 		}
 
@@ -100,7 +100,7 @@ using UnityScript.Lang;
 
 		public virtual void OnMouseEnter()
 		{
-			this.transform.localScale = new Vector3(this.startScale.x + 0.02f, this.startScale.y + 0.02f, (float)1);
+			this.transform.localScale = new Vector3(this.startScale.x + 0.02f, this.startScale.y + 0.02f, 1);
 		}
 
 		public virtual void OnMouseExit()

@@ -168,7 +168,7 @@ public class collision_manager : MonoBehaviour
                 TriggerCamera.active = false;
             if (TriggerMoto != null)
                 TriggerMoto.active = false;
-            Physics.gravity = -GameObject.Find("controller_transform").transform.up * (float)9;
+            Physics.gravity = -GameObject.Find("controller_transform").transform.up * 9;
             scene_game.MOTO_CONTROL = false;
             scene_game.MOTO_CRASH_DOOR = true;
             settings.HP = 0;
@@ -177,18 +177,18 @@ public class collision_manager : MonoBehaviour
             ((follow_ground)GameObject.Find("controller_transform").GetComponent(typeof(follow_ground))).enabled = false;
             ((controller_animation)Moto.GetComponent(typeof(controller_animation))).enabled = false;
             CapsuleCollider mCapsuleCollider = (CapsuleCollider)Moto.AddComponent(typeof(CapsuleCollider));
-            mCapsuleCollider.center = new Vector3(-0.88f, (float)0, -0.001f);
+            mCapsuleCollider.center = new Vector3(-0.88f, 0, -0.001f);
             mCapsuleCollider.radius = 0.51f;
             mCapsuleCollider.height = 2.54f;
             mCapsuleCollider.direction = 0;
             Rigidbody mRigidbody = (Rigidbody)Moto.AddComponent(typeof(Rigidbody));
             mRigidbody.useGravity = true;
-            mRigidbody.mass = (float)5;
+            mRigidbody.mass = 5;
             mRigidbody.drag = 0.01f;
             mRigidbody.angularDrag = 0.1f;
-            mRigidbody.AddRelativeTorque((float)2000, -7000 / Time.timeScale, (float)0, ForceMode.Impulse);
-            mRigidbody.AddForce(-Controller.transform.forward * Controller.movSpeed * (float)50 / Time.timeScale);
-            mRigidbody.AddForce(Controller.transform.up * (float)900 / Time.timeScale);
+            mRigidbody.AddRelativeTorque(2000, -7000 / Time.timeScale, 0, ForceMode.Impulse);
+            mRigidbody.AddForce(-Controller.transform.forward * Controller.movSpeed * 50 / Time.timeScale);
+            mRigidbody.AddForce(Controller.transform.up * 900 / Time.timeScale);
         }
         else if (a == "eElectro")
         {
