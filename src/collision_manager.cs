@@ -110,7 +110,7 @@ public class collision_manager : MonoBehaviour
         if (a == "eWallGlow")
         {
             GuiDamage.SetDamage();
-            mSound.playNewSound(SoundEnemyWall, (float)1, (float)1);
+            mSound.playNewSound(SoundEnemyWall, 1f, 1f);
             Damage(GLOW_SPEED, GLOW_DAMAGE);
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.3f));
@@ -118,7 +118,7 @@ public class collision_manager : MonoBehaviour
         else if (a == "eWallStone")
         {
             GuiDamage.SetDamage();
-            mSound.playNewSound(SoundEnemyStone, (float)1, (float)1);
+            mSound.playNewSound(SoundEnemyStone, 1f, 1f);
             Damage(STONE_SPEED, STONE_DAMAGE);
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.4f));
@@ -126,7 +126,7 @@ public class collision_manager : MonoBehaviour
         else if (a == "eFanStone")
         {
             GuiDamage.SetDamage();
-            mSound.playNewSound(SoundEnemyStone, (float)1, (float)1);
+            mSound.playNewSound(SoundEnemyStone, 1f, 1f);
             Damage(STONE_SPEED, STONE_DAMAGE);
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.4f));
@@ -134,7 +134,7 @@ public class collision_manager : MonoBehaviour
         else if (a == "eFanGlow")
         {
             GuiDamage.SetDamage();
-            mSound.playNewSound(SoundEnemyWall, (float)1, (float)1);
+            mSound.playNewSound(SoundEnemyWall, 1f, 1f);
             Damage(GLOW_SPEED, GLOW_DAMAGE);
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.3f));
@@ -142,7 +142,7 @@ public class collision_manager : MonoBehaviour
         else if (a == "eBox")
         {
             GuiDamage.SetDamage();
-            mSound.playNewSound(SoundEnemyBox, (float)1, (float)1);
+            mSound.playNewSound(SoundEnemyBox, 1f, 1f);
             Damage(BOX_SPEED, BOX_DAMAGE);
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.2f));
@@ -150,7 +150,7 @@ public class collision_manager : MonoBehaviour
         else if (a == "eRing")
         {
             GuiDamage.SetDamage();
-            mSound.playNewSound(SoundEnemyRing, (float)1, (float)1);
+            mSound.playNewSound(SoundEnemyRing, 1f, 1f);
             Damage(RING_SPEED, RING_DAMAGE);
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.4f));
@@ -158,7 +158,7 @@ public class collision_manager : MonoBehaviour
         else if (a == "eDoor")
         {
             GameScene.offsetGhostNow();
-            mSound.playNewSound(SoundEnemyStone, (float)1, (float)1);
+            mSound.playNewSound(SoundEnemyStone, 1f, 1f);
             mSound.StartCoroutine_Auto(mSound.playVibro(0.5f));
             if (settings.IS_TSCALE)
                 GameScene.StartCoroutine_Auto(GameScene.offsetTScale());
@@ -199,18 +199,18 @@ public class collision_manager : MonoBehaviour
         }
         else if (a == "speedPlus")
         {
-            mSound.playNewSound(SoundSpeedPlus, (float)1, (float)1);
+            mSound.playNewSound(SoundSpeedPlus, 1f, 1f);
             Controller.movSpeed = Controller.movSpeed + Controller.movSpeed * (1 - Mathf.Abs(Controller.movSpeed / settings.MAX_SPEED_X));
         }
         else if (a == "speedMinus")
         {
-            mSound.playNewSound(SoundSpeedMinus, (float)1, (float)1);
+            mSound.playNewSound(SoundSpeedMinus, 1f, 1f);
             Controller.movSpeed = Controller.movSpeed * 0.5f;
         }
         else if (a == "bonusCoins")
         {
             GuiDamage.SetBonusGreen();
-            mSound.playNewSound(SoundSuperBonus, (float)1, (float)1);
+            mSound.playNewSound(SoundSuperBonus, 1f, 1f);
             GameObject mGameObject = GameObject.Find("ScoreCircle");
             foreach (Transform i in mGameObject.transform)
             {
@@ -221,17 +221,17 @@ public class collision_manager : MonoBehaviour
         }
         else if (a == "bonusTRewind")
         {
-            mSound.playNewSound(SoundSuperBonus, (float)1, (float)1);
+            mSound.playNewSound(SoundSuperBonus, 1f, 1f);
             GameScene.setTRewind(UnityBuiltins.parseInt(CollisionObj.name.Substring(14)));
         }
         else if (a == "bonusGhost")
         {
-            mSound.playNewSound(SoundSuperBonus, (float)1, (float)1);
+            mSound.playNewSound(SoundSuperBonus, 1f, 1f);
             GameScene.setGhost((float)UnityBuiltins.parseInt(CollisionObj.name.Substring(12)));
         }
         else if (a == "bonusTScale")
         {
-            mSound.playNewSound(SoundSuperBonus, (float)1, (float)1);
+            mSound.playNewSound(SoundSuperBonus, 1f, 1f);
             GameScene.StartCoroutine_Auto(GameScene.setTScale(UnityBuiltins.parseInt(CollisionObj.name.Substring(13))));
         }
         else if (a == "bonusShield")
@@ -240,7 +240,7 @@ public class collision_manager : MonoBehaviour
             {
                 scene_game.COUNT_BONUS++;
                 GuiDamage.SetBonusBlue();
-                mSound.playNewSound(SoundBonus, (float)1, (float)1);
+                mSound.playNewSound(SoundBonus, 1f, 1f);
                 if (!(settings.SHIELD + PLUS_SHIELD > 100))
                     settings.SHIELD += PLUS_SHIELD;
                 else
@@ -251,7 +251,7 @@ public class collision_manager : MonoBehaviour
         {
             scene_game.COUNT_BONUS++;
             GuiDamage.SetBonusGreen();
-            mSound.playNewSound(SoundBonus, (float)1, (float)1);
+            mSound.playNewSound(SoundBonus, 1f, 1f);
             if (settings.USE_NITRO)
                 if (!(settings.NITRO + PLUS_NITRO > 100))
                     settings.NITRO += PLUS_NITRO;

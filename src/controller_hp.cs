@@ -58,21 +58,21 @@ public class controller_hp : UnityEngine.MonoBehaviour
 		{
 			this.scaleNitro = UnityEngine.GameObject.Find("gmScaleNitro");
 		}
-		this.scaleNitro.transform.localScale = new UnityEngine.Vector3(this.NITRO / 100, (float)1, (float)1);
+		this.scaleNitro.transform.localScale = new UnityEngine.Vector3(this.NITRO / 100, 1f, 1f);
 		this.rendererNitro = (UnityEngine.Renderer)this.scaleNitro.GetComponentInChildren(typeof(UnityEngine.Renderer));
 		this.colorNitro = this.rendererNitro.material.GetColor("_Color");
 		if (this.scaleShield == null)
 		{
 			this.scaleShield = UnityEngine.GameObject.Find("gmScaleShield");
 		}
-		this.scaleShield.transform.localScale = new UnityEngine.Vector3(this.SHIELD / 100, (float)1, (float)1);
+		this.scaleShield.transform.localScale = new UnityEngine.Vector3(this.SHIELD / 100, 1f, 1f);
 		this.rendererShield = (UnityEngine.Renderer)this.scaleShield.GetComponentInChildren(typeof(UnityEngine.Renderer));
 		this.colorShield = this.rendererShield.material.GetColor("_Color");
 		if (this.scaleHp == null)
 		{
 			this.scaleHp = UnityEngine.GameObject.Find("gmScaleHp");
 		}
-		this.scaleHp.transform.localScale = new UnityEngine.Vector3(this.HP / 100, (float)1, (float)1);
+		this.scaleHp.transform.localScale = new UnityEngine.Vector3(this.HP / 100, 1f, 1f);
 		this.rendererHp = (UnityEngine.Renderer)this.scaleHp.GetComponentInChildren(typeof(UnityEngine.Renderer));
 		this.colorHp = this.rendererHp.material.GetColor("_Color");
 		if (this.MotoShield != null)
@@ -98,19 +98,19 @@ public class controller_hp : UnityEngine.MonoBehaviour
 		{
 			this.NITRO = 100;
 		}
-		this.scaleNitro.transform.localScale = UnityEngine.Vector3.Slerp(this.scaleNitro.transform.localScale, new UnityEngine.Vector3(this.NITRO / 100, (float)1, (float)1), UnityEngine.Time.deltaTime * 5);
-		this.scaleShield.transform.localScale = UnityEngine.Vector3.Slerp(this.scaleShield.transform.localScale, new UnityEngine.Vector3(this.SHIELD / 100, (float)1, (float)1), UnityEngine.Time.deltaTime * 5);
-		this.scaleHp.transform.localScale = UnityEngine.Vector3.Slerp(this.scaleHp.transform.localScale, new UnityEngine.Vector3(this.HP / 100, (float)1, (float)1), UnityEngine.Time.deltaTime * 5);
+		this.scaleNitro.transform.localScale = UnityEngine.Vector3.Slerp(this.scaleNitro.transform.localScale, new UnityEngine.Vector3(this.NITRO / 100, 1f, 1f), UnityEngine.Time.deltaTime * 5);
+		this.scaleShield.transform.localScale = UnityEngine.Vector3.Slerp(this.scaleShield.transform.localScale, new UnityEngine.Vector3(this.SHIELD / 100, 1f, 1f), UnityEngine.Time.deltaTime * 5);
+		this.scaleHp.transform.localScale = UnityEngine.Vector3.Slerp(this.scaleHp.transform.localScale, new UnityEngine.Vector3(this.HP / 100, 1f, 1f), UnityEngine.Time.deltaTime * 5);
 		this.tempColorNitro = UnityEngine.Vector3.Slerp(this.tempColorNitro, new UnityEngine.Vector3(this.colorNitro.r, this.colorNitro.g, this.colorNitro.b), UnityEngine.Time.deltaTime * 2);
-		this.rendererNitro.material.SetColor("_Color", new UnityEngine.Color(this.tempColorNitro.x, this.tempColorNitro.y, this.tempColorNitro.z, (float)1));
+		this.rendererNitro.material.SetColor("_Color", new UnityEngine.Color(this.tempColorNitro.x, this.tempColorNitro.y, this.tempColorNitro.z, 1f));
 		this.tempColorShield = UnityEngine.Vector3.Slerp(this.tempColorShield, new UnityEngine.Vector3(this.colorShield.r, this.colorShield.g, this.colorShield.b), UnityEngine.Time.deltaTime * 2);
-		this.rendererShield.material.SetColor("_Color", new UnityEngine.Color(this.tempColorShield.x, this.tempColorShield.y, this.tempColorShield.z, (float)1));
+		this.rendererShield.material.SetColor("_Color", new UnityEngine.Color(this.tempColorShield.x, this.tempColorShield.y, this.tempColorShield.z, 1f));
 		this.tempColorHp = UnityEngine.Vector3.Slerp(this.tempColorHp, new UnityEngine.Vector3(this.colorHp.r, this.colorHp.g, this.colorHp.b), UnityEngine.Time.deltaTime * 2);
-		this.rendererHp.material.SetColor("_Color", new UnityEngine.Color(this.tempColorHp.x, this.tempColorHp.y, this.tempColorHp.z, (float)1));
+		this.rendererHp.material.SetColor("_Color", new UnityEngine.Color(this.tempColorHp.x, this.tempColorHp.y, this.tempColorHp.z, 1f));
 		if (this.tempHP != this.HP)
 		{
-			this.scaleHp.transform.localScale = new UnityEngine.Vector3(this.scaleHp.transform.localScale.x, (float)1, (float)2);
-			this.tempColorHp = new UnityEngine.Vector3((float)1, (float)1, (float)1);
+			this.scaleHp.transform.localScale = new UnityEngine.Vector3(this.scaleHp.transform.localScale.x, 1f, 2f);
+			this.tempColorHp = new UnityEngine.Vector3(1f, 1f, 1f);
 			this.tempHP = this.HP;
 		}
 		if (this.tempSHIELD != this.SHIELD)
@@ -119,16 +119,16 @@ public class controller_hp : UnityEngine.MonoBehaviour
 			{
 				this.MotoShield.renderer.material.SetColor("_Color", new UnityEngine.Color(this.mColor.r * this.SHIELD / 100, this.mColor.g * this.SHIELD / 100, this.mColor.b * this.SHIELD / 100));
 			}
-			this.scaleShield.transform.localScale = new UnityEngine.Vector3(this.scaleShield.transform.localScale.x, (float)1, (float)2);
-			this.tempColorShield = new UnityEngine.Vector3((float)1, (float)1, (float)1);
+			this.scaleShield.transform.localScale = new UnityEngine.Vector3(this.scaleShield.transform.localScale.x, 1f, 2f);
+			this.tempColorShield = new UnityEngine.Vector3(1f, 1f, 1f);
 			this.tempSHIELD = this.SHIELD;
 		}
 		if (this.tempNITRO != this.NITRO)
 		{
 			if (UnityEngine.Mathf.Abs(this.tempNITRO - this.NITRO) >= 1 || this.NITRO == 100)
 			{
-				this.scaleNitro.transform.localScale = new UnityEngine.Vector3(this.scaleNitro.transform.localScale.x, (float)1, (float)2);
-				this.tempColorNitro = new UnityEngine.Vector3((float)1, (float)1, (float)1);
+				this.scaleNitro.transform.localScale = new UnityEngine.Vector3(this.scaleNitro.transform.localScale.x, 1f, 2f);
+				this.tempColorNitro = new UnityEngine.Vector3(1f, 1f, 1f);
 			}
 			this.tempNITRO = this.NITRO;
 		}

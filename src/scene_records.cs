@@ -133,7 +133,7 @@ public class scene_records : MonoBehaviour
             else
             {
                 index = UnityEngine.Random.Range(0, mButtons.length);
-                StartCoroutine_Auto(setColor((GameObject)(GameObject)mButtons[index]));
+                StartCoroutine_Auto(setColor((GameObject)mButtons[index]));
             }
             timeRand = Time.time + 5;
         }
@@ -179,12 +179,12 @@ public class scene_records : MonoBehaviour
             mSound.playButtonSound(1);
             if (indexRank < 8)
             {
-                trans = (GameObject)(GameObject)mTextN[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-                trans = (GameObject)(GameObject)mTextP[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-                trans = (GameObject)(GameObject)mTextS[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
+                trans = (GameObject)mTextN[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+                trans = (GameObject)mTextP[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+                trans = (GameObject)mTextS[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
                 indexRank = 8;
             }
             mImport.getRanking(indexMode);
@@ -195,12 +195,12 @@ public class scene_records : MonoBehaviour
             mSound.playButtonSound(1);
             if (indexRank < 8)
             {
-                trans = (GameObject)(GameObject)mTextN[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-                trans = (GameObject)(GameObject)mTextP[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-                trans = (GameObject)(GameObject)mTextS[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
+                trans = (GameObject)mTextN[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+                trans = (GameObject)mTextP[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+                trans = (GameObject)mTextS[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
                 indexRank = 8;
             }
             mImport.NextRange();
@@ -211,12 +211,12 @@ public class scene_records : MonoBehaviour
             mSound.playButtonSound(1);
             if (indexRank < 8)
             {
-                trans = (GameObject)(GameObject)mTextN[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-                trans = (GameObject)(GameObject)mTextP[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-                trans = (GameObject)(GameObject)mTextS[indexRank];
-                trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
+                trans = (GameObject)mTextN[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+                trans = (GameObject)mTextP[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+                trans = (GameObject)mTextS[indexRank];
+                trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
                 indexRank = 8;
             }
             mImport.PrevRange();
@@ -261,7 +261,7 @@ public class scene_records : MonoBehaviour
         openComponent(mButtons);
         for (int i = 0; i < mButtons.length; i++)
         {
-            trans = (GameObject)(GameObject)mButtons[i];
+            trans = (GameObject)mButtons[i];
             trans.active = false;
         }
         ScreenGui.enabled = true;
@@ -281,7 +281,7 @@ public class scene_records : MonoBehaviour
         float temp = 0;
         while (temp < 1)
         {
-            temp += (float)(1.5) * Time.deltaTime;
+            temp += 1.5f * Time.deltaTime;
             Color fadeColor = obj.renderer.material.color;
             fadeColor.a = temp;
             obj.renderer.material.color = fadeColor;
@@ -290,13 +290,13 @@ public class scene_records : MonoBehaviour
         temp = obj.renderer.material.color.r;
         while (temp < 1)
         {
-            temp += (float)(1.5) * Time.deltaTime;
+            temp += 1.5f * Time.deltaTime;
             obj.renderer.material.color = new Color(temp, temp, temp, 1);
             yield return null;
         }
-        while (temp > (float)(0.5))
+        while (temp > 0.5f)
         {
-            temp -= (float)(1) * Time.deltaTime;
+            temp -= 1f * Time.deltaTime;
             obj.renderer.material.color = new Color(temp, temp, temp, 1);
             yield return null;
         }
@@ -306,23 +306,23 @@ public class scene_records : MonoBehaviour
         float temp = obj.renderer.material.color.r;
         while (temp < 1)
         {
-            temp += (float)(1) * Time.deltaTime;
+            temp += 1f * Time.deltaTime;
             obj.renderer.material.color = new Color(temp, temp, temp, 1);
             yield return null;
         }
-        while (temp > (float)(0.5))
+        while (temp > 0.5f)
         {
-            temp -= (float)(0.3) * Time.deltaTime;
+            temp -= 0.3f * Time.deltaTime;
             obj.renderer.material.color = new Color(temp, temp, temp, 1);
             yield return null;
         }
     }
     public virtual System.Collections.IEnumerator setColorGui(GUITexture gui)
     {
-        float temp = (float)(0.5);
+        float temp = 0.5f;
         while (temp > 0)
         {
-            temp -= (float)(0.3) * Time.deltaTime;
+            temp -= 0.3f * Time.deltaTime;
             Color guiColor = gui.color;
             guiColor.a = temp;
             gui.color = guiColor;
@@ -336,7 +336,7 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < Obj.length; i++)
             {
-                temp = (GameObject)(GameObject)Obj[i];
+                temp = (GameObject)Obj[i];
                 ((buttonRay)temp.GetComponent(typeof(buttonRay))).enabled = true;
             }
         }
@@ -347,7 +347,7 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < Obj.length; i++)
             {
-                temp = (GameObject)(GameObject)Obj[i];
+                temp = (GameObject)Obj[i];
                 ((buttonRay)temp.GetComponent(typeof(buttonRay))).enabled = false;
             }
         }
@@ -357,19 +357,19 @@ public class scene_records : MonoBehaviour
         GameObject obj = null;
         if (indexI == 0)
         {
-            obj = (GameObject)(GameObject)mTextN[indexText];
+            obj = (GameObject)mTextN[indexText];
             textTemp = (TextMesh)obj.GetComponent(typeof(TextMesh));
             textTemp.text = IntToStringN(str);
         }
         else if (indexI == 1)
         {
-            obj = (GameObject)(GameObject)mTextP[indexText];
+            obj = (GameObject)mTextP[indexText];
             textTemp = (TextMesh)obj.GetComponent(typeof(TextMesh));
             textTemp.text = str;
         }
         else if (indexI == 2)
         {
-            obj = (GameObject)(GameObject)mTextS[indexText];
+            obj = (GameObject)mTextS[indexText];
             textTemp = (TextMesh)obj.GetComponent(typeof(TextMesh));
             textTemp.text = IntToStringS(str);
         }
@@ -386,7 +386,7 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < mTextN.length; i++)
             {
-                trans = (GameObject)(GameObject)mTextN[i];
+                trans = (GameObject)mTextN[i];
                 textTemp = (TextMesh)trans.GetComponent(typeof(TextMesh));
                 textTemp.text = string.Empty;
             }
@@ -394,7 +394,7 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < mTextP.length; i++)
             {
-                trans = (GameObject)(GameObject)mTextP[i];
+                trans = (GameObject)mTextP[i];
                 textTemp = (TextMesh)trans.GetComponent(typeof(TextMesh));
                 textTemp.text = string.Empty;
             }
@@ -402,7 +402,7 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < mTextS.length; i++)
             {
-                trans = (GameObject)(GameObject)mTextS[i];
+                trans = (GameObject)mTextS[i];
                 textTemp = (TextMesh)trans.GetComponent(typeof(TextMesh));
                 textTemp.text = string.Empty;
             }
@@ -411,12 +411,12 @@ public class scene_records : MonoBehaviour
         indexI = 0;
         if (indexRank < 8)
         {
-            trans = (GameObject)(GameObject)mTextN[indexRank];
-            trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-            trans = (GameObject)(GameObject)mTextP[indexRank];
-            trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
-            trans = (GameObject)(GameObject)mTextS[indexRank];
-            trans.renderer.material.color = new Color((float)(0.192), (float)(0.424), 1, 1);
+            trans = (GameObject)mTextN[indexRank];
+            trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+            trans = (GameObject)mTextP[indexRank];
+            trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
+            trans = (GameObject)mTextS[indexRank];
+            trans.renderer.material.color = new Color(0.192f, 0.424f, 1, 1);
             indexRank = 8;
         }
     }
@@ -427,7 +427,7 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < mTextN.length; i++)
             {
-                trans = (GameObject)(GameObject)mTextN[i];
+                trans = (GameObject)mTextN[i];
                 textTemp = (TextMesh)trans.GetComponent(typeof(TextMesh));
                 textTemp.text = string.Empty;
             }
@@ -435,7 +435,7 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < mTextP.length; i++)
             {
-                trans = (GameObject)(GameObject)mTextP[i];
+                trans = (GameObject)mTextP[i];
                 textTemp = (TextMesh)trans.GetComponent(typeof(TextMesh));
                 textTemp.text = string.Empty;
             }
@@ -443,19 +443,19 @@ public class scene_records : MonoBehaviour
         {
             for (int i = 0; i < mTextS.length; i++)
             {
-                trans = (GameObject)(GameObject)mTextS[i];
+                trans = (GameObject)mTextS[i];
                 textTemp = (TextMesh)trans.GetComponent(typeof(TextMesh));
                 textTemp.text = string.Empty;
             }
         }
         indexText = 0;
         indexI = 0;
-        trans = (GameObject)(GameObject)mTextN[indexRank];
-        trans.renderer.material.color = new Color((float)(0.019), (float)(0.471), (float)(0.451), 1);
-        trans = (GameObject)(GameObject)mTextP[indexRank];
-        trans.renderer.material.color = new Color((float)(0.019), (float)(0.471), (float)(0.451), 1);
-        trans = (GameObject)(GameObject)mTextS[indexRank];
-        trans.renderer.material.color = new Color((float)(0.019), (float)(0.471), (float)(0.451), 1);
+        trans = (GameObject)mTextN[indexRank];
+        trans.renderer.material.color = new Color(0.019f, 0.471f, 0.451f, 1);
+        trans = (GameObject)mTextP[indexRank];
+        trans.renderer.material.color = new Color(0.019f, 0.471f, 0.451f, 1);
+        trans = (GameObject)mTextS[indexRank];
+        trans.renderer.material.color = new Color(0.019f, 0.471f, 0.451f, 1);
     }
     public virtual void exitScore()
     {
