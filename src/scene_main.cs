@@ -362,24 +362,22 @@ public class scene_main : MonoBehaviour
         if (!obj.active)
             yield break;
 
-        float a = 0;
+        float brightness = obj.renderer.material.color.r;
 
-        a = obj.renderer.material.color.r;
-
-        while (a < 1)
+        while (brightness < 1)
         {
-            a += 1 * Time.deltaTime;
+            brightness += 1 * Time.deltaTime;
 
-            obj.renderer.material.color = new Color(a, a, a, 1);
+            obj.renderer.material.color = new Color(brightness, brightness, brightness, 1);
 
             yield return null;
         }
 
-        while (a > 0.5f)
+        while (brightness > 0.5f)
         {
-            a -= 0.3f * Time.deltaTime;
+            brightness -= 0.3f * Time.deltaTime;
 
-            obj.renderer.material.color = new Color(a, a, a, 1);
+            obj.renderer.material.color = new Color(brightness, brightness, brightness, 1);
 
             yield return null;
         }
@@ -387,15 +385,15 @@ public class scene_main : MonoBehaviour
 
     public virtual IEnumerator setColorGui(GUITexture gui)
     {
-        float a = 0.5f;
+        float alpha = 0.5f;
 
-        while (a > 0)
+        while (alpha > 0)
         {
-            a -= 0.3f * Time.deltaTime;
+            alpha -= 0.3f * Time.deltaTime;
 
             Color color = gui.color;
 
-            color.a = a;
+            color.a = alpha;
 
             gui.color = color;
 
@@ -407,19 +405,17 @@ public class scene_main : MonoBehaviour
 
     public virtual string IntToString(int n)
     {
-        string result = null;
-
-        result = n.ToString("f0");
+        string result = n.ToString("f0");
 
         result = result.Replace("0", "o");
 
         if (result.Length > 3)
         {
-            string a = IntToString(n / 1000);
+            string thousands = IntToString(n / 1000);
 
-            string b = result.Substring(result.Length - 3, 3);
+            string lastThree = result.Substring(result.Length - 3, 3);
 
-            result = a + "." + b;
+            result = thousands + "." + lastThree;
         }
 
         return result;
@@ -427,37 +423,37 @@ public class scene_main : MonoBehaviour
 
     public virtual void closeObjects(UnityScript.Lang.Array Obj)
     {
-        GameObject a = null;
+        GameObject button = null;
 
-        for (int b = 0; b < Obj.length; b++)
+        for (int i = 0; i < Obj.length; i++)
         {
-            a = (GameObject)Obj[b];
+            button = (GameObject)Obj[i];
 
-            a.active = false;
+            button.active = false;
         }
     }
 
     public virtual void closeComponent(UnityScript.Lang.Array Obj)
     {
-        GameObject a = null;
+        GameObject button = null;
 
-        for (int b = 0; b < Obj.length; b++)
+        for (int i = 0; i < Obj.length; i++)
         {
-            a = (GameObject)Obj[b];
+            button = (GameObject)Obj[i];
 
-            ((buttonRay)a.GetComponent(typeof(buttonRay))).enabled = false;
+            ((buttonRay)button.GetComponent(typeof(buttonRay))).enabled = false;
         }
     }
 
     public virtual void openComponent(UnityScript.Lang.Array Obj)
     {
-        GameObject a = null;
+        GameObject button = null;
 
-        for (int b = 0; b < Obj.length; b++)
+        for (int i = 0; i < Obj.length; i++)
         {
-            a = (GameObject)Obj[b];
+            button = (GameObject)Obj[i];
 
-            ((buttonRay)a.GetComponent(typeof(buttonRay))).enabled = true;
+            ((buttonRay)button.GetComponent(typeof(buttonRay))).enabled = true;
         }
     }
 

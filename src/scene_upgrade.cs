@@ -1541,17 +1541,17 @@ using UnityScript.Lang;
 			mColor[i] = childRenderer.material.GetColor("_Color");
 		}
 		
-		float a1 = 0;					
+		float fade = 0;					
 		
 		while(dist < 0.75f) {
 			dist += 3 * Time.deltaTime;
 			Vector3 objVector = obj.transform.localPosition;
 			objVector.x = transX + dist * d;
 			obj.transform.localPosition = objVector;
-			a1 += 3 * Time.deltaTime;
+			fade += 3 * Time.deltaTime;
 			for (int i = 0; i < childComponents.Length; i++) {
 				childRenderer = (MeshRenderer)childComponents[i];
-				childRenderer.material.color = Color.Lerp(mColor[i], new Color(mColor[i].r, mColor[i].g, mColor[i].b, 0), a1);
+				childRenderer.material.color = Color.Lerp(mColor[i], new Color(mColor[i].r, mColor[i].g, mColor[i].b, 0), fade);
 			}			
 			yield return null;
 		}		
@@ -1576,7 +1576,7 @@ using UnityScript.Lang;
 			mColor[i] = childRenderer.material.GetColor("_Color");
 		}
 		
-		float a1 = 0;
+		float fade = 0;
 		
 		Vector3 startVector = obj.transform.localPosition;
 		startVector.x = 0 - 0.75f * d;
@@ -1601,10 +1601,10 @@ using UnityScript.Lang;
 			Vector3 objVector = obj.transform.localPosition;
 			objVector.x = transX + dist * d;
 			obj.transform.localPosition = objVector;
-			a1 += 3 * Time.deltaTime;
+			fade += 3 * Time.deltaTime;
 			for (int i = 0; i < childComponents.Length; i++) {
 				childRenderer = (MeshRenderer)childComponents[i];
-				childRenderer.material.color = Color.Lerp(new Color(mColor[i].r, mColor[i].g, mColor[i].b, 0), mColor[i], a1);
+				childRenderer.material.color = Color.Lerp(new Color(mColor[i].r, mColor[i].g, mColor[i].b, 0), mColor[i], fade);
 			}
 			yield return null;
 		}		
@@ -1671,12 +1671,12 @@ using UnityScript.Lang;
 	public IEnumerator enableText(GameObject obj) {
 		obj.SetActiveRecursively(true);
 		Color mColor = obj.renderer.material.GetColor("_Color");
-		float a1 = 0;		
+		float alpha = 0;		
 		
-		while (a1 < 1) {
+		while (alpha < 1) {
 			if (!obj.active) yield break;
-			obj.renderer.material.SetColor("_Color", new Color(mColor.r, mColor.g, mColor.b, a1));
-			a1 += 1 * Time.deltaTime;
+			obj.renderer.material.SetColor("_Color", new Color(mColor.r, mColor.g, mColor.b, alpha));
+			alpha += 1 * Time.deltaTime;
 			yield return null;
 		}
 	}
@@ -1836,65 +1836,65 @@ using UnityScript.Lang;
 	public IEnumerator openColor(GameObject obj) {
 		obj.SetActiveRecursively(true);
 	
-		float a1 = 0;
+		float fade = 0;
 			
 		Color startColor = obj.renderer.material.color;
 			
-		startColor.a = a1;
+		startColor.a = fade;
 			
 		obj.renderer.material.color = startColor;
 		
-		a1 = 0;
+		fade = 0;
 		
-		while (a1 < 1) {
-			a1 += 1.5f * Time.deltaTime;
+		while (fade < 1) {
+			fade += 1.5f * Time.deltaTime;
 			Color fadeColor = obj.renderer.material.color;		
-			fadeColor.a = a1;				
+			fadeColor.a = fade;				
 			obj.renderer.material.color = fadeColor;
 			yield return null;
 		}
 		
 		
-		a1 = obj.renderer.material.color.r;					
-		while (a1 < 1) {
-			a1 += 1.5f * Time.deltaTime;			
-			obj.renderer.material.color = new Color(a1, a1, a1, 1);
+		fade = obj.renderer.material.color.r;					
+		while (fade < 1) {
+			fade += 1.5f * Time.deltaTime;			
+			obj.renderer.material.color = new Color(fade, fade, fade, 1);
 			yield return null;
 		}
-		while (a1 > 0.5f) {
-			a1 -= 1 * Time.deltaTime;			
-			obj.renderer.material.color = new Color(a1, a1, a1, 1);
+		while (fade > 0.5f) {
+			fade -= 1 * Time.deltaTime;			
+			obj.renderer.material.color = new Color(fade, fade, fade, 1);
 			yield return null;
 		}
 	}
 	public IEnumerator setColor (GameObject obj) {
-		float a1 = obj.renderer.material.color.r;
-		while (a1 < 1) {
+		float brightness = obj.renderer.material.color.r;
+		while (brightness < 1) {
 			if (obj == Use && Use.GetComponent<buttonRayMouse>().enabled == false) {
 				obj.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1);
 				yield break;
 			}
-			a1 += 1 * Time.deltaTime;
-			obj.renderer.material.color = new Color(a1, a1, a1, 1);
+			brightness += 1 * Time.deltaTime;
+			obj.renderer.material.color = new Color(brightness, brightness, brightness, 1);
 			yield return null;
 		}
-		while (a1 > 0.5f) {
+		while (brightness > 0.5f) {
 			if (obj == Use && Use.GetComponent<buttonRayMouse>().enabled == false) {
 				obj.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1);
 				yield break;
 			}
-			a1 -= .3f * Time.deltaTime;			
-			obj.renderer.material.color = new Color(a1, a1, a1, 1);
+			brightness -= .3f * Time.deltaTime;			
+			obj.renderer.material.color = new Color(brightness, brightness, brightness, 1);
 			yield return null;
 		}
 	}
 	public IEnumerator setColorGui (GUITexture gui) {
-		float a1 = 0.5f;
+		float alpha = 0.5f;
 		
-		while (a1 > 0) {
-			a1 -= .3f * Time.deltaTime;
+		while (alpha > 0) {
+			alpha -= .3f * Time.deltaTime;
 			Color fadeColor = gui.color;
-			fadeColor.a = a1;
+			fadeColor.a = alpha;
 			gui.color = fadeColor;
 			yield return null;
 		}
