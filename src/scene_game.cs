@@ -494,32 +494,32 @@ public class scene_game : MonoBehaviour {
 		audioTScale.clip = soundTScale1;
 		audioTScale.Play();
 		
-		float d = 1;
-		float i = 0.9f;
-		while (d > 0.2f){
+		float timeScale = 1;
+		float intensity = 0.9f;
+		while (timeScale > 0.2f){
 			if (replayCount != REPLAY_COUNT){
-				d = 1;
-				Time.timeScale = d;
+				timeScale = 1;
+				Time.timeScale = timeScale;
 				Time.fixedDeltaTime = 0.02f * Time.timeScale;
-				i = 0.9f;
-				GlobalLightDown.intensity = i;
-				GlobalLightUp.intensity = i;
+				intensity = 0.9f;
+				GlobalLightDown.intensity = intensity;
+				GlobalLightUp.intensity = intensity;
 				yield break;
 			}
-			Time.timeScale = d;
+			Time.timeScale = timeScale;
 			Time.fixedDeltaTime = 0.02f * Time.timeScale;
-			GlobalLightDown.intensity = i;
-			GlobalLightUp.intensity = i;
-			d -= 5 * (Time.deltaTime / Time.timeScale);
-			i -= 7 * (Time.deltaTime / Time.timeScale);
+			GlobalLightDown.intensity = intensity;
+			GlobalLightUp.intensity = intensity;
+			timeScale -= 5 * (Time.deltaTime / Time.timeScale);
+			intensity -= 7 * (Time.deltaTime / Time.timeScale);
 			yield return null;
 		}
-		d = 0.2f;
-		Time.timeScale = d;
+		timeScale = 0.2f;
+		Time.timeScale = timeScale;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
-		i = 0;
-		GlobalLightDown.intensity = i;
-		GlobalLightUp.intensity = i;
+		intensity = 0;
+		GlobalLightDown.intensity = intensity;
+		GlobalLightUp.intensity = intensity;
 	}
 	
 	public IEnumerator offsetTScale(){
@@ -529,34 +529,34 @@ public class scene_game : MonoBehaviour {
 		mSound.StartCoroutine(mSound.setVolumeFon(1f, 0.5f));
 		audioTScale.clip = soundTScale2;
 		audioTScale.Play();
-		float d = 0.2f;
-		float i = 0;
-		while (d < 1f){
+		float timeScale = 0.2f;
+		float intensity = 0;
+		while (timeScale < 1f){
 			if (replayCount != REPLAY_COUNT){
-				d = 1;
-				Time.timeScale = d;
+				timeScale = 1;
+				Time.timeScale = timeScale;
 				Time.fixedDeltaTime = 0.02f * Time.timeScale;
-				i = 0.9f;
-				GlobalLightDown.intensity = i;
-				GlobalLightUp.intensity = i;
+				intensity = 0.9f;
+				GlobalLightDown.intensity = intensity;
+				GlobalLightUp.intensity = intensity;
 				yield break;
 			}
-			Time.timeScale = d;
+			Time.timeScale = timeScale;
 			Time.fixedDeltaTime = 0.02f * Time.timeScale;
-			GlobalLightDown.intensity = i;
-			GlobalLightUp.intensity = i;
-			d += 3 * Time.deltaTime / Time.timeScale;
+			GlobalLightDown.intensity = intensity;
+			GlobalLightUp.intensity = intensity;
+			timeScale += 3 * Time.deltaTime / Time.timeScale;
 			
-			if (i + 5 * (Time.deltaTime / Time.timeScale) <= 0.9f)
-				i += 5 * (Time.deltaTime / Time.timeScale);
+			if (intensity + 5 * (Time.deltaTime / Time.timeScale) <= 0.9f)
+				intensity += 5 * (Time.deltaTime / Time.timeScale);
 			yield return null;
 		}
-		d = 1f;
-		Time.timeScale = d;
+		timeScale = 1f;
+		Time.timeScale = timeScale;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
-		i = 0.9f;
-		GlobalLightDown.intensity = i;
-		GlobalLightUp.intensity = i;
+		intensity = 0.9f;
+		GlobalLightDown.intensity = intensity;
+		GlobalLightUp.intensity = intensity;
 	}
 	
 	public void setTRewind(int time){

@@ -1921,9 +1921,9 @@ using UnityScript.Lang;
 		formattedNumber = formattedNumber.Replace('0', 'o');
 
 		if (formattedNumber.Length > 3) {
-		 	string s1 = IntToStringPoint (n / 1000);
- 			string s2 = formattedNumber.Substring (formattedNumber.Length - 3, 3);
- 			formattedNumber = s1 + "." + s2;		
+		 	string thousands = IntToStringPoint (n / 1000);
+ 			string lastThree = formattedNumber.Substring (formattedNumber.Length - 3, 3);
+ 			formattedNumber = thousands + "." + lastThree;		
  		}
 		return formattedNumber;
 	}

@@ -47,9 +47,9 @@
 		s = s.Replace("0", "o");
 		if (s.Length > 3)
 		{
-			string a = IntToString(n / 1000);
-			string b = s.Substring(s.Length - 3, 3);
-			s = a + "." + b;
+			string thousands = IntToString(n / 1000);
+			string lastThree = s.Substring(s.Length - 3, 3);
+			s = thousands + "." + lastThree;
 		}
 		return s;
 	}

@@ -797,9 +797,9 @@ public class scene_zones : MonoBehaviour
         }
         else if (text.Length > 3)
         {
-            var text6 = text.Substring(0, text.Length - 3);
-            var text7 = text.Substring(text.Length - 3, 3);
-            text = text6 + "." + text7;
+            var thousands = text.Substring(0, text.Length - 3);
+            var lastThree = text.Substring(text.Length - 3, 3);
+            text = thousands + "." + lastThree;
         }
 
         return text;
