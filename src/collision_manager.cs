@@ -106,8 +106,7 @@ public class collision_manager : MonoBehaviour
         FACTOR_SPEED = Mathf.Pow(Mathf.Abs(Controller.movSpeed / Mathf.Max(Controller.movSpeed, GameScene.MAX_SPEED_TEMP)), 1.5f);
         FACTOR_DAMAGE = Mathf.Pow(Mathf.Abs(Controller.movSpeed / Mathf.Max(Controller.movSpeed, GameScene.MAX_SPEED_TEMP)), 1.5f);
         tagObj = CollisionObj.tag;
-        string a = tagObj;
-        if (a == "eWallGlow")
+        if (tagObj == "eWallGlow")
         {
             GuiDamage.SetDamage();
             mSound.playNewSound(SoundEnemyWall, 1f, 1f);
@@ -115,7 +114,7 @@ public class collision_manager : MonoBehaviour
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.3f));
         }
-        else if (a == "eWallStone")
+        else if (tagObj == "eWallStone")
         {
             GuiDamage.SetDamage();
             mSound.playNewSound(SoundEnemyStone, 1f, 1f);
@@ -123,7 +122,7 @@ public class collision_manager : MonoBehaviour
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.4f));
         }
-        else if (a == "eFanStone")
+        else if (tagObj == "eFanStone")
         {
             GuiDamage.SetDamage();
             mSound.playNewSound(SoundEnemyStone, 1f, 1f);
@@ -131,7 +130,7 @@ public class collision_manager : MonoBehaviour
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.4f));
         }
-        else if (a == "eFanGlow")
+        else if (tagObj == "eFanGlow")
         {
             GuiDamage.SetDamage();
             mSound.playNewSound(SoundEnemyWall, 1f, 1f);
@@ -139,7 +138,7 @@ public class collision_manager : MonoBehaviour
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.3f));
         }
-        else if (a == "eBox")
+        else if (tagObj == "eBox")
         {
             GuiDamage.SetDamage();
             mSound.playNewSound(SoundEnemyBox, 1f, 1f);
@@ -147,7 +146,7 @@ public class collision_manager : MonoBehaviour
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.2f));
         }
-        else if (a == "eRing")
+        else if (tagObj == "eRing")
         {
             GuiDamage.SetDamage();
             mSound.playNewSound(SoundEnemyRing, 1f, 1f);
@@ -155,7 +154,7 @@ public class collision_manager : MonoBehaviour
             setSparks();
             mSound.StartCoroutine_Auto(mSound.playVibro(0.4f));
         }
-        else if (a == "eDoor")
+        else if (tagObj == "eDoor")
         {
             GameScene.offsetGhostNow();
             mSound.playNewSound(SoundEnemyStone, 1f, 1f);
@@ -190,24 +189,24 @@ public class collision_manager : MonoBehaviour
             mRigidbody.AddForce(-Controller.transform.forward * Controller.movSpeed * 50 / Time.timeScale);
             mRigidbody.AddForce(Controller.transform.up * 900 / Time.timeScale);
         }
-        else if (a == "eElectro")
+        else if (tagObj == "eElectro")
         {
             if (!scene_game.ELECTRO_DAMAGE)
                 GameScene.setElectro();
             else
                 scene_game.ELECTRO_STOPTIME = Time.time + 10;
         }
-        else if (a == "speedPlus")
+        else if (tagObj == "speedPlus")
         {
             mSound.playNewSound(SoundSpeedPlus, 1f, 1f);
             Controller.movSpeed = Controller.movSpeed + Controller.movSpeed * (1 - Mathf.Abs(Controller.movSpeed / settings.MAX_SPEED_X));
         }
-        else if (a == "speedMinus")
+        else if (tagObj == "speedMinus")
         {
             mSound.playNewSound(SoundSpeedMinus, 1f, 1f);
             Controller.movSpeed = Controller.movSpeed * 0.5f;
         }
-        else if (a == "bonusCoins")
+        else if (tagObj == "bonusCoins")
         {
             GuiDamage.SetBonusGreen();
             mSound.playNewSound(SoundSuperBonus, 1f, 1f);
@@ -219,22 +218,22 @@ public class collision_manager : MonoBehaviour
             score_complete mscore_complete = (score_complete)mGameObject.GetComponentInChildren(typeof(score_complete));
             mscore_complete.setTime(UnityBuiltins.parseInt(CollisionObj.name.Substring(12)));
         }
-        else if (a == "bonusTRewind")
+        else if (tagObj == "bonusTRewind")
         {
             mSound.playNewSound(SoundSuperBonus, 1f, 1f);
             GameScene.setTRewind(UnityBuiltins.parseInt(CollisionObj.name.Substring(14)));
         }
-        else if (a == "bonusGhost")
+        else if (tagObj == "bonusGhost")
         {
             mSound.playNewSound(SoundSuperBonus, 1f, 1f);
             GameScene.setGhost((float)UnityBuiltins.parseInt(CollisionObj.name.Substring(12)));
         }
-        else if (a == "bonusTScale")
+        else if (tagObj == "bonusTScale")
         {
             mSound.playNewSound(SoundSuperBonus, 1f, 1f);
             GameScene.StartCoroutine_Auto(GameScene.setTScale(UnityBuiltins.parseInt(CollisionObj.name.Substring(13))));
         }
-        else if (a == "bonusShield")
+        else if (tagObj == "bonusShield")
         {
             if (!scene_game.ELECTRO_DAMAGE)
             {
@@ -247,7 +246,7 @@ public class collision_manager : MonoBehaviour
                     settings.SHIELD = 100;
             }
         }
-        else if (a == "bonusNitro")
+        else if (tagObj == "bonusNitro")
         {
             scene_game.COUNT_BONUS++;
             GuiDamage.SetBonusGreen();
